@@ -1,0 +1,42 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class AnimationArrowGrader : MonoBehaviour {
+	
+	void Start () {
+        StartCoroutine(DownArrow());
+    }
+	void Update () {
+	}
+
+   /// <summary>
+   /// The loops test z but move y, so each loop either ends at once or never ends, depending on the
+   /// starting z.
+   /// </summary>
+   private IEnumerator DownArrow()
+    {
+        while (true)
+        {
+            while (transform.localPosition.z >= -2.2f)
+            {
+
+                transform.localPosition -= new Vector3(0, 0.015f, 0);
+                yield return new WaitForSeconds(0.01f);
+            }
+            while (transform.localPosition.z <= -2.6f)
+            {
+
+                transform.localPosition += new Vector3(0, 0.015f, 0);
+                yield return new WaitForSeconds(0.01f);
+            }
+            while (transform.localPosition.z >= -2.4f)
+            {
+
+                transform.localPosition -= new Vector3(0, 0.015f, 0);
+                yield return new WaitForSeconds(0.01f);
+            }
+        }
+
+        }
+    }

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base help hint.
+/// </summary>
+public class BaseHelpHint {
+
+}

@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace CircuitLib
+{
+    /// <summary>
+    /// A replacement holds a template split into parts. A part of length 2 starting with "P" or "S"
+    /// names another replacement, which is looked up in AllReplacements.
+    /// </summary>
+    public class BaseReplacement : IReplacement
+    {
+        protected int count;
+        protected string template;
+        protected string[] parts;
+
+        public Dictionary<string, BaseReplacement> AllReplacements { get; set; }
+
+        public BaseReplacement(int id)
+        {
+            count = id;
+        }
+
+        public string Template
+        {
+            get => template;
+            set
+            {
+                template = value;
+                HandleTemplate();
+            }
+        }
+
+        public virtual List<Segment> Segments
+        {
+            get
+            {
+                var segments  = new List<Segment>();
+                return segments;
+            }
+        }
+
+        public virtual string Name { get; private set; }
+
+        public virtual bool IsSimple
+        {
+            get
+            {
+                // The replacement counts as simple when none of its parts refers to another
+                // replacement. The parts must already be set by HandleTemplate.
+                return parts.All(part => !IsPartReplacement(part));
+            }
+        }
+
+        public string[] Parts
+        {
+            get { return parts; }
+        }
+        
+
+        public virtual string[] StartPart(bool firstCall = true)
+        {
+            return new string[0];
+        }
+
+        public virtual string[] EndPart(bool firstCall = true)
+        {
+            return new string[0];
+        }
+
+        protected virtual void HandleTemplate()
+        {
+            
+        }
+
+        protected bool IsPartReplacement(string part)
+        {
+            // Only two-character names count as references, so "P1" counts but "P12" is treated as
+            // an ordinary part.
+            return part.Length == 2 && (part.StartsWith("P") || part.StartsWith("S"));
+        }
+    }
+}

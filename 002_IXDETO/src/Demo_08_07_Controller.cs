@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds no members to Demo. It only provides a separate component type.
+/// </summary>
+public class Demo_08_07_Controller : Demo {
+}

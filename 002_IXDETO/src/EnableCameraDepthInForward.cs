@@ -1,0 +1,14 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Camera))]
+public class EnableCameraDepthInForward : MonoBehaviour {
+    void Start() {
+        Set();
+    }
+    private void Set() {
+        // A depth mode that was already requested is left as it is.
+        if(GetComponent<Camera>().depthTextureMode == 0) {
+            GetComponent<Camera>().depthTextureMode = DepthTextureMode.Depth;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Both methods are empty.
+/// </summary>
+public class InitAR : MonoBehaviour
+{
+    void Start ()
+    {
+    }
+
+    void Update ()
+    {
+        
+    }   
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Refracts one ray at a spherical surface. The centre lies SphereRadius along the forward axis,
+/// and a negative radius flips the normal for a concave face.
+/// </summary>
+public class LIOLens : LightInteractObject {
+    public float N2Coeff = 1.0f;
+    public float SphereRadius = 5.0f;
+
+    protected override List<LightSource> getRays(LightSource lightSource, RaycastHit hit) {
+        List<LightSource> results = new List<LightSource>();
+        // Each hit makes one child ray parented under the incoming one, keeping its recursion
+        // depth, width, wavelengths and colour.
+        LightSource newLightSource = new GameObject().AddComponent<LightSource>() as LightSource;
+        newLightSource.RecursionDepth = lightSource.RecursionDepth;
+        newLightSource.transform.parent = lightSource.transform;
+        newLightSource.RayWidth = lightSource.RayWidth;
+        newLightSource.WaveLenghts = lightSource.WaveLenghts;
+        newLightSource.LightColor = lightSource.LightColor;
+        newLightSource.Position = hit.point;
+        results.Add(newLightSource);
+        UpdateDirection(lightSource, results, hit);
+        return results;
+    }
+
+    private bool IsInside(LightSource lightSource) {
+        // Inside means the ray is already in the lens list, so the ratio n1/n2 is inverted when
+        // leaving.
+        return insideLightObject.Contains(lightSource);
+    }
+
+    protected override void updateDirection(LightSource lightSource, List<LightSource> list, RaycastHit hit) {
+        float n1 = lightSource.N1Coeff;
+        foreach (LightSource l in list) {
+            Vector3 HitPoint = hit.point;
+            Vector3 Origin = transform.position + transform.forward * SphereRadius;
+            Vector3 Normal = (HitPoint - Origin).normalized * Math.Sign(SphereRadius);
+            Vector3 Direction = lightSource.Direction;
+            double cosA = (Vector3.Dot(-Direction, Normal));
+            double sinA = Math.Sqrt(1 - cosA * cosA);
+            // Rounding can push cos² a little above 1; the NaN from the square root is then
+            // treated as normal incidence.
+            if (Double.IsNaN(sinA)) {
+                sinA = 0;
+            }
+
+            double sinB;
+            Quaternion q;
+
+            if (!IsInside(lightSource)) {
+                // Snell's law as written here: entering with n1=1, N2=1.5 and 30° in gives sinB
+                // 0.75, about 48.6°, so the ray turns by about 18.6°.
+                sinB = sinA / n1 * N2Coeff;
+                double radA = Math.Asin(sinA) * 180 / Math.PI;
+                double radB = Math.Asin(sinB) * 180 / Math.PI;
+                // The angle change is applied about the axis normal × direction. Swapping the
+                // cross order on exit reverses the turn.
+                q = Quaternion.AngleAxis((float)Math.Abs(radB - radA), Vector3.Cross(Normal, Direction));
+            } else {
+                sinB = sinA * n1 / N2Coeff;
+                double radA = Math.Asin(sinA) * 180 / Math.PI;
+                double radB = Math.Asin(sinB) * 180 / Math.PI;
+                q = Quaternion.AngleAxis((float)Math.Abs(radB - radA), Vector3.Cross(Direction, Normal));
+            }
+
+            Direction = q * Direction;
+            l.Direction = Direction;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class SetAtCenter : MonoBehaviour {
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class TextureOffset : MonoBehaviour {
+	
+	public float OffsetPercent;
+	
+	public Renderer rend;
+	
+	// Use this for initialization
+	void Start () 
+	{
+		rend = GetComponent<Renderer>();	
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		
+		var offset = OffsetPercent;
+		
+		// OffsetPercent is used directly as the horizontal UV offset. 1 is one full texture width.
+		rend.material.SetTextureOffset ("_MainTex", new Vector2(offset,0));
+		
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no body: getLabWorkById does nothing and returns nothing.
+/// </summary>
+public class XMLParser  {
+    public static void getLabWorkById(string id) {
+
+    }
+}
