@@ -34,10 +34,11 @@ namespace CircuitLIbrary
         }
 
         /// <summary>
-        /// Takes the list and target but changes neither.
+        /// Clears target's priority back to unassigned, so the next SetMaxStartParallelPriority gives it a new one.
         /// </summary>
         public static void SetZeroParallelPriority(List<Connection> conns, Connection target)
         {
+            target.IsStartParallelConnectionPriority = 0;
         }
     }
 }

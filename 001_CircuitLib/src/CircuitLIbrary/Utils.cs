@@ -8,10 +8,20 @@ namespace CircuitLIbrary
     public class Utils
     {
         /// <summary>
-        /// Takes a connection and changes nothing.
+        /// When only one end's element has its polarity set, the wire's other cleat gets the opposite
+        /// polarity and that element's other cleat the opposite again, so current passes through it.
         /// </summary>
         public static void NormalizeCleat(Connection conn)
         {
+            if(conn.A.Element.CleatSetted == conn.B.Element.CleatSetted)
+            {
+                return;
+            }
+            var setted = conn.A.Element.CleatSetted ? conn.A : conn.B;
+            var other = conn.OtherElementInfo(setted.Element);
+            var status = setted.Cleat.Status == Element.Cleat.CleatStatus.POSITIVE ? Element.Cleat.CleatStatus.NEGATIVE : Element.Cleat.CleatStatus.POSITIVE;
+            other.Cleat.Status = status;
+            other.Element.GetOtherCleat(other.Cleat).Status = status == Element.Cleat.CleatStatus.POSITIVE ? Element.Cleat.CleatStatus.NEGATIVE : Element.Cleat.CleatStatus.POSITIVE;
         }
 
         // Получить список связей, соединенных с конкретным элементом.

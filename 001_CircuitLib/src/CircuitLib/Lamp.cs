@@ -14,13 +14,13 @@ namespace CircuitLib
         } 
 
         /// <summary>
-        /// Adds Voltage to Amperage; with 2 V and 0.5 A this gives 2.5.
+        /// Voltage times Amperage; with 2 V and 0.5 A this gives 1.
         /// </summary>
         public float Power
         {
             get
             {
-                return Voltage + Amperage;
+                return Voltage * Amperage;
             }
         }
 
