@@ -102,17 +102,17 @@ public class ConnectionQueriesTests
         Assert.True(toSwitch.Before(toLamp));
         Assert.False(toSwitch.After(toLamp));
 
-        Assert.Equal(new[] { toSwitch, back }, Utils.ConnectionsForElement(conns, battery));
-        Assert.Equal(new[] { toSwitch }, Utils.OutputConnectionsForElement(conns, battery));
-        Assert.Equal(new[] { back }, Utils.InputConnectionsForElement(conns, battery));
+        Assert.Equal(new[] { toSwitch, back }, CircuitLIbrary.Utils.ConnectionsForElement(conns, battery));
+        Assert.Equal(new[] { toSwitch }, CircuitLIbrary.Utils.OutputConnectionsForElement(conns, battery));
+        Assert.Equal(new[] { back }, CircuitLIbrary.Utils.InputConnectionsForElement(conns, battery));
         Connection found;
-        Assert.True(Utils.IsBatteryExist(conns, out found));
+        Assert.True(CircuitLIbrary.Utils.IsBatteryExist(conns, out found));
         Assert.Same(toSwitch, found);
-        Assert.True(Utils.IsTwoConnectionSerial(conns, toSwitch, toLamp));
-        Assert.False(Utils.IsTwoConnectionSerial(conns, toLamp, toSwitch));
+        Assert.True(CircuitLIbrary.Utils.IsTwoConnectionSerial(conns, toSwitch, toLamp));
+        Assert.False(CircuitLIbrary.Utils.IsTwoConnectionSerial(conns, toLamp, toSwitch));
         Assert.False(toLamp.IsConnectionRedundant(conns));
-        Assert.Equal(new Element[] { battery, switcher, lamp }, Utils.Elements(conns));
-        Assert.Equal("[ { B->S }{ S->L }{ L->B }]", Utils.ConnectionsToString(conns));
+        Assert.Equal(new Element[] { battery, switcher, lamp }, CircuitLIbrary.Utils.Elements(conns));
+        Assert.Equal("[ { B->S }{ S->L }{ L->B }]", CircuitLIbrary.Utils.ConnectionsToString(conns));
     }
 
     [Fact]
@@ -125,9 +125,9 @@ public class ConnectionQueriesTests
         conns.Add(spur);
 
         Assert.True(spur.IsConnectionRedundant(conns));
-        Assert.False(Utils.IsTwoConnectionSerial(conns, toSwitch, toLamp));
+        Assert.False(CircuitLIbrary.Utils.IsTwoConnectionSerial(conns, toSwitch, toLamp));
         Connection none;
-        Assert.False(Utils.IsBatteryExist(new List<Connection> { toLamp }, out none));
+        Assert.False(CircuitLIbrary.Utils.IsBatteryExist(new List<Connection> { toLamp }, out none));
         Assert.Null(none);
     }
 
@@ -143,7 +143,7 @@ public class ConnectionQueriesTests
         Assert.Same(toLamp, ConnectionUtils.ConnectionWithMaxStartParallelPriority(conns));
 
         toLamp.MarkAsPassed = true;
-        Utils.SetAllPassStatus(conns, false);
+        CircuitLIbrary.Utils.SetAllPassStatus(conns, false);
         Assert.False(toLamp.MarkAsPassed);
         Assert.Equal(0, ConnectionUtils.MaxStartParallelPriority(conns));
     }
@@ -154,7 +154,7 @@ public class ConnectionQueriesTests
         var r = new Resistor(1) { Name = "R" };
         var wire = new Connector().Connect(lamp, lamp.B, r, r.B);
 
-        Utils.NormalizeCleat(wire);
+        CircuitLIbrary.Utils.NormalizeCleat(wire);
 
         Assert.Equal(Element.Cleat.CleatStatus.NEGATIVE, r.B.Status);
         Assert.Equal(Element.Cleat.CleatStatus.POSITIVE, r.A.Status);

@@ -66,8 +66,8 @@ public class Connection
         }
         alreadyChecked.Add(this);
 
-        List<Connection> outputConns = Utils.OutputConnectionsForElement(conns, Consumer.Element);
-        List<Connection> inputConns = Utils.InputConnectionsForElement(conns, Source.Element);
+        List<Connection> outputConns = CircuitLIbrary.Utils.OutputConnectionsForElement(conns, Consumer.Element);
+        List<Connection> inputConns = CircuitLIbrary.Utils.InputConnectionsForElement(conns, Source.Element);
 
         // A connection whose consumer has no outgoing links or whose source has no incoming links
         // counts as redundant.

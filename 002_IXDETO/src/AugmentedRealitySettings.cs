@@ -119,7 +119,7 @@ public class AugmentedRealitySettings : ParentSettingsPanel {
 			};
 		
 		
-		this.AddCheck(targetPanel, x: 0, y: 225, start: CamManager.ARActive, action: useARCheckerAction, checkButton: out UseARCheckButton);
+		this.AddCheck(targetPanel, x: 0, y: 225, initValue: CamManager.ARActive, onChangeEvent: useARCheckerAction, targetCheck: ref UseARCheckButton);
 
 	}
 	void LoadUseLabTableCheckButton(UIPanel targetPanel = null)
@@ -138,7 +138,7 @@ public class AugmentedRealitySettings : ParentSettingsPanel {
 				};
 
 		// Lab table can only be edited while AR is off.
-		this.AddCheck(targetPanel, x: 0, y: 170, start: BaseSettings<ARSettings>.Instance.UseLabTable.Value, action: useLabTableCheckerAction, checkButton: out UseLabTableCheckButton,enable : !BaseSettings<ARSettings>.Instance.UseAR.Value);
+		this.AddCheck(targetPanel, x: 0, y: 170, initValue: BaseSettings<ARSettings>.Instance.UseLabTable.Value, onChangeEvent: useLabTableCheckerAction, targetCheck: ref UseLabTableCheckButton,enable : !BaseSettings<ARSettings>.Instance.UseAR.Value);
 		
 	}
 
@@ -158,8 +158,8 @@ public class AugmentedRealitySettings : ParentSettingsPanel {
 			};
 
 		this.AddDropChoicer(targetPanel, x: 150, y: 115, values: values.ToArray(), 
-			    currentValue: currentValue, 
-			    action: choicerAction, dropChoicer: out RecognizeQualityChoicer, enable :false
+			    initValue: currentValue, 
+			    onChangeEvent: choicerAction, targetChoicer: ref RecognizeQualityChoicer, enable :false
 			    );
 
 	}
@@ -180,7 +180,7 @@ public class AugmentedRealitySettings : ParentSettingsPanel {
 		this.AddSlider(targetPanel, x: 150, y : 70,
 		    min: BaseSettings<ARSettings>.Instance.MarkerSizeScale.Min, 
 		    max: BaseSettings<ARSettings>.Instance.MarkerSizeScale.Max,
-		    current: BaseSettings<ARSettings>.Instance.MarkerSizeScale.Value, action: sliderAction, customSlider: out MarkerScaleSlider, enable : false
+		    currentValue: BaseSettings<ARSettings>.Instance.MarkerSizeScale.Value, onChangeEvent: sliderAction, customSlider: ref MarkerScaleSlider, enable : false
 			    	);
 	
 	}

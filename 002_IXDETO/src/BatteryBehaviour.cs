@@ -21,8 +21,8 @@ public class BatteryBehaviour : ElementBehaviour
         AmperageIndicator.gameObject.SetActive(config.ShowAmperage);
         VoltageIndicator.gameObject.SetActive(config.ShowVoltage);
         // Cleat A is fixed as the positive terminal and B as the negative one.
-        battery.A.Status = Element.Cleat.CleatStatus.Plus;
-        battery.B.Status = Element.Cleat.CleatStatus.Minus;
+        battery.A.Status = Element.Cleat.CleatStatus.POSITIVE;
+        battery.B.Status = Element.Cleat.CleatStatus.NEGATIVE;
     }
 
     public override Element GetCalculableElement()

@@ -24,7 +24,7 @@ public class CameraAvailableHandler : MonoBehaviour
             return;
         }
 
-        if (SettingsWindow.SettingsWindowTool.Visible)
+        if (IXDETO.ThreeGenUI.SettingsWindow.SettingsWindowTool.Visible)
         {
             return;
         }
@@ -59,7 +59,7 @@ public class CameraAvailableHandler : MonoBehaviour
                 // Both buttons close the message and clear the reference so a later failure can
                 // show it again.
                 infoMessageBehaviour.StopNow();
-                SettingsWindow.SettingsWindowTool.Visible = true;
+                IXDETO.ThreeGenUI.SettingsWindow.SettingsWindowTool.Visible = true;
                 infoMessageBehaviour = null;
                 return;
             },

@@ -51,7 +51,7 @@ public class CommonSettingsPanel : ParentSettingsPanel {
 				};
 		
 		
-		this.AddCheck(targetPanel, x: 0, y: 65, start: BaseSettings<InterfaceSettings>.Instance.ShowAssistant.Value, action: showAssistCheckAction, checkButton: out showAssistCheck, enable : false);		
+		this.AddCheck(targetPanel, x: 0, y: 65, initValue: BaseSettings<InterfaceSettings>.Instance.ShowAssistant.Value, onChangeEvent: showAssistCheckAction, targetCheck: ref showAssistCheck, enable : false);		
 	}
 
 	void LoadCalculateScoreCheck(UIPanel targetPanel = null)
@@ -72,7 +72,7 @@ public class CommonSettingsPanel : ParentSettingsPanel {
 			};
 		
 		
-		this.AddCheck(targetPanel, x: 0, y: 115, start: BaseSettings<InterfaceSettings>.Instance.CalculateScore.Value, action: calculateScoreCheckAction, checkButton: out calculateScoreCheck, enable : false);		
+		this.AddCheck(targetPanel, x: 0, y: 115, initValue: BaseSettings<InterfaceSettings>.Instance.CalculateScore.Value, onChangeEvent: calculateScoreCheckAction, targetCheck: ref calculateScoreCheck, enable : false);		
 
 	}
 	
@@ -89,8 +89,8 @@ public class CommonSettingsPanel : ParentSettingsPanel {
 			Change();
 						};
 		this.AddDropChoicer(targetPanel, x: 150, y: 225, values: values.ToArray(), 
-			    currentValue: currentValue, 
-			    action: themeChoicerAction, dropChoicer: out themeChoicer, enable : true
+			    initValue: currentValue, 
+			    onChangeEvent: themeChoicerAction, targetChoicer: ref themeChoicer, enable : true
 			    );
 	}
 
@@ -111,8 +111,8 @@ public class CommonSettingsPanel : ParentSettingsPanel {
 					Change();
 				};
 		this.AddDropChoicer(targetPanel, x: 150, y: 170, values: values, 
-			    currentValue: currentValue, 
-			    action: choicerAction, dropChoicer: out languageChoicer, enable : true
+			    initValue: currentValue, 
+			    onChangeEvent: choicerAction, targetChoicer: ref languageChoicer, enable : true
 			    );
 	}
 	
@@ -138,8 +138,8 @@ public class CommonSettingsPanel : ParentSettingsPanel {
 				};
 
 		
-		this.AddCheck(targetPanel, x: 0, y: 10, start: BaseSettings<InterfaceSettings>.Instance.ShowAnimationOnMarkerAppearance.Value, action: showAnimationOfMarkerAppearanceCheckAction, 
-				      checkButton: out showAnimationOfMarkerAppearanceCheck);		
+		this.AddCheck(targetPanel, x: 0, y: 10, initValue: BaseSettings<InterfaceSettings>.Instance.ShowAnimationOnMarkerAppearance.Value, onChangeEvent: showAnimationOfMarkerAppearanceCheckAction, 
+				      targetCheck: ref showAnimationOfMarkerAppearanceCheck);		
 	}
 
 	void LoadShowMarkerAppearanceEffectCheck(UIPanel targetPanel = null, bool enable = true)
@@ -158,8 +158,8 @@ public class CommonSettingsPanel : ParentSettingsPanel {
 				};
 		
 		
-		this.AddCheck(targetPanel, x: 0, y: -45, start: BaseSettings<InterfaceSettings>.Instance.ShowEffectOnMarkerAppearance.Value, action: showEffectOfMarkerAppearanceCheckAction, 
-				      checkButton: out showEffectOfMarkerAppearanceCheck, enable: enable);		
+		this.AddCheck(targetPanel, x: 0, y: -45, initValue: BaseSettings<InterfaceSettings>.Instance.ShowEffectOnMarkerAppearance.Value, onChangeEvent: showEffectOfMarkerAppearanceCheckAction, 
+				      targetCheck: ref showEffectOfMarkerAppearanceCheck, enable: enable);		
 	}
 
 
@@ -179,8 +179,8 @@ public class CommonSettingsPanel : ParentSettingsPanel {
 				};
 		
 		
-		this.AddCheck(targetPanel, x: 0, y: -100, start: BaseSettings<InterfaceSettings>.Instance.ShowDemoControls.Value, action: showDemoControlsCheckAction, 
-				      checkButton: out showDemoControlsCheck, enable: enable);		
+		this.AddCheck(targetPanel, x: 0, y: -100, initValue: BaseSettings<InterfaceSettings>.Instance.ShowDemoControls.Value, onChangeEvent: showDemoControlsCheckAction, 
+				      targetCheck: ref showDemoControlsCheck, enable: enable);		
 	}
 
 

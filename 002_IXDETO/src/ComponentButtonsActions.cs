@@ -73,7 +73,7 @@ public class ComponentButtonsActions : ParentActions
 
     public override void OnEnter()
     {
-        List<int> indexes = GetChoicedIndexes();
+        int[] indexes = GetChoicedIndexes();
 
         foreach (int index in indexes)
         {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using CircuitLibrary;
+using CircuitLIbrary;
 using DG.Tweening;
 //рисует стрелку в строго заданном направлении, проекция 
 [RequireComponent(typeof(Rigidbody))]

@@ -1,5 +1,5 @@
 using UnityEngine;
-using CircuitLibrary;
+using CircuitLIbrary;
 using DG.Tweening;
 
 [RequireComponent(typeof(Rigidbody))]

@@ -58,7 +58,7 @@ public class DemoButtonActions : ParentActions
     {
         // Indexes refer to the options array, so its order must not change without updating saved
         // actions.
-        List<int> indexes = GetChoicedIndexes();
+        int[] indexes = GetChoicedIndexes();
         foreach (int index in indexes)
         {
             string option = options[index];

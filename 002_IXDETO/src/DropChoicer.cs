@@ -101,7 +101,7 @@ public class DropChoicer : MonoBehaviour
         foreach (string value in values)
         {
             GameObject newObj = Instantiate(Resources.Load("GUIPrefabs/DropChoicerButton")) as GameObject;
-            newObj.AddObjectToParentWithNormalScale(buttonContainer);
+            OtherUtils.AddObjectToParentWithNormalScale(newObj, buttonContainer);
 
             DropChoicerButton dChoicerButton = newObj.GetComponent<DropChoicerButton>();
             dChoicerButton.Value = value;

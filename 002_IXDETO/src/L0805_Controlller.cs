@@ -47,8 +47,8 @@ public class L0805_Controlller : PlaygroundCircuitLabController
         var ammeter = FindObjectOfType<AmpermeterBehaviour>();
         // Assumes an ammeter exists; without one, FindObjectOfType returns null and this throws.
         GUIManager.Instance.TextInfoSecond.label.text = "I = " + ammeter.CustomAmperage() + " A ";
-        Debug.LogWarning("OnSuccessBuild " + Utils.ConnectionsToString(connections));
-        var segments = PlaygroundCircuitParserByReplacement.Parse(Utils.ConnectionsToString(connections));
+        Debug.LogWarning("OnSuccessBuild " + CircuitLIbrary.Utils.ConnectionsToString(connections));
+        var segments = PlaygroundCircuitParserByReplacement.Parse(CircuitLIbrary.Utils.ConnectionsToString(connections));
 
         // Only the expected stage is checked, and a pass moves the stage on, so the schemes must
         // be built in order.

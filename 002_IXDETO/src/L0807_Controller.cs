@@ -88,7 +88,7 @@ public class L0807_Controller : PlaygroundCircuitLabController
         UpdateAmperageTextInfo();
         // Structure is checked only once, while waiting for the first build; later rebuilds just
         // refresh readings.
-        if (currentLabState == LabState.WaitStart)
+        if (currentLabState == LabState.WaitMakeBuild)
         {
             var recievedBuildString = CircuitLIbrary.Utils.ConnectionsToString(connections);
             var allBulidString = CircuitLIbrary.Utils.ConnectionsToString(all);

@@ -102,7 +102,7 @@ public class L0808_Controller : PlaygroundCircuitLabController
     private void OnSuccessBuild(List<Connection> connections, List<Connection> all)
     {
         UpdateAmperageTextInfo();
-        if (currentLabState == LabState.WaitStart)
+        if (currentLabState == LabState.WaitMakeBuild)
         {
             var recievedBuildString = CircuitLIbrary.Utils.ConnectionsToString(connections);
             var segments = PlaygroundCircuitParserByReplacement.Parse(recievedBuildString);

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CircuitLib;
 using CircuitLIbrary;
-using Connections;
-using Playground.Connections;
 using UnityEngine;
 
 /// <summary>
@@ -35,7 +33,7 @@ public class L0809_Controller : PlaygroundCircuitLabController {
     /// lamp; with none, lamps[0] throws.
     /// </summary>
     void OnRecalculateParams(List<Connection> all) {
-        var lamps = all.Elements().FindAll(x => x is Lamp).Cast<Lamp>().ToList();
+        var lamps = CircuitLIbrary.Utils.Elements(all).FindAll(x => x is Lamp).Cast<Lamp>().ToList();
         SetCurrentVoltMeterValue(lamps[0].Voltage);
         UpdateAmperageTextInfo();
     }
@@ -53,14 +51,14 @@ public class L0809_Controller : PlaygroundCircuitLabController {
     /// waiting for the build, so later rebuilds never fire OnMakeBuild again.
     /// </summary>
     void OnSuccessBuild(List<Connection> connections, List<Connection> all) {
-        var lamps = all.Elements().FindAll(x => x is Lamp).Cast<Lamp>().ToList();
+        var lamps = CircuitLIbrary.Utils.Elements(all).FindAll(x => x is Lamp).Cast<Lamp>().ToList();
 
         SetCurrentVoltMeterValue(lamps[0].Voltage);
         UpdateAmperageTextInfo();
 
-        if (currentLabState == LabState.WaitBuild) {
-            string connectionsInputScheme = connections.ConnectionsToString();
-            string currentInputScheme = all.ConnectionsToString();
+        if (currentLabState == LabState.WaitMakeBuild) {
+            string connectionsInputScheme = CircuitLIbrary.Utils.ConnectionsToString(connections);
+            string currentInputScheme = CircuitLIbrary.Utils.ConnectionsToString(all);
             List<Segment> correctScheme = PlaygroundCircuitParserByReplacement.Parse(connectionsInputScheme);
             List<Segment> inputScheme = PlaygroundCircuitParserByReplacement.ParseSequence(currentInputScheme);
             // The voltmeter must appear in exactly two segments, one for each terminal; any other

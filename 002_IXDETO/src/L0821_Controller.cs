@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Playground.Connections;
-using Connections;
 using System.Linq;
 using System;
 using CircuitLib;
@@ -35,7 +33,7 @@ public class L0821_Controller : PlaygroundCircuitLabController {
 	/// Assumes at least one resistor in the circuit; resistors[0] is the one that is read.
 	/// </summary>
 	void OnRecalculateParams(List<Connection> all) {
-		var resistors = all.Elements().FindAll(x => x is Resistor).Cast<Resistor>().ToList();
+		var resistors = CircuitLIbrary.Utils.Elements(all).FindAll(x => x is Resistor).Cast<Resistor>().ToList();
 		SetCurrentVoltMeterValue(resistors[0].Voltage);
 		UpdateAmperageTextInfo();
 
@@ -78,13 +76,13 @@ public class L0821_Controller : PlaygroundCircuitLabController {
 	/// The build check matches L0809 except for the five-segment loop; see CheckBuildSegments.
 	/// </summary>
 	void OnSuccessBuild(List<Connection> connections, List<Connection> all) {
-		var resistors = all.Elements().FindAll(x => x is Resistor).Cast<Resistor>().ToList();
+		var resistors = CircuitLIbrary.Utils.Elements(all).FindAll(x => x is Resistor).Cast<Resistor>().ToList();
 		SetCurrentVoltMeterValue(resistors[0].Voltage);
 		UpdateAmperageTextInfo();
 
-		if (currentLabState == LabState.WaitBuild) {
-			string correctConnections = connections.ConnectionsToString();
-			string currentInputScheme = all.ConnectionsToString();
+		if (currentLabState == LabState.WaitMakeBuild) {
+			string correctConnections = CircuitLIbrary.Utils.ConnectionsToString(connections);
+			string currentInputScheme = CircuitLIbrary.Utils.ConnectionsToString(all);
 			List<Segment> correctScheme = PlaygroundCircuitParserByReplacement.Parse(correctConnections);
 			List<Segment> inputScheme = PlaygroundCircuitParserByReplacement.ParseSequence(currentInputScheme);
 			List<Segment> voltmeter = inputScheme.FindAll(x => x.Start.StartsWith(VOLTMETER) || x.End.StartsWith(VOLTMETER));

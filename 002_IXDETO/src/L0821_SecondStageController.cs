@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Playground.Connections;
-using Connections;
 using System.Linq;
 using System;
 using CircuitLib;
@@ -37,7 +35,7 @@ public class L0821_SecondStageController : PlaygroundCircuitLabController {
     /// example, 4.996 rounds to 5.00 and passes, while 4.994 rounds to 4.99 and fails.
     /// </summary>
     void OnRecalculateParams(List<Connection> all) {
-        var resistors = all.Elements().FindAll(x => x is Resistor).Cast<Resistor>().ToList();
+        var resistors = CircuitLIbrary.Utils.Elements(all).FindAll(x => x is Resistor).Cast<Resistor>().ToList();
         SetCurrentVoltMeterValue(resistors[0].Voltage);
         UpdateAmperageTextInfo();
 
@@ -85,13 +83,13 @@ public class L0821_SecondStageController : PlaygroundCircuitLabController {
     /// as L0821_Controller.
     /// </summary>
     void OnSuccessBuild(List<Connection> connections, List<Connection> all) {
-        var resistors = all.Elements().FindAll(x => x is Resistor).Cast<Resistor>().ToList();
+        var resistors = CircuitLIbrary.Utils.Elements(all).FindAll(x => x is Resistor).Cast<Resistor>().ToList();
         SetCurrentVoltMeterValue(resistors[0].Voltage);
         UpdateAmperageTextInfo();
 
-        if (currentLabState == LabState.WaitBuild) {
-            string correctConnections = connections.ConnectionsToString();
-            string currentInputScheme = all.ConnectionsToString();
+        if (currentLabState == LabState.WaitMakeBuild) {
+            string correctConnections = CircuitLIbrary.Utils.ConnectionsToString(connections);
+            string currentInputScheme = CircuitLIbrary.Utils.ConnectionsToString(all);
             List<Segment> correctScheme = PlaygroundCircuitParserByReplacement.Parse(correctConnections);
             List<Segment> inputScheme = PlaygroundCircuitParserByReplacement.ParseSequence(currentInputScheme);
             List<Segment> voltmeter = inputScheme.FindAll(x => x.Start.StartsWith(VOLTMETER) || x.End.StartsWith(VOLTMETER));

@@ -46,8 +46,8 @@ public class L0822_Controller : PlaygroundCircuitLabController
 
         // The "NoContain" string holds just the connections of the closed circuit; the "Contain"
         // string is built but not used here.
-        var allConnectionsNoContain = connections.ConnectionsToString();
-        var allConnectionsContain = all.ConnectionsToString();
+        var allConnectionsNoContain = CircuitLIbrary.Utils.ConnectionsToString(connections);
+        var allConnectionsContain = CircuitLIbrary.Utils.ConnectionsToString(all);
 
         var segments = PlaygroundCircuitParserByReplacement.Parse(allConnectionsNoContain);
 

@@ -43,8 +43,8 @@ public class L0822_Stage2_Controller : PlaygroundCircuitLabController
 
     private void OnSuccessBuild(List<Connection> connections, List<Connection> all)
     {
-        var allConnectionsNoContain = connections.ConnectionsToString();
-        var allConnectionsContain = all.ConnectionsToString();
+        var allConnectionsNoContain = CircuitLIbrary.Utils.ConnectionsToString(connections);
+        var allConnectionsContain = CircuitLIbrary.Utils.ConnectionsToString(all);
 
         var segments = PlaygroundCircuitParserByReplacement.Parse(allConnectionsNoContain);
 
@@ -126,7 +126,7 @@ public class L0822_Stage2_Controller : PlaygroundCircuitLabController
             if (CheckSegmentPairWithConditions(segmentOne, segmentTwo, VOLTMETER, LAMP, LAMP, VOLTMETER))
             {
                 // Uses the first lamp found; the board is expected to hold one.
-                var lamps = all.Elements().FindAll(x => x is Lamp).Cast<Lamp>().ToList();
+                var lamps = CircuitLIbrary.Utils.Elements(all).FindAll(x => x is Lamp).Cast<Lamp>().ToList();
                 SetCurrentVoltMeterValue(lamps[0].Voltage);
                 return true;
             }
@@ -137,7 +137,7 @@ public class L0822_Stage2_Controller : PlaygroundCircuitLabController
         {
             if (CheckSegmentPairWithConditions(segmentOne, segmentTwo, VOLTMETER, RESISTOR, RESISTOR, VOLTMETER))
             {
-                var resistors = all.Elements().FindAll(x => x is Resistor).Cast<Resistor>().ToList();
+                var resistors = CircuitLIbrary.Utils.Elements(all).FindAll(x => x is Resistor).Cast<Resistor>().ToList();
                 SetCurrentVoltMeterValue(resistors[0].Voltage);
                 return true;
             }
@@ -150,8 +150,8 @@ public class L0822_Stage2_Controller : PlaygroundCircuitLabController
             // both voltages, e.g. 1.5 V + 3 V shows 4.5 V.
             if (CheckSegmentPairWithConditions(segmentOne, segmentTwo, VOLTMETER, LAMP, RESISTOR, VOLTMETER))
             {
-                var lamps = all.Elements().FindAll(x => x is Lamp).Cast<Lamp>().ToList();
-                var resistors = all.Elements().FindAll(x => x is Resistor).Cast<Resistor>().ToList();
+                var lamps = CircuitLIbrary.Utils.Elements(all).FindAll(x => x is Lamp).Cast<Lamp>().ToList();
+                var resistors = CircuitLIbrary.Utils.Elements(all).FindAll(x => x is Resistor).Cast<Resistor>().ToList();
                 SetCurrentVoltMeterValue(lamps[0].Voltage + resistors[0].Voltage);
                 return true;
             }

@@ -50,8 +50,8 @@ public class L0823_Controller : PlaygroundCircuitLabController
     {
         UpdateAmperageTextInfo();
 
-        var allConnectionsNoContain = connections.ConnectionsToString();
-        var allConnectionsContain = all.ConnectionsToString();
+        var allConnectionsNoContain = CircuitLIbrary.Utils.ConnectionsToString(connections);
+        var allConnectionsContain = CircuitLIbrary.Utils.ConnectionsToString(all);
 
         var segments = PlaygroundCircuitParserByReplacement.Parse(allConnectionsNoContain);
 
@@ -214,7 +214,7 @@ public class L0823_Controller : PlaygroundCircuitLabController
         }
         else
         {
-            var parametersLamp = all.Elements().FindAll(x => x is Lamp).Cast<Lamp>().ToList();
+            var parametersLamp = CircuitLIbrary.Utils.Elements(all).FindAll(x => x is Lamp).Cast<Lamp>().ToList();
             SetCurrentVoltMeterValue((parametersLamp[0].Voltage));
         }
     }

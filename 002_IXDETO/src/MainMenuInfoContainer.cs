@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using IXDETO.MainMenu;
 using MetaInfo;
-using OldPscripts;
 using UnityEngine;
 using System;
 using Newtonsoft.Json;

@@ -19,7 +19,7 @@ public class MainMenuQueryFilter
         {
             WorkInfo = WorkInfo.Where(x => x.SectionID == cond.SectionID);
         }
-        if (cond.TypeOfWork != MetaInfo.SceneType.All)
+        if (cond.TypeOfWork != MetaInfo.SceneType.None)
         {
             WorkInfo = WorkInfo.Where(x => x.Type == cond.TypeOfWork);
         }

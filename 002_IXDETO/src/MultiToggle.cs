@@ -50,7 +50,7 @@ public class MultiToggle : MonoBehaviour {
     
 		foreach(string val in values) {
 			GameObject obj = Instantiate(Resources.Load("GUIPrefabs/MultiToggleLabel")) as GameObject;
-			obj.AddObjectToParentWithNormalScale(this.gameObject);
+			OtherUtils.AddObjectToParentWithNormalScale(obj, this.gameObject);
 
 			UILabel lbl = obj.GetComponent<UILabel>();
 			lbl.text = val;
@@ -95,7 +95,7 @@ public class MultiToggle : MonoBehaviour {
 		GameObject activeBackObject = Instantiate(Resources.Load("GUIPrefabs/MultiToggleActiveBack")) as GameObject;
 		activeBackSprite = activeBackObject.GetComponent<UISprite>();
 		activeBackSprite.width = (int)(maxWidth + activeBackOffset);
-		activeBackObject.AddObjectToParentWithNormalScale(this.gameObject);
+		OtherUtils.AddObjectToParentWithNormalScale(activeBackObject, this.gameObject);
 
 		// The first value is selected at start, which also fires valueChange once.
 		SetCurrentButton(buttonsList[0]);

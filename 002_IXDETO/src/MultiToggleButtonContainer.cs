@@ -29,7 +29,7 @@ public class MultiToggleButtonContainer : MonoBehaviour {
 			throw new Exception("Values is not set");
 		}
 
-		if(!labelPrefab.ComponentIsConsist<UILabel>()) {
+		if(!OtherUtils.ComponentIsConsist<UILabel>(labelPrefab)) {
 			throw new Exception("Label prefab is not correct");
 		}
 
@@ -37,17 +37,17 @@ public class MultiToggleButtonContainer : MonoBehaviour {
 
 		foreach(string txt in values) {
 			GameObject buff = GameObject.Instantiate(labelPrefab);
-			buff.AddObjectToParentWithNormalScale(this.gameObject);
+			OtherUtils.AddObjectToParentWithNormalScale(buff, this.gameObject);
 
 			UILabel buffLbl;
-			buff.ComponentIsConsist<UILabel>(out buffLbl);
+			OtherUtils.ComponentIsConsist<UILabel>(buff, out buffLbl);
 			buffLbl.text = txt;
 
 			uiLabelsStorage.Add(buffLbl);
 		}
 
 		// All labels take the widest one's width so the table lays them out in equal cells.
-		int[] widths = uiLabelsStorage.Select(x => x.width).ToArray();
+		int[] widths = uiLabelsStorage.Select(uiLabel => uiLabel.width).ToArray();
 
 		int maxWidth = Mathf.Max(widths);
 

@@ -488,13 +488,13 @@ public partial class OtherUtils
         return comArray;
     }
 
-    public static bool ComponentIsConsist<T>(GameObject go) where T : Component
+    public static bool ComponentIsConsist<T>(GameObject go) where T : UnityEngine.Component
     {
         T component = go.GetComponent<T>();
         return component != null;
     }
 
-    public static bool ComponentIsConsist<T>(GameObject go, out T component) where T : Component
+    public static bool ComponentIsConsist<T>(GameObject go, out T component) where T : UnityEngine.Component
     {
         component = go.GetComponent<T>();
         return component != null;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using HutongGames.PlayMaker;
+using TooltipAttribute = HutongGames.PlayMaker.TooltipAttribute;
 
 using System;
 using System.Collections.Generic;
@@ -90,7 +91,7 @@ public class ParentActions : FsmStateAction
         public SubOptionsInfo[] subInfos;
 
         public Boolean isMultiple;
-        public Dictionary<String, Object> multipleFields = new Dictionary<string, object>
+        public Dictionary<String, object> multipleFields = new Dictionary<string, object>
         {
             { "sdfsf", 1 },
             { "sdfsdf", "sdfsdf" },

@@ -291,15 +291,15 @@ public class PlaygroundConnectionManager : MonoBehaviour {
         bool normalized = TestCircuitGenerator.NormalizeCleat(animabelConnections, out error);
 
 		if (normalized) {
-            Debug.LogWarning(Utils.ConnectionsToString(animabelConnections));
+            Debug.LogWarning(CircuitLIbrary.Utils.ConnectionsToString(animabelConnections));
 
             Test.CalculateResult result = Test.Calculate(animabelConnections, out error);
 
-            if (result == Test.CalculateResult.ALL_VALUES_DEFINED) {
+            if (result == Test.CalculateResult.SUCCESS) {
                 Test.CalculateParams(animabelConnections);
 
 
-				Debug.LogWarning("SUPER RESULT " + Utils.ConnectionsToString(animabelConnections));
+				Debug.LogWarning("SUPER RESULT " + CircuitLIbrary.Utils.ConnectionsToString(animabelConnections));
 
 				Playground.Instance.IsRunnning = true;
 				OnSuccessBuild(animabelConnections, origin);
@@ -345,14 +345,14 @@ public class PlaygroundConnectionManager : MonoBehaviour {
 		if (animabelConnections.Count > 0) {
             Debug.Log("AnimateAnimableConnections");
 
-            var voltmetersFind = Utils.Elements(animabelConnections).FindAll(x => x is CircuitLib.Voltmeter);
+            var voltmetersFind = CircuitLIbrary.Utils.Elements(animabelConnections).FindAll(x => x is CircuitLib.Voltmeter);
             var vMetters = voltmetersFind.Cast<CircuitLib.Voltmeter>().ToList();
 
             List<Connection> voltmeterConns = new List<Connection>();
             if (vMetters.Count > 0)
             {
 
-                voltmeterConns = Utils.ConnectionsForElement(animabelConnections, vMetters[0]);
+                voltmeterConns = CircuitLIbrary.Utils.ConnectionsForElement(animabelConnections, vMetters[0]);
 
                 foreach (var item in voltmeterConns)
                 {
@@ -364,7 +364,7 @@ public class PlaygroundConnectionManager : MonoBehaviour {
 
 
 
-            string description = Utils.ConnectionsToString(animabelConnections);
+            string description = CircuitLIbrary.Utils.ConnectionsToString(animabelConnections);
             List<Segment> segments = PlaygroundCircuitParserByReplacement.Parse(description);
 
 			foreach (var rope in ropes) {

@@ -53,7 +53,7 @@ public class SoundSettingsPanel : ParentSettingsPanel
 		System.Action choiceAction = () => {
 
 		};
-		this.AddDropChoicer (targetPanel, 150, 225, itemNames, currentChoice, choiceAction,out audioRegimeChoicer);
+		this.AddDropChoicer (targetPanel, 150, 225, itemNames, currentChoice, choiceAction,ref audioRegimeChoicer);
 	}
 	/// <summary>
 	/// Unlike the choicer, no null check here, so a null panel is passed straight to AddSlider.
@@ -67,7 +67,7 @@ public class SoundSettingsPanel : ParentSettingsPanel
 			this.Change ("by LoadCommonLevelSlider in SoundSettingsPanel");
 		};
 		// The fourth argument is the vertical offset, matching the heights noted on the fields.
-		this.AddSlider(targetPanel,150,170,BaseSettings<AudioSettings>.Instance.CommomLevel.Min,BaseSettings<AudioSettings>.Instance.CommomLevel.Max,BaseSettings<AudioSettings>.Instance.CommomLevel.Value,changeEvent,out commonLevelSlider);
+		this.AddSlider(targetPanel,150,170,BaseSettings<AudioSettings>.Instance.CommomLevel.Min,BaseSettings<AudioSettings>.Instance.CommomLevel.Max,BaseSettings<AudioSettings>.Instance.CommomLevel.Value,changeEvent,ref commonLevelSlider);
 	}
 	private void LoadMusicLevelSlider (UIPanel targetPanel = null)
 	{
@@ -76,7 +76,7 @@ public class SoundSettingsPanel : ParentSettingsPanel
 			BaseSettings<AudioSettings>.Instance.MusicLevel.Value=musicLevelSlider.currentValue;
 			this.Change ("by LoadMusicLevelSlider in SoundSettingsPanel");
 		};
-		this.AddSlider(targetPanel,150,115,BaseSettings<AudioSettings>.Instance.MusicLevel.Min,BaseSettings<AudioSettings>.Instance.MusicLevel.Max,BaseSettings<AudioSettings>.Instance.MusicLevel.Value,changeEvent,out musicLevelSlider);
+		this.AddSlider(targetPanel,150,115,BaseSettings<AudioSettings>.Instance.MusicLevel.Min,BaseSettings<AudioSettings>.Instance.MusicLevel.Max,BaseSettings<AudioSettings>.Instance.MusicLevel.Value,changeEvent,ref musicLevelSlider);
 	}
 	private void LoadEffectLeverSlider (UIPanel targetPanel = null)
 	{
@@ -84,7 +84,7 @@ public class SoundSettingsPanel : ParentSettingsPanel
 			BaseSettings<AudioSettings>.Instance.EffectLevel.Value=effectLevelSlider.currentValue;
 			this.Change ("by LoadEffectLeverSlider in SoundSettingsPanel");
 		};
-		this.AddSlider(targetPanel,150,65,BaseSettings<AudioSettings>.Instance.EffectLevel.Min,BaseSettings<AudioSettings>.Instance.EffectLevel.Max,BaseSettings<AudioSettings>.Instance.EffectLevel.Value,changeEvent,out effectLevelSlider);
+		this.AddSlider(targetPanel,150,65,BaseSettings<AudioSettings>.Instance.EffectLevel.Min,BaseSettings<AudioSettings>.Instance.EffectLevel.Max,BaseSettings<AudioSettings>.Instance.EffectLevel.Value,changeEvent,ref effectLevelSlider);
 
 	}
 	private void LoadVoiceLevelSlider (UIPanel targetPanel = null)
@@ -93,7 +93,7 @@ public class SoundSettingsPanel : ParentSettingsPanel
 			BaseSettings<AudioSettings>.Instance.VoiceLevel.Value=voiceLevelSlider.currentValue;
 			this.Change ("by LoadVoiceLevelSlider in SoundSettingsPanel");
 		};
-		this.AddSlider(targetPanel,150,10,BaseSettings<AudioSettings>.Instance.VoiceLevel.Min,BaseSettings<AudioSettings>.Instance.VoiceLevel.Max, BaseSettings<AudioSettings>.Instance.VoiceLevel.Value,changeEvent,out voiceLevelSlider);
+		this.AddSlider(targetPanel,150,10,BaseSettings<AudioSettings>.Instance.VoiceLevel.Min,BaseSettings<AudioSettings>.Instance.VoiceLevel.Max, BaseSettings<AudioSettings>.Instance.VoiceLevel.Value,changeEvent,ref voiceLevelSlider);
 
 	}
 }

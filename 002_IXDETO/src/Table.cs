@@ -116,30 +116,30 @@ public class Table : MonoBehaviour {
 		GameObject _r = (GameObject)Instantiate (Resources.Load("GUIPrefabs/TableRow"));
 		TableRow rCon = _r.GetComponent<TableRow> ();
 		rCon.id = row.ID;
-		_r.name = row.ID.Number2String (false);
+		_r.name = OtherUtils.Number2String(row.ID, false);
 		foreach (ModelItemParent item in row.ITEMS) {
 			GameObject _item = null;
 			if (item.GetType() == typeof(Label)) {
 				_item = LabelInizialization (item);
-				_item.AddObjectToParentWithNormalScale (rCon.gameObject);
+				OtherUtils.AddObjectToParentWithNormalScale(_item, rCon.gameObject);
 			} else if (item.GetType() == typeof(Input<string>)) {
 				_item = InputInizialization<string> (item);
-				_item.AddObjectToParentWithNormalScale (rCon.gameObject);
+				OtherUtils.AddObjectToParentWithNormalScale(_item, rCon.gameObject);
 			} else if (item.GetType() == typeof(Input<int>)) {
 				_item = InputInizialization<int> (item);
-				_item.AddObjectToParentWithNormalScale (rCon.gameObject);
+				OtherUtils.AddObjectToParentWithNormalScale(_item, rCon.gameObject);
 			} else if (item.GetType() == typeof(Input<float>)) {
 				_item = InputInizialization<float> (item);
-				_item.AddObjectToParentWithNormalScale (rCon.gameObject);
-			} else if (item.GetType() == typeof(Void)) {
+				OtherUtils.AddObjectToParentWithNormalScale(_item, rCon.gameObject);
+			} else if (item.GetType() == typeof(NewModelData.Void)) {
 				_item = VoidInizialization (item);
-				_item.AddObjectToParentWithNormalScale (rCon.gameObject);
+				OtherUtils.AddObjectToParentWithNormalScale(_item, rCon.gameObject);
 			} else if(item.GetType() == typeof(List)){
 				_item = ListInizialization (item);
-                _item.AddObjectToParentWithNormalScale (rCon.gameObject);
+                OtherUtils.AddObjectToParentWithNormalScale(_item, rCon.gameObject);
 			} else {
 				_item = VoidInizialization (item);
-				_item.AddObjectToParentWithNormalScale (rCon.gameObject);
+				OtherUtils.AddObjectToParentWithNormalScale(_item, rCon.gameObject);
 			}
 			_item.name = item.I+"_"+item.J;
 			// Any cell value change is forwarded to the table's changeValuesEvent.
@@ -156,7 +156,7 @@ public class Table : MonoBehaviour {
 		// Rows start hidden, and only AddIndexesToOpen/Repaint activates them.
 		_r.SetActive (false);
 		
-		_r.AddObjectToParentWithNormalScale (rowContainer.gameObject);
+		OtherUtils.AddObjectToParentWithNormalScale(_r, rowContainer.gameObject);
 		return rCon;
 	}
 
@@ -248,7 +248,7 @@ public class Table : MonoBehaviour {
 			if(rows.ContainsKey(itemIndex)){
 				if(!INDEXES.Contains(itemIndex)){
 					INDEXES.Add(itemIndex); //ИНДЕКСЫ ЭТО ОТНОСИТЕЛЬНЫЕ ПОЗИЦИИ ДЛЯ ОТОБРАЖАЕМЫХ ЯЧЕЕК В ТАБЛИЦЕ
-					rows[itemIndex].gameObject.name = (INDEXES.Count-1).Number2String(false);
+					rows[itemIndex].gameObject.name = OtherUtils.Number2String(INDEXES.Count-1, false);
 					change = true;
 				}
 
@@ -283,8 +283,8 @@ public class Table : MonoBehaviour {
 	/// </summary>
 	public void SwapIndexes(int corrA, int corrB){
 		if (rows.Keys.Contains(corrA) && rows.Keys.Contains(corrB)) {
-			rows [corrA].gameObject.name = corrB.Number2String (false);
-            rows [corrB].gameObject.name = corrA.Number2String (false);
+			rows [corrA].gameObject.name = OtherUtils.Number2String(corrB, false);
+            rows [corrB].gameObject.name = OtherUtils.Number2String(corrA, false);
 			this.rowContainer.Reposition ();
 			IndexesListChange ();
 		}

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using HutongGames.PlayMaker;
+using TooltipAttribute = HutongGames.PlayMaker.TooltipAttribute;
 using System.Collections.Generic;
 
 [ActionCategory("NEW GUI")]

@@ -39,7 +39,7 @@ public class Test : MonoBehaviour
     public static CalculateResult Calculate(List<Connection> conns, out string message)
     {
         Connection battery;
-        var batteryExist = Utils.IsBatteryExist(conns, out battery);
+        var batteryExist = CircuitLIbrary.Utils.IsBatteryExist(conns, out battery);
         if (!batteryExist)
         {
             message = "Battery NOT EXIST";
@@ -54,7 +54,7 @@ public class Test : MonoBehaviour
 
         foreach (var conn in conns)
         {
-            Utils.NormalizeCleat(conn);
+            CircuitLIbrary.Utils.NormalizeCleat(conn);
         }
 
         // Open switches and voltmeters are cut before pruning, so pruning works on the reduced
@@ -63,7 +63,7 @@ public class Test : MonoBehaviour
         HandleConnectionsWithVoltMeter(conns);
 
         var redundantConns = SortRedundantConns(conns);
-        Debug.LogWarning("Redundnats = " + Utils.ConnectionsToString(redundantConns));
+        Debug.LogWarning("Redundnats = " + CircuitLIbrary.Utils.ConnectionsToString(redundantConns));
 
         var probablyStartParallel = new Stack<Connection>();
         var result = RecursiveCalculateResult.NOTHING_ESPECIALLY;
@@ -75,7 +75,7 @@ public class Test : MonoBehaviour
         {
             // Pass marks are reset every pass because the walk uses them to avoid going round
             // loops again.
-            Utils.SetAllPassStatus(conns, false);
+            CircuitLIbrary.Utils.SetAllPassStatus(conns, false);
             probablyStartParallel.Clear();
 
             // Two connections left means fully reduced, so no walk is needed.
@@ -108,7 +108,7 @@ public class Test : MonoBehaviour
             }
         } while (counter < conns.Count && counterAlgos < MAX_COUNTER_ALGOS && result != RecursiveCalculateResult.CURRENT_DONT_CONTAINED);
 
-        Debug.LogWarning("RESULT: " + Utils.ConnectionsToString(conns));
+        Debug.LogWarning("RESULT: " + CircuitLIbrary.Utils.ConnectionsToString(conns));
 
         // Checked first, so running out of passes wins over every other outcome.
         if (counterAlgos >= MAX_COUNTER_ALGOS)
@@ -152,13 +152,13 @@ public class Test : MonoBehaviour
         Debug.LogWarning("CalculateParams");
 
         Connection battery;
-        var batteryExist = Utils.IsBatteryExist(conns, out battery);
+        var batteryExist = CircuitLIbrary.Utils.IsBatteryExist(conns, out battery);
         if (!batteryExist)
         {
             return;
         }
 
-        var elements = Utils.Elements(conns);
+        var elements = CircuitLIbrary.Utils.Elements(conns);
         Debug.LogWarning(battery.Consumer.Element.Resistance);
 
         foreach (var element in elements)
@@ -212,14 +212,14 @@ public class Test : MonoBehaviour
 
         // A serial merge is tried before fork/join handling and depends on parent; the first call
         // passes a null parent.
-        var isTwoConnectionSerial = Utils.IsTwoConnectionSerial(conns, parent, current);
+        var isTwoConnectionSerial = CircuitLIbrary.Utils.IsTwoConnectionSerial(conns, parent, current);
         if (isTwoConnectionSerial)
         {
             CombineConnectionInSerialElement(conns, current);
             return RecursiveCalculateResult.COMBINED_TWO_CONNECTION_IN_SERIAL_ELEMENT;
         }
 
-        var nextConnections = Utils.OutputConnectionsForElement(conns, current.Consumer.Element);
+        var nextConnections = CircuitLIbrary.Utils.OutputConnectionsForElement(conns, current.Consumer.Element);
 
         // A fork may start a parallel group. A stack makes the innermost fork pair with the next
         // join.
@@ -228,7 +228,7 @@ public class Test : MonoBehaviour
             probablyStartParallel.Push(current);
         }
 
-        var currentInputConnections = Utils.InputConnectionsForElement(conns, current.Consumer.Element);
+        var currentInputConnections = CircuitLIbrary.Utils.InputConnectionsForElement(conns, current.Consumer.Element);
 
         // A join closes the most recent fork. The walk never continues past a join, whether or not
         // the merge succeeds.
@@ -271,8 +271,8 @@ public class Test : MonoBehaviour
     /// </summary>
     public static bool CombineElementsInParallelElement(List<Connection> conns, Element start, Element end, Stack<Connection> probablyStartParallel)
     {
-        var endInputConns = Utils.InputConnectionsForElement(conns, end);
-        var startOutputConns = Utils.OutputConnectionsForElement(conns, start);
+        var endInputConns = CircuitLIbrary.Utils.InputConnectionsForElement(conns, end);
+        var startOutputConns = CircuitLIbrary.Utils.OutputConnectionsForElement(conns, start);
         var inputParallelConnections = new List<Connection>();
         var outputParallelConnections = new List<Connection>();
         var parallelElements = new List<Element>();
@@ -295,7 +295,7 @@ public class Test : MonoBehaviour
         if (parallelElements.Count < 2)
         {
 
-            var intersect = Utils.OutputConnectionsForElement(conns, start).Intersect(Utils.InputConnectionsForElement(conns, end)).ToList();
+            var intersect = CircuitLIbrary.Utils.OutputConnectionsForElement(conns, start).Intersect(CircuitLIbrary.Utils.InputConnectionsForElement(conns, end)).ToList();
 
             if (intersect.Count == 1)
             {
@@ -304,14 +304,14 @@ public class Test : MonoBehaviour
             }
             else
             {
-                Debug.LogError("FAIL " + start.Name + " " + end.Name + " " + Utils.ConnectionsToString(intersect));
+                Debug.LogError("FAIL " + start.Name + " " + end.Name + " " + CircuitLIbrary.Utils.ConnectionsToString(intersect));
                 return false;
             }
         }
 
         var parallelElement = new ParallelElement() { Elements = parallelElements };
-        Debug.LogWarning("\t\tMay be parallel connection by " + start.Name + " and " + end.Name + " CREATE NEW PARALLEL " + parallelElement.Name + " INPUTS = " + Utils.ConnectionsToString(inputParallelConnections) + " OUTPUTS = " + Utils.ConnectionsToString(outputParallelConnections));
-        Debug.LogWarning("CURRENT RESULT = " + Utils.ConnectionsToString(conns));
+        Debug.LogWarning("\t\tMay be parallel connection by " + start.Name + " and " + end.Name + " CREATE NEW PARALLEL " + parallelElement.Name + " INPUTS = " + CircuitLIbrary.Utils.ConnectionsToString(inputParallelConnections) + " OUTPUTS = " + CircuitLIbrary.Utils.ConnectionsToString(outputParallelConnections));
+        Debug.LogWarning("CURRENT RESULT = " + CircuitLIbrary.Utils.ConnectionsToString(conns));
 
         var firstInputParallelConn = inputParallelConnections[0];
         inputParallelConnections.Remove(firstInputParallelConn);
@@ -341,7 +341,7 @@ public class Test : MonoBehaviour
         probablyStartParallel.Pop();
 
 
-        Debug.LogWarning("CURRENT RESULT = " + Utils.ConnectionsToString(conns));
+        Debug.LogWarning("CURRENT RESULT = " + CircuitLIbrary.Utils.ConnectionsToString(conns));
 
         return true;
     }
@@ -396,10 +396,10 @@ public class Test : MonoBehaviour
     /// </summary>
     private static RedundantConnectionType CheckTypeRedundantConnection(List<Connection> conns, Connection target)
     {
-        var inputConns = Utils.InputConnectionsForElement(conns, target.Source.Element);
-        var outputConns = Utils.OutputConnectionsForElement(conns, target.Consumer.Element);
+        var inputConns = CircuitLIbrary.Utils.InputConnectionsForElement(conns, target.Source.Element);
+        var outputConns = CircuitLIbrary.Utils.OutputConnectionsForElement(conns, target.Consumer.Element);
 
-        Debug.LogWarning("CheckTypeRedundantConnection " + target.Name + "\t" + Utils.ConnectionsToString(inputConns) + "\t" + Utils.ConnectionsToString(outputConns));
+        Debug.LogWarning("CheckTypeRedundantConnection " + target.Name + "\t" + CircuitLIbrary.Utils.ConnectionsToString(inputConns) + "\t" + CircuitLIbrary.Utils.ConnectionsToString(outputConns));
 
         if (inputConns.Count == 0 && outputConns.Count > 0)
         {
@@ -421,7 +421,7 @@ public class Test : MonoBehaviour
     {
         var result = new List<Connection>();
 
-        var outputTargetConns = Utils.OutputConnectionsForElement(conns, target.Consumer.Element);
+        var outputTargetConns = CircuitLIbrary.Utils.OutputConnectionsForElement(conns, target.Consumer.Element);
 
         if (outputTargetConns.Count > 0)
         {
@@ -440,7 +440,7 @@ public class Test : MonoBehaviour
     {
         var result = new List<Connection>();
 
-        var outputTargetConns = Utils.OutputConnectionsForElement(conns, target.Consumer.Element);
+        var outputTargetConns = CircuitLIbrary.Utils.OutputConnectionsForElement(conns, target.Consumer.Element);
 
         if (outputTargetConns.Count == 1 && outputTargetConns[0] == target)
         {
@@ -465,10 +465,10 @@ public class Test : MonoBehaviour
 
         var serialElement = new SerialElement() { Start = target.Source.Element, End = target.Consumer.Element };
 
-        var targetInputConns = Utils.InputConnectionsForElement(conns, target.Source.Element);
-        var targetOutputConns = Utils.OutputConnectionsForElement(conns, target.Consumer.Element);
+        var targetInputConns = CircuitLIbrary.Utils.InputConnectionsForElement(conns, target.Source.Element);
+        var targetOutputConns = CircuitLIbrary.Utils.OutputConnectionsForElement(conns, target.Consumer.Element);
 
-        Debug.LogWarning("Conns after REMOVING: " + Utils.ConnectionsToString(conns) + " INPUTS:" + Utils.ConnectionsToString(targetInputConns) + " OUTPUTS:" + Utils.ConnectionsToString(targetOutputConns));
+        Debug.LogWarning("Conns after REMOVING: " + CircuitLIbrary.Utils.ConnectionsToString(conns) + " INPUTS:" + CircuitLIbrary.Utils.ConnectionsToString(targetInputConns) + " OUTPUTS:" + CircuitLIbrary.Utils.ConnectionsToString(targetOutputConns));
 
         foreach (var connection in targetInputConns)
         {
@@ -509,12 +509,12 @@ public class Test : MonoBehaviour
     {
         Debug.LogWarning("HandleConnectionsWithSwitcher");
 
-        var switchers = Utils.Elements(conns).FindAll((x) => x is Switcher).Cast<Switcher>();
+        var switchers = CircuitLIbrary.Utils.Elements(conns).FindAll((x) => x is Switcher).Cast<Switcher>();
 
         foreach (var switcher in switchers)
         {
-            var inputs = Utils.InputConnectionsForElement(conns, switcher);
-            var outputs = Utils.OutputConnectionsForElement(conns, switcher);
+            var inputs = CircuitLIbrary.Utils.InputConnectionsForElement(conns, switcher);
+            var outputs = CircuitLIbrary.Utils.OutputConnectionsForElement(conns, switcher);
 
             if (switcher.IsSwitched)
             {
@@ -542,12 +542,12 @@ public class Test : MonoBehaviour
     /// </summary>
     public static void HandleConnectionsWithVoltMeter(List<Connection> conns)
     {
-        var voltmeters = Utils.Elements(conns).FindAll((x) => x is Voltmeter).Cast<Voltmeter>();
+        var voltmeters = CircuitLIbrary.Utils.Elements(conns).FindAll((x) => x is Voltmeter).Cast<Voltmeter>();
 
         foreach (var voltmeter in voltmeters)
         {
-            var inputs = Utils.InputConnectionsForElement(conns, voltmeter);
-            var outputs = Utils.OutputConnectionsForElement(conns, voltmeter);
+            var inputs = CircuitLIbrary.Utils.InputConnectionsForElement(conns, voltmeter);
+            var outputs = CircuitLIbrary.Utils.OutputConnectionsForElement(conns, voltmeter);
 
 
             foreach (var input in inputs)

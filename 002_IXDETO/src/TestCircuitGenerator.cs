@@ -14,7 +14,7 @@ public class TestCircuitGenerator : MonoBehaviour
     public static bool NewCalculate(List<Connection> allConnections)
     {
         Connection battery;
-        var isBatteryExist = Utils.IsBatteryExist(allConnections, out battery);
+        var isBatteryExist = CircuitLIbrary.Utils.IsBatteryExist(allConnections, out battery);
         if (!isBatteryExist)
         {
             return false;
@@ -24,13 +24,13 @@ public class TestCircuitGenerator : MonoBehaviour
 
         var startElement = battery.Consumer.Element;
 
-        var startConns = Utils.ConnectionsForElement(allConnections, startElement);
+        var startConns = CircuitLIbrary.Utils.ConnectionsForElement(allConnections, startElement);
 
         foreach (var conn in startConns)
         {
             var infoCurrentElement = conn.InfoByElement(startElement);
 
-            if (infoCurrentElement.Cleat.Status == Element.Cleat.CleatStatus.UNDEFINED)
+            if (infoCurrentElement.Cleat.Status == Element.Cleat.CleatStatus.NOT_DEFINE)
             {
                 infoCurrentElement.Cleat.Status = Element.Cleat.CleatStatus.POSITIVE;
 
@@ -55,9 +55,9 @@ public class TestCircuitGenerator : MonoBehaviour
     /// </summary>
     public static bool NormalizeCleat(List<Connection> conns, out string message)
     {
-        Debug.LogWarning("START NORMALIZE CLEAT : " + Utils.ConnectionsToString(conns));
+        Debug.LogWarning("START NORMALIZE CLEAT : " + CircuitLIbrary.Utils.ConnectionsToString(conns));
         Connection battery;
-        var batteryExist = Utils.IsBatteryExist(conns, out battery);
+        var batteryExist = CircuitLIbrary.Utils.IsBatteryExist(conns, out battery);
         if (!batteryExist)
         {
             message = "Источник питания не найден";
@@ -76,8 +76,8 @@ public class TestCircuitGenerator : MonoBehaviour
             element = (Battery)battery.B.Element;
         }
         
-        var inputsBatteryConns = Utils.InputConnectionsForElement(conns, element);
-        var outputsBatterConns = Utils.OutputConnectionsForElement(conns, element);
+        var inputsBatteryConns = CircuitLIbrary.Utils.InputConnectionsForElement(conns, element);
+        var outputsBatterConns = CircuitLIbrary.Utils.OutputConnectionsForElement(conns, element);
 
         if (inputsBatteryConns.Count == 0 || outputsBatterConns.Count == 0)
         {
@@ -85,16 +85,16 @@ public class TestCircuitGenerator : MonoBehaviour
             return false;
         }
 
-        Utils.SetAllPassStatus(conns, false);
+        CircuitLIbrary.Utils.SetAllPassStatus(conns, false);
         var passAsFalse = conns.FindAll((x) => !x.IsNormalized);
-        Debug.LogWarning("Failure before normalize = " + Utils.ConnectionsToString(passAsFalse));
+        Debug.LogWarning("Failure before normalize = " + CircuitLIbrary.Utils.ConnectionsToString(passAsFalse));
         var passNormalize = false;
 
         // Repeats full passes until one changes nothing, so polarity reaches connections however
         // the list orders them. Marks are reset so each pass retries every connection.
         do
         {
-            Utils.SetAllPassStatus(conns, false);
+            CircuitLIbrary.Utils.SetAllPassStatus(conns, false);
             passNormalize = false;
             foreach (var conn in conns)
             {
@@ -108,7 +108,7 @@ public class TestCircuitGenerator : MonoBehaviour
         passAsFalse = conns.FindAll((x) => !x.IsNormalized);
         // Unreached connections are removed from the caller's list.
         conns.RemoveAll((x) => !x.IsNormalized);
-        message = "Клеммы успешно нормализованы : fail " + Utils.ConnectionsToString(passAsFalse) + " success " + Utils.ConnectionsToString(conns);
+        message = "Клеммы успешно нормализованы : fail " + CircuitLIbrary.Utils.ConnectionsToString(passAsFalse) + " success " + CircuitLIbrary.Utils.ConnectionsToString(conns);
 
         Debug.LogWarning(message);
         return true;

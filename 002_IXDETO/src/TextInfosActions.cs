@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using HutongGames.PlayMaker;
+using TooltipAttribute = HutongGames.PlayMaker.TooltipAttribute;
 using IXDETO.ThreeGenUI;
 using IXDETO;
 
@@ -126,12 +127,12 @@ public class TextInfosActions : ParentActions {
 	/// lands on whichever panel was selected last.
 	/// </summary>
 	private void SetVisibleAll(bool visible) {
-		GUIManager.Instance.TextInfos.ReInit (CoordinatorPlacers.TEXT_INFO_ONE);
-		GUIManager.Instance.TextInfos.SetVisible (visible);
-		GUIManager.Instance.TextInfos.ReInit (CoordinatorPlacers.TEXT_INFO_TWO);
-		GUIManager.Instance.TextInfos.SetVisible (visible);
-		GUIManager.Instance.TextInfos.ReInit (CoordinatorPlacers.TEXT_INFO_THREE);
-		GUIManager.Instance.TextInfos.SetVisible (visible);
+		TextInfo.ReInit (TextInfo.NAME_FIRST);
+		TextInfo.SetVisible (visible);
+		TextInfo.ReInit (TextInfo.NAME_SECOND);
+		TextInfo.SetVisible (visible);
+		TextInfo.ReInit (TextInfo.NAME_THIRD);
+		TextInfo.SetVisible (visible);
 	}
 	
 	/// <summary>
@@ -146,12 +147,12 @@ public class TextInfosActions : ParentActions {
 			var subInfo = optionInfo.subInfos[index];
 			// Every branch calls ReInit first because another action may have switched TextInfos
 			// to a different panel since the last call.
-			if (subInfo.subOption == "Visible" && !isUpdate) { GUIManager.Instance.TextInfos.ReInit(CoordinatorPlacers.TEXT_INFO_ONE); GUIManager.Instance.TextInfos.SetVisible(firstVisible.Value); }
-			if (subInfo.subOption == "Text") { GUIManager.Instance.TextInfos.ReInit(CoordinatorPlacers.TEXT_INFO_ONE); GUIManager.Instance.TextInfos.SetText(firstText.Value); }
+			if (subInfo.subOption == "Visible" && !isUpdate) { TextInfo.ReInit(TextInfo.NAME_FIRST); TextInfo.SetVisible(firstVisible.Value); }
+			if (subInfo.subOption == "Text") { TextInfo.ReInit(TextInfo.NAME_FIRST); TextInfo.SetText(firstText.Value); }
 			// Visible and Hint apply only on enter; Text and Icon also refresh every frame when
 			// isUpdate is true.
-			if (subInfo.subOption == "Hint" && !isUpdate) { GUIManager.Instance.TextInfos.ReInit(CoordinatorPlacers.TEXT_INFO_ONE); GUIManager.Instance.TextInfos.SetHint(firstHint.Value); }
-			if (subInfo.subOption == "Icon") { GUIManager.Instance.TextInfos.ReInit(CoordinatorPlacers.TEXT_INFO_ONE); GUIManager.Instance.TextInfos.SetIcon(firstTexture.Value); }
+			if (subInfo.subOption == "Hint" && !isUpdate) { TextInfo.ReInit(TextInfo.NAME_FIRST); TextInfo.SetHint(firstHint.Value); }
+			if (subInfo.subOption == "Icon") { TextInfo.ReInit(TextInfo.NAME_FIRST); TextInfo.SetIcon(firstTexture.Value); }
 		}
 	}
 	
@@ -161,10 +162,10 @@ public class TextInfosActions : ParentActions {
 		foreach (var index in choicedSubOptions)
 		{
 			var subInfo = optionInfo.subInfos[index];
-			if (subInfo.subOption == "Visible" && !isUpdate) { GUIManager.Instance.TextInfos.ReInit(CoordinatorPlacers.TEXT_INFO_TWO); GUIManager.Instance.TextInfos.SetVisible(secondVisible.Value); }
-			if (subInfo.subOption == "Text") { GUIManager.Instance.TextInfos.ReInit(CoordinatorPlacers.TEXT_INFO_TWO); GUIManager.Instance.TextInfos.SetText(secondText.Value); }
-			if (subInfo.subOption == "Hint" && !isUpdate) { GUIManager.Instance.TextInfos.ReInit(CoordinatorPlacers.TEXT_INFO_TWO); GUIManager.Instance.TextInfos.SetHint(secondHint.Value); }
-			if (subInfo.subOption == "Icon") { GUIManager.Instance.TextInfos.ReInit(CoordinatorPlacers.TEXT_INFO_TWO); GUIManager.Instance.TextInfos.SetIcon(secondTexture.Value); }
+			if (subInfo.subOption == "Visible" && !isUpdate) { TextInfo.ReInit(TextInfo.NAME_SECOND); TextInfo.SetVisible(secondVisible.Value); }
+			if (subInfo.subOption == "Text") { TextInfo.ReInit(TextInfo.NAME_SECOND); TextInfo.SetText(secondText.Value); }
+			if (subInfo.subOption == "Hint" && !isUpdate) { TextInfo.ReInit(TextInfo.NAME_SECOND); TextInfo.SetHint(secondHint.Value); }
+			if (subInfo.subOption == "Icon") { TextInfo.ReInit(TextInfo.NAME_SECOND); TextInfo.SetIcon(secondTexture.Value); }
 		}
 	}
 	
@@ -174,10 +175,10 @@ public class TextInfosActions : ParentActions {
 		foreach (var index in choicedSubOptions)
 		{
 			var subInfo = optionInfo.subInfos[index];
-			if (subInfo.subOption == "Visible" && !isUpdate) { GUIManager.Instance.TextInfos.ReInit(CoordinatorPlacers.TEXT_INFO_THREE); GUIManager.Instance.TextInfos.SetVisible(thirdVisible.Value); }
-			if (subInfo.subOption == "Text") { GUIManager.Instance.TextInfos.ReInit(CoordinatorPlacers.TEXT_INFO_THREE); GUIManager.Instance.TextInfos.SetText(thirdText.Value); }
-			if (subInfo.subOption == "Hint" && !isUpdate) { GUIManager.Instance.TextInfos.ReInit(CoordinatorPlacers.TEXT_INFO_THREE); GUIManager.Instance.TextInfos.SetHint(thirdHint.Value); }
-			if (subInfo.subOption == "Icon") { GUIManager.Instance.TextInfos.ReInit(CoordinatorPlacers.TEXT_INFO_THREE); GUIManager.Instance.TextInfos.SetIcon(thirdTexture.Value); }
+			if (subInfo.subOption == "Visible" && !isUpdate) { TextInfo.ReInit(TextInfo.NAME_THIRD); TextInfo.SetVisible(thirdVisible.Value); }
+			if (subInfo.subOption == "Text") { TextInfo.ReInit(TextInfo.NAME_THIRD); TextInfo.SetText(thirdText.Value); }
+			if (subInfo.subOption == "Hint" && !isUpdate) { TextInfo.ReInit(TextInfo.NAME_THIRD); TextInfo.SetHint(thirdHint.Value); }
+			if (subInfo.subOption == "Icon") { TextInfo.ReInit(TextInfo.NAME_THIRD); TextInfo.SetIcon(thirdTexture.Value); }
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using HutongGames.PlayMaker;
+using TooltipAttribute = HutongGames.PlayMaker.TooltipAttribute;
 using IXDETO.ThreeGenUI;
 using IXDETO;
 

@@ -56,7 +56,7 @@ public class VideoSettingsPanel : ParentSettingsPanel
 			this.Change ("by LoadVideoResolutionChoicer in VideoSettingsPanel");
 		};
 		this.AddDropChoicer (targetPanel, 150, 170, itemNames, currentChoice, choiceAction,
-			out videoResolutionChoicer,true);
+			ref videoResolutionChoicer,true);
 	}
 	private void LoadVideoResolutionChoicer (UIPanel targetPanel = null)
 	{
@@ -79,14 +79,14 @@ public class VideoSettingsPanel : ParentSettingsPanel
 		};
 
 		this.AddDropChoicer (targetPanel, 150, 225, source.ToArray(), currentChoice, choiceAction,
-			out captureDeviceChoicer,true, asyncValueSource);
+			ref captureDeviceChoicer,true, asyncValueSource);
 	}
 	private void LoadTwoCamsChecker (UIPanel targetPanel = null)
 	{
 		System.Action changeEvent = () => {
 
 		};
-		// Named arguments leave the other AddCheck parameters at their defaults.
-		this.AddCheck (targetPanel, mHeight: 115, mChange: changeEvent, mButton: out twoCamsChecker);
+		// x and the initial value are 0 and false, the defaults the named-argument form left them at.
+		this.AddCheck (targetPanel, 0, 115, false, changeEvent, ref twoCamsChecker);
 	}
 }

@@ -27,14 +27,14 @@ namespace IXDETO {
         public static void ResetToNormal() {
             // Does nothing if already in normal mode or if normal mode is NotSupported on this
             // platform.
-            if (CamManager.ARActive && ScenesDescriptions.Current.NormalMode.StatusForCurrentPlatform != SupportStatus.NotSupported) {
+            if (CamManager.ARActive && ScenesDescriptions.Current.NormalMode.StatusForCurrentPlatform != MetaInfo.AvailableStatus.None) {
                 BaseSettings<ARSettings>.Instance.UseAR.Value = false;
             }
         }
 
         public static void ResetToAR() {
             // Does nothing if AR is already active or if AR is NotSupported on this platform.
-            if (!CamManager.ARActive && ScenesDescriptions.Current.AR.StatusForCurrentPlatform != SupportStatus.NotSupported) {
+            if (!CamManager.ARActive && ScenesDescriptions.Current.AR.StatusForCurrentPlatform != MetaInfo.AvailableStatus.None) {
                 BaseSettings<ARSettings>.Instance.UseAR.Value = true;
             }
         }

@@ -104,7 +104,7 @@ namespace IXDETO.ThreeGenUI.SettingsWindow
 
             // Init is reached through the ContentWindowRow base, so a handler type added in place
             // of the default must derive from it or GetComponent returns null here.
-            row.GetComponent<SettingsWindow.Rows.ContentWindowRow>().Init(option);
+            row.GetComponent<ContentWindowRow>().Init(option);
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace IXDETO.ThreeGenUI.SettingsWindow.Rows
 	/// </summary>
 	public class SliderRow : ContentWindowRow
 	{
-		private Slider slider;
+		private UnityEngine.UI.Slider slider;
 
 		protected virtual float MinValue => 0f;
 		protected virtual float MaxValue => 1f;
@@ -35,7 +35,7 @@ namespace IXDETO.ThreeGenUI.SettingsWindow.Rows
 		{
 			base.Awake();
 
-			slider = GetComponentInChildren<Slider>();
+			slider = GetComponentInChildren<UnityEngine.UI.Slider>();
 		}
 	}
 }
