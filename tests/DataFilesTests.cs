@@ -82,7 +82,10 @@ public class VersionDataTests
     public void VersionFileGivesTheVersionAndTheChangeLogIsDueOnce()
     {
         EngineHost.Reset();
-        PlayerPrefs.DeleteAll();
+        foreach (string part in new[] { "major", "minor", "commit" })
+        {
+            PlayerPrefs.DeleteKey("change_log_" + part + "_version_saved_key");
+        }
         var info = VersionTool.Info;
         Assert.True(info.IsValidVersionInfo);
         Assert.Equal(2, info.MajorVersion);

@@ -93,7 +93,7 @@ public class DemoController : FsmStateAction {
                 headerTopText.Value = demoStage.headerName;
                 headerBottomText.Value = demoStage.stageName;
 
-                measureButtonText = demoBehaviour.GetMeasureText();
+                measureButtonText.Value = demoBehaviour.GetMeasureText();
 
             break;
 

@@ -109,23 +109,24 @@ namespace UnityEngine
                     return t;
                 }
             }
+            // An engine object type wins over a same-named type in any assembly (xunit has a Transform too).
+            var all = new List<Type>();
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
-                Type[] types;
                 try
                 {
-                    types = a.GetTypes();
+                    all.AddRange(a.GetTypes());
                 }
                 catch (ReflectionTypeLoadException ex)
                 {
-                    types = ex.Types.Where(x => x != null).ToArray();
+                    all.AddRange(ex.Types.Where(x => x != null));
                 }
-                Type t = types.FirstOrDefault(x => x.Name == name && typeof(Object).IsAssignableFrom(x))
-                    ?? types.FirstOrDefault(x => x.Name == name);
-                if (t != null)
-                {
-                    return t;
-                }
+            }
+            Type found = all.FirstOrDefault(x => x.Name == name && typeof(Object).IsAssignableFrom(x))
+                ?? all.FirstOrDefault(x => x.Name == name);
+            if (found != null)
+            {
+                return found;
             }
             // A script type may live in an assembly that no code has touched yet (.NET loads them lazily): load the references and look again.
             if (!referencesLoaded)
@@ -447,11 +448,15 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject g in objects.ToArray())
+            // An OnDestroy may make a new object (a singleton asked for while unsubscribing): those go too.
+            for (int pass = 0; pass < 4 && objects.Count > 0; pass++)
             {
-                if (!g.destroyed && g.transformRef.parentRef == null)
+                foreach (GameObject g in objects.ToArray())
                 {
-                    DestroyNow(g);
+                    if (!g.destroyed && g.transformRef.parentRef == null)
+                    {
+                        DestroyNow(g);
+                    }
                 }
             }
             objects.Clear();

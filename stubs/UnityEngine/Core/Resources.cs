@@ -10,6 +10,7 @@ namespace UnityEngine
     public partial class Resources
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        static readonly Dictionary<string, Type> assetExtensions = new Dictionary<string, Type> { { ".ttf", typeof(Font) } };
         static readonly string[] textExtensions = { ".txt", ".xml", ".json", ".bytes", ".csv", ".html", ".htm", ".yaml" };
 
         internal static void ResetCache()
@@ -63,6 +64,17 @@ namespace UnityEngine
                     if (File.Exists(full + ext))
                     {
                         return new TextAsset(File.ReadAllBytes(full + ext)) { name = Path.GetFileName(path) };
+                    }
+                }
+            }
+            // Imported assets other than text: the file's extension tells the asset's type, as Unity's importer does.
+            if (type == typeof(Object))
+            {
+                foreach (KeyValuePair<string, Type> asset in assetExtensions)
+                {
+                    if (File.Exists(full + asset.Key))
+                    {
+                        type = asset.Value;
                     }
                 }
             }
