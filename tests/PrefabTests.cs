@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -127,5 +128,250 @@ public class WidgetPrefabTests
         EngineHost.Reset();
         IXDETO.ThreeGenUI.InfoMessageBehaviour message = IXDETO.ThreeGenUI.InfoMessageTool.ShowSimpleInfoMessage("Привет", 1f);
         Assert.Equal("Привет", message.transform.Find("Back/FirstLine/Message").GetComponent<UnityEngine.UI.Text>().text);
+    }
+}
+
+// Job 9: the uGUI settings window ("Settings/SettingsWindow" and its part prefabs), built from its XML layout.
+public class SettingsWindowPrefabTests
+{
+    [Fact]
+    public void SettingsWindowIsBuiltFromItsLayoutWithRowsAboutAndVersion()
+    {
+        EngineHost.Reset();
+        GuiPrefabTests.ForgetGui();
+        GUIManager.Instance.ToString();
+        string log = GuiPrefabTests.Logged(() =>
+        {
+            IXDETO.ThreeGenUI.SettingsWindow.SettingsWindowTool.Visible = true;
+            EngineHost.Step();
+        });
+
+        var window = UnityEngine.Object.FindObjectOfType<IXDETO.ThreeGenUI.SettingsWindow.SettingsWindowBehaviour>();
+        var tabs = window.transform.Find("Root/Header").GetComponentsInChildren<IXDETO.ThreeGenUI.SettingsWindow.HeaderToggle>();
+        Transform pages = window.transform.Find("Root/ContentHolder");
+        Assert.Equal(new[] { "Общие", "Графика", "Видео", "3D режим", "Дополненная реальность", "О программе" },
+            System.Linq.Enumerable.Select(tabs, t => t.GetComponentInChildren<UnityEngine.UI.Text>().text));
+        Assert.Equal(6, pages.childCount);
+        Assert.True(pages.GetChild(0).gameObject.activeSelf);
+        Assert.False(pages.GetChild(5).gameObject.activeSelf);
+        Assert.Equal(2, pages.GetChild(0).GetComponentsInChildren<IXDETO.ThreeGenUI.SettingsWindow.Rows.ContentWindowRow>().Length);
+        Assert.Equal("Язык", pages.GetChild(0).GetChild(0).Find("Text").GetComponent<UnityEngine.UI.Text>().text);
+
+        // A click on the About tab shows its page: the version row and the About layout with the version.
+        UnityEngine.EventSystems.ExecuteEvents.Execute(tabs[5].gameObject, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
+        EngineHost.Step();
+        Assert.False(pages.GetChild(0).gameObject.activeSelf);
+        Transform about = pages.GetChild(5);
+        Assert.True(about.gameObject.activeSelf);
+        Assert.Equal(IXDETO.ThreeGenUI.VersionTool.Info.Version, about.GetComponentInChildren<IXDETO.ThreeGenUI.SettingsWindow.Rows.Implementations.VersionInfoTextRow>().transform.Find("Text320(Clone)").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal(IXDETO.ThreeGenUI.VersionTool.Info.Version, about.GetComponentInChildren<IXDETO.AboutWindow>().VersionLabel.text);
+
+        // Cancel closes the window.
+        UnityEngine.EventSystems.ExecuteEvents.Execute(window.transform.Find("Root/Buttons/Cancel").gameObject, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
+        EngineHost.Step();
+        Assert.False(IXDETO.ThreeGenUI.SettingsWindow.SettingsWindowTool.Visible);
+        Assert.True(window == null);
+        log = log.Replace("Error: Not in range value:  Type: System.String", "");
+        Assert.False(log.Contains("Error:") || log.Contains("Exception:") || log.Contains("Prefab"), log);
+    }
+}
+
+// Job 9: the change log window ("ChangeLogWindow/ChangeLog") that ChangeLogChecker shows once per new version.
+public class ChangeLogPrefabTests
+{
+    [Fact]
+    public void ChangeLogWindowShowsTheTextAndClosingSavesTheVersion()
+    {
+        EngineHost.Reset();
+        foreach (string part in new[] { "major", "minor", "commit" })
+        {
+            PlayerPrefs.DeleteKey("change_log_" + part + "_version_saved_key");
+        }
+        new GameObject("Checker").AddComponent<IXDETO.ThreeGenUI.ChangeLog.ChangeLogChecker>();
+        EngineHost.Step();
+
+        var window = UnityEngine.Object.FindObjectOfType<IXDETO.ThreeGenUI.ChangeLog.ChangeLogWindowBehaviour>();
+        var placeholder = window.GetComponent<ChangeLogWindowPlaceholder>();
+        Assert.Equal("Что нового?", placeholder.Header.text);
+        Assert.Equal(Resources.Load<TextAsset>("ChangeLogWindow/ChangeLogText").text, placeholder.Content.text);
+        Assert.StartsWith("Версия 2.4", placeholder.Content.text);
+
+        UnityEngine.EventSystems.ExecuteEvents.Execute(window.transform.Find("Window/CloseButton").gameObject, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
+        EngineHost.Step();
+        Assert.True(window == null);
+        Assert.True(IXDETO.ThreeGenUI.ChangeLog.ChangeLogTools.IsChangeLogShowed);
+    }
+}
+
+// Job 11: the floating message ("FloatingMessage/FloatingMessage") that the FloatingMessageShow action shows; it fades and goes.
+public class FloatingMessagePrefabTests
+{
+    [Fact]
+    public void FloatingMessageIsShownThenFadesAndGoes()
+    {
+        EngineHost.Reset();
+        var fsm = new GameObject("FSM").AddComponent<PlayMakerFSM>().Fsm;
+        fsm.AddState("Show", new IXDETO.ThreeGenUI.Actions.FloatingMessageShow { Message = "Сохранено", LifeTime = 0.5f, FinishOnClose = true });
+        fsm.AddTransition("Show", "FINISHED", "Done");
+        fsm.AddState("Done");
+        EngineHost.Step();
+
+        var message = UnityEngine.Object.FindObjectOfType<IXDETO.ThreeGenUI.FloatingMessage.FloatingMessageBehaviour>();
+        Assert.Equal("Сохранено", message.transform.Find("Back/Text").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("Show", fsm.ActiveStateName);
+        EngineHost.Run(30);
+        Assert.Equal(1f, message.GetComponent<CanvasGroup>().alpha);
+        EngineHost.Run(90);
+        Assert.True(message == null);
+        Assert.Equal("Done", fsm.ActiveStateName);
+    }
+}
+
+// Job 13: TableLoader builds a table from a NewModelData XML out of "GUIPrefabs/Table", TableRow and the cell prefabs.
+public class TablePrefabTests
+{
+    const string Xml = @"<TableModel>
+  <TableInfo><Coordinates x=""0"" y=""0""/>
+    <Button i=""0"" j=""0"" backgroundColor=""RGBA(0.5, 0.5, 0.5, 0.3)""><DefaultValue id=""b"">Проверить</DefaultValue><Actions/></Button>
+  </TableInfo>
+  <Row id=""0"">
+    <Label i=""0"" j=""0"" backgroundColor=""RGBA(0.3, 0.3, 0.3, 0.8)""><DefaultValue id=""h0"">g, м/с²</DefaultValue></Label>
+    <Label i=""0"" j=""1"" backgroundColor=""RGBA(0.3, 0.3, 0.3, 0.8)""><DefaultValue id=""h1"">2g</DefaultValue></Label>
+    <Void i=""0"" j=""2"" backgroundColor=""Red""/>
+  </Row>
+  <Row id=""1"">
+    <Input i=""1"" j=""0"" inputType=""Float"" backgroundColor=""RGBA(1, 1, 1, 1)"" errorBackgroundColor=""RGBA(1, 0, 0, 1)"" autoCheck=""True"" autoCheckBackgroundChange=""True"">
+      <InitValue id=""i"">0</InitValue><StandartValue id=""s"">9.8</StandartValue><DeviationValue id=""d"">0.1</DeviationValue><DeltaChangeValue id=""c"">0.1</DeltaChangeValue>
+    </Input>
+    <Label i=""1"" j=""1"" backgroundColor=""RGBA(0.3, 0.3, 0.3, 0.8)""><DefaultValue id=""f""></DefaultValue></Label>
+    <List i=""1"" j=""2"" backgroundColor=""RGBA(1, 1, 1, 1)"" errorBackgroundColor=""RGBA(1, 0, 0, 1)"" autoCheck=""True"" autoCheckBackgroundChange=""True"">
+      <InitValue id=""li"">свинец</InitValue><StandartValue id=""ls"">медь</StandartValue><WrongValue id=""lw"">свинец</WrongValue>
+    </List>
+  </Row>
+</TableModel>";
+
+    [Fact]
+    public void TableLoaderBuildsRowsCellsAndButtonsFromTheXml()
+    {
+        EngineHost.Reset();
+        GuiPrefabTests.ForgetGui();
+        GUIManager gui = GUIManager.Instance;
+        EngineHost.Step();
+
+        GameObject tableObject = gui.TableLoader.LoadTable(new TextAsset(Xml));
+        Table table = tableObject.GetComponent<Table>();
+        Assert.False(table.IsVisible());
+        table.ShowAllTable();
+        table.SetVisible(true);
+        table.SetFormulaToCellByCoord("{1,0}*2", 1, 1);
+        EngineHost.Run(2);
+
+        Assert.Same(gui.TableLoader.TablesPanel.transform, tableObject.transform.parent);
+        Assert.Equal(2, table.rowContainer.GetComponentsInChildren<TableRow>().Length);
+        Assert.True(table.buttonFirst.activeSelf);
+        Assert.False(table.buttonSecond.activeSelf);
+        Assert.Equal("Проверить", table.GetButtonName(Table.Buttons.First));
+        Assert.Equal("g, м/с²", table.GetValueFromCellByCoord(0, 0));
+        Assert.Equal("0.0", table.GetValueFromCellByCoord(1, 0));
+
+        // The label's formula follows the input through the cell -> row -> rows -> centre -> table chain of the prefabs.
+        Assert.True(table.SetValueToCellByCoord("9.8", 1, 0));
+        Assert.Equal("19.6", table.GetValueFromCellByCoord(1, 1));
+        Assert.True(table.CheckCell(1, 0));
+        Assert.Equal("свинец", table.GetValueFromCellByCoord(1, 2));
+        Assert.Equal(1, table.GetWrongValues());
+        table.FillAllRightValues();
+        Assert.Equal("медь", table.GetValueFromCellByCoord(1, 2));
+        Assert.Equal(0, table.GetWrongValues());
+
+        gui.TableLoader.Default();
+        EngineHost.Step();
+        Assert.True(tableObject == null);
+    }
+}
+
+// Job 12: the NGUI settings panel builds its tabs' controls from GUIPrefabs/DropChoicer, DropChoicerButton, CheckButton and Slider.
+public class SettingsPanelPrefabTests
+{
+    [Fact]
+    public void SettingsPanelShowsItsTabsBuiltFromTheControlPrefabs()
+    {
+        EngineHost.Reset();
+        GuiPrefabTests.ForgetGui();
+        SettingsPanel panel = null;
+        string log = GuiPrefabTests.Logged(() =>
+        {
+            panel = GUIManager.Instance.SettingsPanel;
+            EngineHost.Step();
+            panel.Visible = true;
+            EngineHost.Run(2);
+        });
+
+        Assert.True(panel.Visible);
+        Assert.True(panel.commonSettingsContent.activeSelf);
+        Assert.False(panel.soundSettingsContent.activeSelf);
+        CommonSettingsPanel common = panel.commonSettingsContent.GetComponent<CommonSettingsPanel>();
+        DropChoicer themes = common.themeChoicer;
+        Assert.Equal("0_ThemesPanel", themes.transform.parent.name);
+        DropChoicerButton[] choices = themes.buttonContainer.GetComponentsInChildren<DropChoicerButton>(true);
+        Assert.Equal(System.Enum.GetValues(typeof(InterfaceSettings.ThemeType)).Length, choices.Length);
+        Assert.Equal(themes.GetCurrentValue(), themes.textLabel.text);
+        Assert.Equal("3_CalculateScoresPanel", common.calculateScoreCheck.transform.parent.name);
+        SoundSettingsPanel sound = panel.soundSettingsContent.GetComponent<SoundSettingsPanel>();
+        Assert.Equal("1_CommonLevelPanel", sound.commonLevelSlider.transform.parent.name);
+
+        // Opening the theme list and picking another theme marks the tab changed; the sound tab then shows.
+        EngineHost.Click(themes.gameObject);
+        Assert.True(themes.buttonContainer.activeSelf);
+        DropChoicerButton other = System.Array.Find(choices, b => b.Value != themes.GetCurrentValue());
+        EngineHost.Click(other.gameObject);
+        Assert.False(themes.buttonContainer.activeSelf);
+        Assert.Equal(other.Value, themes.textLabel.text);
+        Assert.True(panel.PanelsIsChanged());
+        panel.ClickOnSoundSetting();
+        Assert.True(panel.soundSettingsContent.activeSelf);
+        Assert.False(panel.commonSettingsContent.activeSelf);
+
+        log = log.Replace("Error: Not in range value:  Type: System.String", "");
+        Assert.False(log.Contains("Error:") || log.Contains("Exception:") || log.Contains("Prefab"), log);
+    }
+}
+
+// Job 6: the main menu lists the sections and works of scenes.dat with GUIPrefabs/MainMenuSectionButton and MainMenuListButton.
+public class MainMenuPrefabTests
+{
+    [Fact]
+    public void MainMenuShowsSectionsAndTheWorksOfTheChosenOne()
+    {
+        EngineHost.Reset();
+        GuiPrefabTests.ForgetGui();
+        EngineHost.RegisterScene("SplashScreenScene", () => { });
+        EngineHost.RegisterScene("MainScene", () => { });
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MainScene");
+        MainMenu menu = GUIManager.Instance.MainMenu;
+        menu.Visibility = true;
+        EngineHost.Run(3);
+
+        IXDETO.MainMenu.LegacySection[] sections = MainMenuInfoContainer.GetSectionInfo();
+        MainMenuSectionButton[] sectionButtons = menu.SectionList.GetComponentsInChildren<MainMenuSectionButton>();
+        Assert.Equal(sections.Select(s => s.Name), sectionButtons.Select(b => b.label.text));
+        Assert.Equal(sections[0].Name, menu.SectionNameLabel.text);
+        AssertListsWorksOf(menu, sections[0].Id);
+
+        EngineHost.Click(sectionButtons[1].gameObject);
+        EngineHost.Run(2);
+        Assert.Equal(sections[1].Name, menu.SectionNameLabel.text);
+        Assert.Equal(Color.black, sectionButtons[1].label.color);
+        Assert.Equal(Color.white, sectionButtons[0].label.color);
+        AssertListsWorksOf(menu, sections[1].Id);
+    }
+
+    static void AssertListsWorksOf(MainMenu menu, int sectionId)
+    {
+        var works = MainMenuInfoContainer.GetWorkInfo(new MainMenuQueryCondition { SectionID = sectionId });
+        MainMenuListButton[] listed = menu.WorkList.GetComponentsInChildren<MainMenuListButton>();
+        Assert.NotEmpty(works);
+        Assert.Equal(works.Length, listed.Length);
+        Assert.All(listed, b => Assert.Contains(works, w => b.Label.text.EndsWith(w.Name)));
     }
 }

@@ -59,6 +59,14 @@ namespace HutongGames.PlayMaker
             {
                 action.Fsm = this;
                 action.State = state;
+                // As the serializer does, a variable field left unset holds a fresh default variable.
+                foreach (var field in action.GetType().GetFields().Where(f => typeof(NamedVariable).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract))
+                {
+                    if (field.GetValue(action) == null)
+                    {
+                        field.SetValue(action, System.Activator.CreateInstance(field.FieldType));
+                    }
+                }
             }
             states.Add(state);
             if (StartState == null)

@@ -519,6 +519,7 @@ namespace UnityEngine
                     AfterUpdate(Time.deltaTime);
                 }
                 ForEachOn("LateUpdate");
+                Render();
                 ForEachOn("OnGUI");
                 ResumeCoroutines(Coroutine.Wait.EndOfFrame);
                 foreach (KeyValuePair<Object, float> d in timedDestroys.ToArray())
@@ -576,6 +577,20 @@ namespace UnityEngine
                 if (b.isOn && b.started && !b.destroyed)
                 {
                     Messages.Call(b, message, null, false);
+                }
+            }
+        }
+
+        // Each enabled camera renders: the scripts on its object get OnPreRender and OnPostRender.
+        static void Render()
+        {
+            foreach (MonoBehaviour b in behaviours.ToArray())
+            {
+                Camera cam = b.isOn && b.started && !b.destroyed ? b.go.GetComponent<Camera>() : null;
+                if (cam != null && cam.enabled)
+                {
+                    Messages.Call(b, "OnPreRender", null, false);
+                    Messages.Call(b, "OnPostRender", null, false);
                 }
             }
         }

@@ -10,7 +10,7 @@ namespace UnityEngine
     public partial class Resources
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
-        static readonly Dictionary<string, Type> assetExtensions = new Dictionary<string, Type> { { ".ttf", typeof(Font) } };
+        static readonly Dictionary<string, Type> assetExtensions = new Dictionary<string, Type> { { ".ttf", typeof(Font) }, { ".mat", typeof(Material) } };
         static readonly string[] textExtensions = { ".txt", ".xml", ".json", ".bytes", ".csv", ".html", ".htm", ".yaml" };
 
         internal static void ResetCache()

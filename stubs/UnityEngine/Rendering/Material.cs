@@ -34,6 +34,11 @@ namespace UnityEngine
 
         public Shader shader;
 
+        // A material asset loaded from Resources.
+        Material() : this((Shader)null)
+        {
+        }
+
         public Material(Shader shader)
         {
             this.shader = shader;
