@@ -139,9 +139,11 @@ public class SettingsWindowPrefabTests
     {
         EngineHost.Reset();
         GuiPrefabTests.ForgetGui();
-        GUIManager.Instance.ToString();
+        EngineHost.RegisterScene("Lab 08.05", () => { });
         string log = GuiPrefabTests.Logged(() =>
         {
+            Application.LoadLevel("Lab 08.05");
+            GUIManager.Instance.ToString();
             IXDETO.ThreeGenUI.SettingsWindow.SettingsWindowTool.Visible = true;
             EngineHost.Step();
         });
@@ -165,6 +167,10 @@ public class SettingsWindowPrefabTests
         Assert.True(about.gameObject.activeSelf);
         Assert.Equal(IXDETO.ThreeGenUI.VersionTool.Info.Version, about.GetComponentInChildren<IXDETO.ThreeGenUI.SettingsWindow.Rows.Implementations.VersionInfoTextRow>().transform.Find("Text320(Clone)").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal(IXDETO.ThreeGenUI.VersionTool.Info.Version, about.GetComponentInChildren<IXDETO.AboutWindow>().VersionLabel.text);
+
+        // The About page's change list label opens the change log.
+        UnityEngine.EventSystems.ExecuteEvents.Execute(about.GetComponentInChildren<IXDETO.AboutWindow>().transform.Find("ChangeListLabel").gameObject, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
+        Assert.Equal("Список изменений", UnityEngine.Object.FindObjectOfType<ChangeLogWindowPlaceholder>().Header.text);
 
         // Cancel closes the window.
         UnityEngine.EventSystems.ExecuteEvents.Execute(window.transform.Find("Root/Buttons/Cancel").gameObject, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
@@ -219,9 +225,9 @@ public class FloatingMessagePrefabTests
         var message = UnityEngine.Object.FindObjectOfType<IXDETO.ThreeGenUI.FloatingMessage.FloatingMessageBehaviour>();
         Assert.Equal("Сохранено", message.transform.Find("Back/Text").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal("Show", fsm.ActiveStateName);
-        EngineHost.Run(30);
+        EngineHost.Run(20);
         Assert.Equal(1f, message.GetComponent<CanvasGroup>().alpha);
-        EngineHost.Run(90);
+        EngineHost.Run(100);
         Assert.True(message == null);
         Assert.Equal("Done", fsm.ActiveStateName);
     }
@@ -311,26 +317,34 @@ public class SettingsPanelPrefabTests
         Assert.True(panel.commonSettingsContent.activeSelf);
         Assert.False(panel.soundSettingsContent.activeSelf);
         CommonSettingsPanel common = panel.commonSettingsContent.GetComponent<CommonSettingsPanel>();
-        DropChoicer themes = common.themeChoicer;
-        Assert.Equal("0_ThemesPanel", themes.transform.parent.name);
-        DropChoicerButton[] choices = themes.buttonContainer.GetComponentsInChildren<DropChoicerButton>(true);
-        Assert.Equal(System.Enum.GetValues(typeof(InterfaceSettings.ThemeType)).Length, choices.Length);
-        Assert.Equal(themes.GetCurrentValue(), themes.textLabel.text);
+        Assert.Equal("0_ThemesPanel", common.themeChoicer.transform.parent.name);
         Assert.Equal("3_CalculateScoresPanel", common.calculateScoreCheck.transform.parent.name);
-        SoundSettingsPanel sound = panel.soundSettingsContent.GetComponent<SoundSettingsPanel>();
-        Assert.Equal("1_CommonLevelPanel", sound.commonLevelSlider.transform.parent.name);
 
-        // Opening the theme list and picking another theme marks the tab changed; the sound tab then shows.
-        EngineHost.Click(themes.gameObject);
-        Assert.True(themes.buttonContainer.activeSelf);
-        DropChoicerButton other = System.Array.Find(choices, b => b.Value != themes.GetCurrentValue());
-        EngineHost.Click(other.gameObject);
-        Assert.False(themes.buttonContainer.activeSelf);
-        Assert.Equal(other.Value, themes.textLabel.text);
-        Assert.True(panel.PanelsIsChanged());
-        panel.ClickOnSoundSetting();
-        Assert.True(panel.soundSettingsContent.activeSelf);
+        // The 3D tab: a drop-down of the stereo modes and a slider placed at the stored interaxial value.
+        panel.ClickOn3DModeSetting();
+        EngineHost.Run(2);
+        Assert.True(panel.modeSettingsContent.activeSelf);
         Assert.False(panel.commonSettingsContent.activeSelf);
+        ModeSettingsPanel mode = panel.modeSettingsContent.GetComponent<ModeSettingsPanel>();
+        DropChoicer modes = mode.modeTypeChoicer;
+        DropChoicerButton[] choices = modes.buttonContainer.GetComponentsInChildren<DropChoicerButton>(true);
+        Assert.Equal(System.Enum.GetValues(typeof(Stereo3D.StereoMode)).Length, choices.Length);
+        Assert.Equal(Stereo3D.Instance.stereoMode.LocalizedName(), modes.textLabel.text);
+        var interaxial = BaseSettings<Stereo3DSettings>.Instance.Interaxial;
+        float position = (interaxial.Value - interaxial.Min) / (interaxial.Max - interaxial.Min);
+        Assert.Equal(position, mode.widthSlider.sliderButton.Position, 3);
+        Assert.Equal((int)(200 * position), mode.widthSlider.sliderButton.fillLine.width);
+        Assert.False(panel.PanelsIsChanged());
+
+        // Opening the list and picking another mode stores it and marks the tab changed.
+        EngineHost.Click(modes.gameObject);
+        Assert.True(modes.buttonContainer.activeSelf);
+        DropChoicerButton other = System.Array.Find(choices, b => b.Value == Stereo3D.StereoMode.Anaglyph.LocalizedName());
+        EngineHost.Click(other.gameObject);
+        Assert.False(modes.buttonContainer.activeSelf);
+        Assert.Equal(other.Value, modes.textLabel.text);
+        Assert.Equal(Stereo3D.StereoMode.Anaglyph, BaseSettings<Stereo3DSettings>.Instance.StereoMode.Value);
+        Assert.True(panel.PanelsIsChanged());
 
         log = log.Replace("Error: Not in range value:  Type: System.String", "");
         Assert.False(log.Contains("Error:") || log.Contains("Exception:") || log.Contains("Prefab"), log);
@@ -373,5 +387,32 @@ public class MainMenuPrefabTests
         Assert.NotEmpty(works);
         Assert.Equal(works.Length, listed.Length);
         Assert.All(listed, b => Assert.Contains(works, w => b.Label.text.EndsWith(w.Name)));
+    }
+}
+
+// Job 40: LIODrawNormal's "Arrow_1side" normal arrow, shown along the normal where a ray hits and hidden when it leaves.
+public class NormalArrowPrefabTests
+{
+    [Fact]
+    public void RayHitShowsTheNormalArrowAtTheHitPoint()
+    {
+        EngineHost.Reset();
+        var source = new GameObject("LightSource").AddComponent<LightSource>();
+        source.Direction = new Vector3(1f, 0f, 0f);
+        source.WaveLenghts = new[] { 570f };
+        var glass = new GameObject("Glass");
+        glass.AddComponent<BoxCollider>().size = new Vector3(1f, 2f, 2f);
+        glass.AddComponent<LightInteractObject>();
+        glass.AddComponent<LIODrawNormal>();
+        glass.transform.position = new Vector3(5f, 0f, 0f);
+
+        EngineHost.Run(3);
+        var arrow = UnityEngine.Object.FindObjectOfType<ArrowSetPosition>();
+        Assert.InRange(Vector3.Distance(new Vector3(4.5f, 0f, 0f), arrow.StartPos.position), 0f, 1e-4f);
+        Assert.InRange(Vector3.Distance(new Vector3(5.5f, 0f, 0f), arrow.EndPos.position), 0f, 1e-4f);
+
+        glass.transform.position = new Vector3(5f, 10f, 0f);
+        EngineHost.Run(2);
+        Assert.False(arrow.gameObject.activeSelf);
     }
 }

@@ -169,11 +169,14 @@ namespace UnityEngine
 
         public string text
         {
-            get
-            {
-                string s = Encoding.UTF8.GetString(data);
-                return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
-            }
+            get { return Decode(data); }
+        }
+
+        // UTF-8 without its byte-order mark, as the engine reads text.
+        internal static string Decode(byte[] data)
+        {
+            string s = Encoding.UTF8.GetString(data);
+            return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
         }
 
         public override string ToString()

@@ -123,11 +123,7 @@ namespace UnityEngine
 
         public string text
         {
-            get
-            {
-                string s = Encoding.UTF8.GetString(data);
-                return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
-            }
+            get { return TextAsset.Decode(data); }
         }
 
         public Texture2D texture

@@ -1,0 +1,326 @@
+using System.Collections.Generic;
+using System.Linq;
+using CircuitLib;
+using HutongGames.PlayMaker;
+using UnityEngine;
+using Xunit;
+
+namespace Jobs22_24
+{
+    // Jobs 22-24: the circuit playground as a lab scene holds it: a board lying flat under a camera looking down,
+    // with Playground, its configurator, palette, connection manager and zoom zone manager, elements loaded
+    // from their prefabs into the palette and dragged onto the board, wires made by clicking cleats.
+    static class CircuitScene
+    {
+        public static Playground Build(PlaygroundConfigurator.AmpermeterConfig[] ammeters = null,
+            PlaygroundConfigurator.BatteryConfig[] batteries = null, PlaygroundConfigurator.LampConfig[] lamps = null,
+            PlaygroundConfigurator.SwitcherConfig[] switchers = null, PlaygroundConfigurator.ResistorConfig[] resistors = null,
+            PlaygroundConfigurator.ReostatConfig[] reostats = null)
+        {
+            var cam = new GameObject("Main Camera") { tag = "MainCamera" };
+            cam.AddComponent<Camera>();
+            cam.transform.position = new Vector3(0, 20, 0);
+            cam.transform.rotation = Quaternion.Euler(90, 0, 0);
+
+            var lab = new GameObject("CircuitLab");
+            var board = new GameObject("Playground") { layer = LayerMask.NameToLayer("CircuitPlayground") };
+            board.transform.parent = lab.transform;
+            board.transform.localRotation = Quaternion.Euler(90, 0, 0);
+            board.transform.localScale = new Vector3(10, 10, 1);
+            board.AddComponent<BoxCollider>().size = new Vector3(1, 1, 0.01f);
+            board.AddComponent<MeshRenderer>();
+            board.AddComponent<PlayMakerFSM>();
+            var playground = board.AddComponent<Playground>();
+            var conf = board.AddComponent<PlaygroundConfigurator>();
+            conf.AmpermeterConf = ammeters ?? new PlaygroundConfigurator.AmpermeterConfig[0];
+            conf.BatteryConf = batteries ?? new PlaygroundConfigurator.BatteryConfig[0];
+            conf.LampConf = lamps ?? new PlaygroundConfigurator.LampConfig[0];
+            conf.ResistorConf = resistors ?? new PlaygroundConfigurator.ResistorConfig[0];
+            conf.SwitcherConf = switchers ?? new PlaygroundConfigurator.SwitcherConfig[0];
+            conf.VoltmeterConf = new PlaygroundConfigurator.VoltmeterConfig[0];
+            conf.ReostatConf = reostats ?? new PlaygroundConfigurator.ReostatConfig[0];
+            playground.Configurator = conf;
+            playground.PlaygroundConnectionManager = board.AddComponent<PlaygroundConnectionManager>();
+            playground.ZoomZoneManager = board.AddComponent<PlaygroundZoomZoneManager>();
+
+            var palette = new GameObject("Palette");
+            palette.transform.parent = board.transform;
+            palette.transform.localPosition = new Vector3(0.7f, 0, 0);
+            palette.transform.localRotation = Quaternion.identity;
+            palette.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+            playground.Palette = board.AddComponent<PlaygroundPalette>();
+            playground.Palette.Palette = palette.transform;
+            return playground;
+        }
+
+        // Drags the element with the mouse onto the point (x, y) of the board's own plane (the board spans -0.5..0.5).
+        public static void DragOnto(ElementBehaviour element, float x, float y)
+        {
+            var from = Camera.main.WorldToScreenPoint(element.transform.position);
+            var to = Camera.main.WorldToScreenPoint(Playground.Instance.transform.TransformPoint(new Vector3(x, y, 0)));
+            EngineHost.Drag(element.gameObject, from, to, 5);
+            EngineHost.Step();
+        }
+
+        public static T InPalette<T>() where T : ElementBehaviour
+        {
+            return Object.FindObjectsOfType<T>().First(e => !Playground.Instance.IsElementPlaced(e));
+        }
+
+        // Presses and releases the mouse over a 3D object, through the camera, as the engine's OnMouse* messages.
+        public static void MouseClick(Transform target)
+        {
+            EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(target.position));
+            EngineHost.MouseDown(0);
+            EngineHost.Step();
+            EngineHost.MouseUp(0);
+            EngineHost.Step();
+        }
+
+        public static void Wire(ElementCleatBehaviour a, ElementCleatBehaviour b)
+        {
+            EngineHost.Click(a.gameObject);
+            EngineHost.Click(b.gameObject);
+            EngineHost.Step();
+        }
+    }
+
+    // Job 22: board and elements: the palette loads one sample per configured type, elements take their
+    // configured values, and an element dragged onto the board snaps to a free grid point and is replaced.
+    public class BoardAndElementsTests
+    {
+        [Fact]
+        public void ThePaletteOffersConfiguredElementsThatSnapOntoTheBoard()
+        {
+            EngineHost.Reset();
+            GuiPrefabTests.ForgetGui();
+            var playground = CircuitScene.Build(
+                batteries: new[] { new PlaygroundConfigurator.BatteryConfig { Voltage = 4.5f, ShowVoltage = true } },
+                lamps: new[] { new PlaygroundConfigurator.LampConfig { Resistance = 9, RatedPower = 40, ShowResistance = true },
+                               new PlaygroundConfigurator.LampConfig { Resistance = 3, RatedPower = 20 } });
+            var fsm = playground.GetComponent<PlayMakerFSM>().Fsm;
+            fsm.AddState("Enable", new PlaygroundActions { CurrentOption = PlaygroundActions.Option.EnableComponents,
+                EnableSwitcher = true, EnableReostat = false, EnableResistor = true });
+            fsm.AddState("Activate", new PlaygroundActions { CurrentOption = PlaygroundActions.Option.ActivatePlayground, ActivatePlayground = true });
+            fsm.AddState("Ready");
+            fsm.AddTransition("Enable", "FINISHED", "Activate");
+            fsm.AddTransition("Activate", "FINISHED", "Ready");
+            EngineHost.Run(2);
+
+            Assert.Equal("Ready", fsm.ActiveStateName);
+            Assert.True(playground.IsActived && playground.IsSwitcherEnable && !playground.IsReostatEnable);
+            Assert.True(playground.Palette.IsInit);
+            var battery = CircuitScene.InPalette<BatteryBehaviour>();
+            var lamp = CircuitScene.InPalette<LampBehaviour>();
+            Assert.Equal("Battery1", battery.name);
+            Assert.Equal(4.5f, battery.GetCalculableElement().Voltage);
+            Assert.Equal("U = 4.5", battery.VoltageIndicator.text);
+            Assert.False(battery.AmperageIndicator.gameObject.activeSelf);
+            Assert.Equal(9, lamp.GetCalculableElement().Resistance);
+            Assert.Equal(Vector3.one, lamp.LightningPlanes[0].transform.localScale);
+            // two types share the palette's height of 5: battery slot centred at -1.25, lamp slot at 1.25
+            Assert.Equal(-1.25f, battery.transform.localPosition.y, 3);
+            Assert.Equal(1.25f, lamp.transform.localPosition.y, 3);
+
+            CircuitScene.DragOnto(lamp, -0.21f, 0.11f);
+
+            Assert.True(playground.IsElementPlaced(lamp));
+            Assert.Equal(1, playground.CountOfPlacedElements);
+            // cell centres are at (i + 0.5) / 25 - 0.5: the nearest to (-0.21, 0.11) is (7, 15)
+            Assert.Equal(new[] { 7, 15 }, playground.GetPlaygroundPointCoordinates(lamp.CurrentPoint));
+            var local = playground.transform.InverseTransformPoint(lamp.transform.position);
+            Assert.Equal(-0.2f, local.x, 3);
+            Assert.Equal(0.12f, local.y, 3);
+            // the palette got the second configured lamp in its place; the battery has no second sample
+            var next = CircuitScene.InPalette<LampBehaviour>();
+            Assert.Equal(3, next.GetCalculableElement().Resistance);
+            Assert.Equal(1.25f, next.transform.localPosition.y, 3);
+            Assert.Single(Object.FindObjectsOfType<BatteryBehaviour>());
+        }
+    }
+
+    // Job 23 (and issue 9): wiring two cleats by clicking them, the manager's solve through NormalizeCleat,
+    // Test.Calculate and Test.CalculateParams on a battery-lamp loop, the rope wires and the electrons on them.
+    public class WiringCheckingSolvingTests
+    {
+        [Fact]
+        public void ABatteryLampLoopSolvesLightsTheLampAndRunsElectrons()
+        {
+            EngineHost.Reset();
+            GuiPrefabTests.ForgetGui();
+            var playground = CircuitScene.Build(
+                batteries: new[] { new PlaygroundConfigurator.BatteryConfig { Voltage = 4 } },
+                lamps: new[] { new PlaygroundConfigurator.LampConfig { Resistance = 4, RatedPower = 8 } });
+            EngineHost.Run(2);
+            playground.IsActived = true;
+            var battery = CircuitScene.InPalette<BatteryBehaviour>();
+            var lamp = CircuitScene.InPalette<LampBehaviour>();
+            CircuitScene.DragOnto(battery, -0.3f, 0);
+            CircuitScene.DragOnto(lamp, 0.3f, 0);
+            var manager = playground.PlaygroundConnectionManager;
+            var successes = new List<List<Connection>>();
+            int failures = 0;
+            manager.OnSuccessBuild += (conns, all) => successes.Add(conns);
+            manager.OnFailureBuild += () => failures++;
+
+            CircuitScene.Wire(battery.CleatA, lamp.CleatA);
+            Assert.Equal(1, failures);
+            Assert.Empty(successes);
+            CircuitScene.Wire(lamp.CleatB, battery.CleatB);
+
+            Assert.Single(successes);
+            Assert.Equal(2, manager.AllConnections.Count);
+            Assert.True(playground.IsRunnning);
+            var model = (Lamp)lamp.GetCalculableElement();
+            Assert.Equal(4, model.Voltage, 3);
+            Assert.Equal(1, model.Amperage, 3);
+            Assert.Equal(0.5f, model.Capacity, 3);
+            Assert.Equal(Color.green.g, battery.CleatA.GetComponent<Renderer>().material.GetColor("_ColorGlow").g);
+            Assert.Equal(2, Object.FindObjectsOfType<UltimateRope>().Length);
+
+            // a second later the wires freeze and electrons run along them from the battery's + round to its -
+            EngineHost.Run(70);
+            Assert.Equal(0.5f, lamp.LightningPlanes[0].GetComponent<Renderer>().material.GetColor("_TintColor").a, 3);
+            var rope = Object.FindObjectsOfType<UltimateRope>().First(r => r.RopeStart == battery.CleatA.gameObject);
+            Assert.True(rope.RopeNodes[0].linkJoints.All(j => !j.gameObject.activeSelf));
+            Assert.True(rope.GetComponent<PlaygroundConnectionAnimator>().Play);
+            var electrons = GameObject.FindGameObjectsWithTag("electron");
+            Assert.NotEmpty(electrons);
+            var e = electrons[0].transform.position;
+            EngineHost.Run(5);
+            Assert.NotEqual(e, electrons[0].transform.position);
+
+            // clicking the same pair again takes that wire away: the loop opens and the electrons go
+            CircuitScene.Wire(battery.CleatB, lamp.CleatB);
+            EngineHost.Step();
+            Assert.Single(manager.AllConnections);
+            Assert.Equal(2, failures);
+            Assert.False(playground.IsRunnning);
+            Assert.Empty(GameObject.FindGameObjectsWithTag("electron"));
+            Assert.Single(Object.FindObjectsOfType<UltimateRope>());
+        }
+    }
+
+    // Job 23: the controls change a solved circuit in place: the resistor's buttons step through its values and the
+    // rheostat's handle slides its resistance; the ammeter's digits follow the current.
+    public class CircuitControlsTests
+    {
+        static string Digits(PlaygroundDigitIndicator indicator)
+        {
+            // a lit piece 6 and a dark piece 5 is a 0; segment sets of the digits 0, 1, 3, 8 tell them apart here
+            return string.Concat(new[] { indicator.First, indicator.Second, indicator.Third, indicator.Fourth }
+                .Select(d => d.pieces.Count(p => p.activeSelf) == 10 && d.pieces[6].activeSelf ? "0"
+                    : d.pieces.Count(p => p.activeSelf) == 4 ? "1" : d.pieces.Count(p => p.activeSelf) == 9 ? "3" : "8"));
+        }
+
+        [Fact]
+        public void ResistorButtonsAndTheRheostatHandleRecalculateTheShownCurrent()
+        {
+            EngineHost.Reset();
+            GuiPrefabTests.ForgetGui();
+            var playground = CircuitScene.Build(
+                ammeters: new[] { new PlaygroundConfigurator.AmpermeterConfig() },
+                batteries: new[] { new PlaygroundConfigurator.BatteryConfig { Voltage = 6 } },
+                resistors: new[] { new PlaygroundConfigurator.ResistorConfig { Resistance = 1, OtherResistance = new[] { 3f, 2f } } },
+                reostats: new[] { new PlaygroundConfigurator.ReostatConfig { MinResistance = 0, MaxResistance = 10, Resistance = 5 } });
+            EngineHost.Run(2);
+            playground.IsActived = true;
+            var battery = CircuitScene.InPalette<BatteryBehaviour>();
+            var resistor = CircuitScene.InPalette<ResistorBehaviour>();
+            var reostat = CircuitScene.InPalette<ReostatBehaviour>();
+            var ammeter = CircuitScene.InPalette<AmpermeterBehaviour>();
+            Assert.Equal(0.5f, reostat.handle.Value);
+            CircuitScene.DragOnto(battery, -0.3f, -0.3f);
+            CircuitScene.DragOnto(resistor, 0.3f, -0.3f);
+            CircuitScene.DragOnto(reostat, 0.3f, 0.3f);
+            CircuitScene.DragOnto(ammeter, -0.3f, 0.3f);
+            CircuitScene.Wire(battery.CleatA, resistor.CleatA);
+            CircuitScene.Wire(resistor.CleatB, reostat.CleatA);
+            CircuitScene.Wire(reostat.CleatB, ammeter.CleatA);
+            CircuitScene.Wire(ammeter.CleatB, battery.CleatB);
+            EngineHost.Run(70);
+            Assert.Equal(1, ammeter.GetCalculableElement().Amperage, 2);
+            Assert.Equal("0100", Digits(ammeter.DigitIndicator));
+
+            // the buttons do nothing until the lab enables resistors, then step 1 -> 2 ohm
+            CircuitScene.MouseClick(resistor.UpButton.transform);
+            Assert.Equal(1, resistor.GetCalculableElement().Resistance);
+            playground.IsResistorEnable = true;
+            CircuitScene.MouseClick(resistor.UpButton.transform);
+            Assert.Equal("R = 2", resistor.ResistanceIndicator.text);
+            Assert.Equal(6f / 7, ammeter.GetCalculableElement().Amperage, 2);
+
+            // the rheostat's handle slid to its end gives its minimum, 0 ohm: 6 V over 2 ohm
+            playground.IsReostatEnable = true;
+            var h = reostat.handle.transform;
+            var end = h.parent.TransformPoint(new Vector3(-1, h.localPosition.y, h.localPosition.z));
+            EngineHost.Drag(h.gameObject, Camera.main.WorldToScreenPoint(h.position), Camera.main.WorldToScreenPoint(end), 4);
+            EngineHost.Step();
+            Assert.Equal(0, reostat.handle.Value);
+            Assert.Equal("R = 0", reostat.CurrentResistanceIndicator.text);
+            Assert.Equal(3, ammeter.GetCalculableElement().Amperage, 2);
+            Assert.Equal("0300", Digits(ammeter.DigitIndicator));
+        }
+    }
+
+    // Job 24: a circuit lab controller (08.05) with its FSM action: the first scheme built in series and
+    // closed with the switch fires the controller's first build, and the FSM moves on.
+    public class CircuitLabsTests
+    {
+        [Fact]
+        public void L0805ReachesItsFirstBuildWhenTheSeriesLoopIsClosedByTheSwitch()
+        {
+            EngineHost.Reset();
+            GuiPrefabTests.ForgetGui();
+            Assert.NotNull(GUIManager.Instance);
+            var playground = CircuitScene.Build(
+                ammeters: new[] { new PlaygroundConfigurator.AmpermeterConfig() },
+                batteries: new[] { new PlaygroundConfigurator.BatteryConfig { Voltage = 4 } },
+                lamps: new[] { new PlaygroundConfigurator.LampConfig { Resistance = 8, RatedPower = 2 } },
+                switchers: new[] { new PlaygroundConfigurator.SwitcherConfig() });
+            EngineHost.Run(2);
+            var controller = new GameObject("L0805").AddComponent<L0805_Controlller>();
+            controller.AmmeterValue = 0.5f;
+            var fsm = controller.gameObject.AddComponent<PlayMakerFSM>().Fsm;
+            fsm.AddState("Enable", new PlaygroundActions { CurrentOption = PlaygroundActions.Option.EnableComponents,
+                EnableSwitcher = true, EnableReostat = true, EnableResistor = true });
+            fsm.AddState("Activate", new PlaygroundActions { CurrentOption = PlaygroundActions.Option.ActivatePlayground, ActivatePlayground = true });
+            fsm.AddState("WaitFirstBuild", new L0805_Actions { Controller = controller, CurrentOption = L0805_Actions.Option.WaitFirstBuild,
+                OnFirstBuildEvent = new FsmEvent("FIRST_BUILD") });
+            fsm.AddState("SecondScheme");
+            fsm.AddTransition("Enable", "FINISHED", "Activate");
+            fsm.AddTransition("Activate", "FINISHED", "WaitFirstBuild");
+            fsm.AddTransition("WaitFirstBuild", "FIRST_BUILD", "SecondScheme");
+            EngineHost.Step();
+            Assert.Equal("WaitFirstBuild", fsm.ActiveStateName);
+
+            var battery = CircuitScene.InPalette<BatteryBehaviour>();
+            var lamp = CircuitScene.InPalette<LampBehaviour>();
+            var ammeter = CircuitScene.InPalette<AmpermeterBehaviour>();
+            var switcher = CircuitScene.InPalette<SwitcherBehaviour>();
+            CircuitScene.DragOnto(battery, -0.3f, -0.3f);
+            CircuitScene.DragOnto(lamp, 0.3f, -0.3f);
+            CircuitScene.DragOnto(ammeter, 0.3f, 0.3f);
+            CircuitScene.DragOnto(switcher, -0.3f, 0.3f);
+            CircuitScene.Wire(battery.CleatA, lamp.CleatA);
+            CircuitScene.Wire(lamp.CleatB, ammeter.CleatA);
+            CircuitScene.Wire(ammeter.CleatB, switcher.CleatA);
+            CircuitScene.Wire(switcher.CleatB, battery.CleatB);
+            Assert.False(playground.IsRunnning);
+            Assert.Equal("WaitFirstBuild", fsm.ActiveStateName);
+            Assert.True(switcher.Handle.GetComponent<Collider>().enabled);
+
+            CircuitScene.MouseClick(switcher.Handle);
+
+            Assert.True(((Switcher)switcher.GetCalculableElement()).IsSwitched);
+            Assert.True(playground.IsRunnning);
+            Assert.Equal("SecondScheme", fsm.ActiveStateName);
+            Assert.Equal("I = 0.5 A ", GUIManager.Instance.TextInfoSecond.label.text);
+            // the ammeter shows the lab's own reading on its four digits: 00.50
+            EngineHost.Run(70);
+            Assert.Equal(0.5f, ammeter.DigitIndicator.CurrentValue);
+            Assert.True(ammeter.DigitIndicator.Third.pieces[5].activeSelf);
+            Assert.False(ammeter.DigitIndicator.Third.pieces[6].activeSelf);
+        }
+    }
+}
