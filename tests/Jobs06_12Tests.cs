@@ -66,7 +66,7 @@ namespace Jobs06_12
             EngineHost.Click(section.gameObject);
             EngineHost.Click(menu.ClassChoicer.gameObject);
             EngineHost.Click(menu.ClassChoicer.GetComponentsInChildren<MainMenuDropButton>(true).Single(b => b.buttonValue == "8 класс").gameObject);
-            menu.TypeChoicer.ClickOnSecond();
+            EngineHost.Click(menu.TypeChoicer.labLabel.gameObject);
             EngineHost.Run(3);
             Assert.Equal(section.section.Name, menu.SectionNameLabel.text);
             Assert.Equal("8 класс", menu.ClassChoicer.GetValue());
@@ -259,7 +259,7 @@ namespace Jobs06_12
                 EngineHost.Step();
                 Assert.False(BaseSettings<InterfaceSettings>.Instance.ShowDemoControls.Value);
                 Assert.True(panel.PanelsIsChanged());
-                panel.Apply();
+                EngineHost.Click(panel.transform.Find("ApplyButton").gameObject);
                 Assert.False(panel.PanelsIsChanged());
                 string file = Path.Combine(EngineHost.PersistentDataPath, "Settings", "InterfaceSettings.json");
                 var json = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(file));
@@ -269,14 +269,14 @@ namespace Jobs06_12
                 EngineHost.Click(common.showDemoControlsCheck.gameObject);
                 EngineHost.Step();
                 Assert.True(BaseSettings<InterfaceSettings>.Instance.ShowDemoControls.Value);
-                panel.Cancel();
+                EngineHost.Click(panel.transform.Find("CancelButton").gameObject);
                 Assert.False(panel.Visible);
                 Assert.False(BaseSettings<InterfaceSettings>.Instance.ShowDemoControls.Value);
                 panel.Visible = true;
                 Assert.False(common.showDemoControlsCheck.Value);
 
                 // Another tab shows its own page.
-                panel.ClickOnSoundSetting();
+                EngineHost.Click(panel.tabButtons.transform.Find("3_SoundButton").gameObject);
                 Assert.False(panel.commonSettingsContent.activeSelf);
                 Assert.True(panel.soundSettingsContent.activeSelf);
 
@@ -356,9 +356,9 @@ namespace Jobs06_12
             ModeOptionList modes = gui.ModeOptionList;
             Assert.False(cursor.GetComponent<UITexture>().enabled);
 
-            modes.ClickOnCurrentIcon();
+            EngineHost.Click(modes.CurrentIcon.gameObject);
             Assert.True(modes.ButtonList.gameObject.activeSelf);
-            modes.ClickOnAnagliphModeButton();
+            EngineHost.Click(modes.ButtonList.transform.Find("AnagliphModeButton").gameObject);
             Assert.False(modes.ButtonList.gameObject.activeSelf);
             Assert.Equal(Stereo3D.StereoMode.Anaglyph, Stereo3D.Instance.stereoMode);
             Assert.Equal("3d_list_anaglif_icon", modes.CurrentIcon.spriteName);
@@ -369,8 +369,8 @@ namespace Jobs06_12
             Assert.True(cursor.GetComponent<UITexture>().enabled);
             Assert.Equal(new Vector2(40, -10), cursor.GetComponent<UIAnchor>().pixelOffset);
 
-            modes.ClickOnCurrentIcon();
-            modes.ClickOnOffModeButton();
+            EngineHost.Click(modes.CurrentIcon.gameObject);
+            EngineHost.Click(modes.ButtonList.transform.Find("OffModeButton").gameObject);
             EngineHost.Step();
             Assert.False(modes.CurrentIcon.gameObject.activeSelf);
             Assert.False(cursor.GetComponent<UITexture>().enabled);

@@ -306,7 +306,7 @@ namespace Jobs13_21
             Assert.Equal("Check", fsm.ActiveStateName);
             Assert.False(right.Value);
             Assert.False(table.IsVisible());
-            gui.TableButtonObject.ClickOnButton();
+            EngineHost.Click(gui.TableButtonObject.gameObject);
             Assert.True(table.IsVisible());
             GameObject badge = gui.TableButtonObject.transform.Find("Notificator").gameObject;
             Assert.True(badge.activeSelf);

@@ -92,24 +92,24 @@ namespace Jobs43_46
             Assert.Equal("Котёл", bottom.Value);
             Assert.Equal("СТАРТ", gui.MeasureButton.GetText());
 
-            gui.MeasureButton.ClickHandle();
+            EngineHost.Click(gui.MeasureButton.gameObject);
             Assert.Equal("Middle", owner.ActiveStateName);
             Assert.Equal("Turbine", logic.ActiveStateName);
             Assert.Equal("Турбина", bottom.Value);
             Assert.Equal("ДАЛЕЕ", gui.MeasureButton.GetText());
 
-            gui.MeasureButton.ClickHandle();
+            EngineHost.Click(gui.MeasureButton.gameObject);
             Assert.Equal("Last", owner.ActiveStateName);
             Assert.Equal("Generator", logic.ActiveStateName);
             Assert.Equal(string.Empty, bottom.Value);
             Assert.Equal("ВЫХОД", gui.MeasureButton.GetText());
 
-            gui.DemoButtons.ClickOnPreviousButton();
+            EngineHost.Click(gui.DemoButtons.PreviousButton);
             Assert.Equal("Middle", owner.ActiveStateName);
             Assert.Equal("Turbine", logic.ActiveStateName);
 
-            gui.MeasureButton.ClickHandle();
-            gui.MeasureButton.ClickHandle();
+            EngineHost.Click(gui.MeasureButton.gameObject);
+            EngineHost.Click(gui.MeasureButton.gameObject);
             Assert.Equal("Exit", owner.ActiveStateName);
         }
     }

@@ -321,7 +321,7 @@ public class SettingsPanelPrefabTests
         Assert.Equal("3_CalculateScoresPanel", common.calculateScoreCheck.transform.parent.name);
 
         // The 3D tab: a drop-down of the stereo modes and a slider placed at the stored interaxial value.
-        panel.ClickOn3DModeSetting();
+        EngineHost.Click(panel.tabButtons.transform.Find("5_3DModeButton").gameObject);
         EngineHost.Run(2);
         Assert.True(panel.modeSettingsContent.activeSelf);
         Assert.False(panel.commonSettingsContent.activeSelf);
@@ -414,5 +414,39 @@ public class NormalArrowPrefabTests
         glass.transform.position = new Vector3(5f, 10f, 0f);
         EngineHost.Run(2);
         Assert.False(arrow.gameObject.activeSelf);
+    }
+}
+
+// Job 11: the GUI prefab joins its NGUI buttons to their handlers (UIButtonMessage), so a click reaches each handler once.
+public class GuiButtonWiringTests
+{
+    [Fact]
+    public void ClickedButtonsReachTheirHandlers()
+    {
+        EngineHost.Reset();
+        GuiPrefabTests.ForgetGui();
+        GUIManager gui = GUIManager.Instance;
+        EngineHost.Run(3);
+
+        int graphClicks = 0;
+        gui.GraphButtonObject.ClickOn += () => graphClicks++;
+        EngineHost.Click(gui.GraphButtonObject.gameObject);
+        Assert.Equal(1, graphClicks);
+
+        int previousClicks = 0;
+        gui.DemoButtons.PreviousButtonAction = () => previousClicks++;
+        gui.DemoButtons.gameObject.SetActive(true);
+        EngineHost.Step();
+        EngineHost.Click(gui.DemoButtons.PreviousButton);
+        Assert.Equal(1, previousClicks);
+
+        KeyActivator activator = gui.KeyActivator;
+        foreach (UIInput input in activator.KeyInputs)
+        {
+            input.value = "1";
+        }
+        EngineHost.Click(activator.OkButton.gameObject);
+        Assert.Equal("Неверный ключ!", activator.MessageLabel.text);
+        Assert.Equal(KeyActivator.ErrorIcon, activator.MessageIcon.spriteName);
     }
 }

@@ -50,7 +50,7 @@ public class StartTests : IDisposable
         }
         activator.NameInput.value = "Ученик";
         activator.EmailInput.value = "pupil@school.test";
-        activator.ClickOnOkButton();
+        EngineHost.Click(activator.OkButton.gameObject);
         EngineHost.Run(3);
 
         Assert.Equal("AB12-AB12-AB12-AB12-AB12", KeyActivatorUtils.Key);
