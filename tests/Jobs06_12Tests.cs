@@ -513,4 +513,107 @@ namespace Jobs06_12
             Assert.Equal(new[] { 0, 0, 0, 0 }, digits.Select(read));
         }
     }
+
+    // Job 11: a lab's FSM waits on the start button, then on the update button (MeasureActions' WaitClick): each shows
+    // its button with a working collider while the state waits, the prefab's click reaches it, and leaving the state
+    // hides it again with its collider off.
+    public class StartAndUpdateButtonsTests
+    {
+        [Fact]
+        public void StartThenUpdateButtonMoveTheLabOn()
+        {
+            GUIManager gui = Ui.StartIn("Lab 07.03");
+            var fsm = new GameObject("LabFSM").AddComponent<PlayMakerFSM>().Fsm;
+            fsm.AddState("WaitStart", new MeasureActions { SEQUENCE = "2", SUB_OPTIONS_MASKS = new FsmInt[] { 0, 0, 1 << 5 },
+                startButtonEvent = new FsmEvent("START") });
+            fsm.AddState("Running", new MeasureActions { SEQUENCE = "1", SUB_OPTIONS_MASKS = new FsmInt[] { 0, 1 << 4, 0 },
+                updateButtonEvent = new FsmEvent("AGAIN") });
+            fsm.AddTransition("WaitStart", "START", "Running");
+            fsm.AddTransition("Running", "AGAIN", "WaitStart");
+            EngineHost.Step();
+
+            Assert.True(gui.StartButton.IsVisible());
+            Assert.True(gui.StartButton.GetComponent<Collider>().enabled);
+            Assert.False(gui.UpButton.IsVisible());
+            EngineHost.Click(gui.StartButton.gameObject);
+            Assert.Equal("Running", fsm.ActiveStateName);
+            Assert.False(gui.StartButton.IsVisible());
+            Assert.False(gui.StartButton.GetComponent<Collider>().enabled);
+            Assert.True(gui.UpButton.IsVisible());
+            Assert.True(gui.UpButton.GetComponent<Collider>().enabled);
+
+            EngineHost.Click(gui.UpButton.gameObject);
+            Assert.Equal("WaitStart", fsm.ActiveStateName);
+            Assert.False(gui.UpButton.IsVisible());
+            Assert.False(gui.UpButton.GetComponent<Collider>().enabled);
+            Assert.True(gui.StartButton.IsVisible());
+        }
+    }
+
+    // Job 11: the legacy menu button opens its list and holds the focus; a component button taking the focus closes
+    // the list; the list's Back button leaves the lab for MainScene.
+    public class LegacyMenuTests
+    {
+        [Fact]
+        public void MenuListClosesOnLostFocusAndBackLeavesTheLab()
+        {
+            GUIManager gui = Ui.StartIn("Lab 07.03");
+            Menu menu = gui.GetComponentsInChildren<Menu>(true).Single();
+            int graphClicks = 0;
+            gui.GraphButtonObject.ClickOn += () => graphClicks++;
+            EngineHost.Click(menu.gameObject);
+            Assert.True(menu.IsPressed);
+            Assert.True(menu.buttonsList.activeSelf);
+            Assert.True(gui.FocusController.IsCurrentFocus(menu));
+
+            EngineHost.Click(gui.GraphButtonObject.gameObject);
+            Assert.Equal(1, graphClicks);
+            Assert.True(gui.FocusController.IsCurrentFocus(gui.GraphButtonObject));
+            Assert.False(menu.buttonsList.activeSelf);
+
+            EngineHost.Click(menu.gameObject);
+            EngineHost.Click(menu.gameObject);
+            Assert.True(menu.buttonsList.activeSelf);
+            EngineHost.Click(menu.buttonsList.transform.Find("BackButton").gameObject);
+            EngineHost.Run(4);
+            Assert.Equal("MainScene", Application.loadedLevelName);
+            Assert.False(menu.buttonsList.activeSelf);
+            Assert.False(menu.IsPressed);
+        }
+    }
+
+    // Job 11: the pointer resting on a tooltipable text info shows its hint in the tooltip after the hint's delay; the
+    // pointer leaving hides it.
+    public class TooltipTests
+    {
+        [Fact]
+        public void HintShowsAfterTheDelayAndHidesWhenThePointerLeaves()
+        {
+            GUIManager gui = Ui.StartIn("Lab 07.03");
+            TextInfo info = gui.TextInfoOne;
+            info.Visible = true;
+            info.isTooltipable = true;
+            TextInfo.SetHint("Сила тока в цепи");
+            // a still camera of its own (the program's camera rig may orbit with the mouse)
+            foreach (Camera other in UnityEngine.Object.FindObjectsOfType<Camera>().Where(c => c.CompareTag("MainCamera")))
+            {
+                other.gameObject.SetActive(false);
+            }
+            var cam = new GameObject("Main Camera") { tag = "MainCamera" };
+            cam.AddComponent<Camera>();
+            cam.transform.position = new Vector3(100, 0, -10);
+            info.transform.position = new Vector3(100, 0, 0);
+            EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(info.transform.position));
+            EngineHost.Run(60);
+            Assert.False(gui.Tooltip.IsVisible());
+            EngineHost.Run(75);
+            Assert.True(gui.Tooltip.IsVisible());
+            Assert.Equal("Сила тока в цепи", gui.Tooltip.GetComponent<UILabel>().text.Trim());
+            Assert.Same(info.transform.parent, gui.Tooltip.transform.parent);
+
+            EngineHost.SetMousePosition(new Vector3(0, 0, 0));
+            EngineHost.Run(2);
+            Assert.False(gui.Tooltip.IsVisible());
+        }
+    }
 }

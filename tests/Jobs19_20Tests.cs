@@ -261,4 +261,45 @@ namespace Jobs19_20
             }
         }
     }
+
+    // Job 20: a two-finger pinch on the AR view scales the depth: spreading the fingers by a quarter of the screen's
+    // diagonal zooms out by 0.25 (depth scale 1 / 1.25); lifting the fingers ends the pinch, and the next one starts afresh.
+    public class GestureTests
+    {
+        static void Fingers(float distance)
+        {
+            EngineHost.SetTouches(new Touch { fingerId = 0, position = new Vector2(50, 300), phase = TouchPhase.Moved },
+                new Touch { fingerId = 1, position = new Vector2(50 + distance, 300), phase = TouchPhase.Moved });
+            EngineHost.Step();
+        }
+
+        [Fact]
+        public void PinchSetsTheDepthScale()
+        {
+            EngineHost.Reset();
+            float diagonal = Mathf.Sqrt(Screen.width * Screen.width + Screen.height * Screen.height);
+            CamManager.DepthScale = 1f;
+            try
+            {
+                new GameObject("Gestures").AddComponent<GestureHandler>();
+                EngineHost.Step();
+                Fingers(400);
+                Assert.Equal(1f, CamManager.DepthScale);
+                Fingers(400 + diagonal / 4);
+                Assert.Equal(0.8f, CamManager.DepthScale, 4);
+
+                EngineHost.SetTouches();
+                EngineHost.Step();
+                Fingers(diagonal);
+                Assert.Equal(0.8f, CamManager.DepthScale, 4);
+                Fingers(diagonal / 4);
+                Assert.Equal(2f, CamManager.DepthScale, 4);
+            }
+            finally
+            {
+                EngineHost.SetTouches();
+                CamManager.DepthScale = 1f;
+            }
+        }
+    }
 }

@@ -106,6 +106,132 @@ public class Job34LeversTests
         Assert.Equal("Balanced", fsm.ActiveStateName);
         Assert.InRange(Quaternion.Angle(lever.Arms.transform.localRotation, Quaternion.Euler(90f, 0f, 0f)), 0f, 1f);
     }
+
+    // The second-class lever: two weights hung on the chain drag the arm down, the right arrow moves the chain
+    // to clutch 3; Tab selects the gauge (at clutch 6), the up arrow lifts it until the arm is level; the FSM
+    // waits for the loss and the return of balance, then reads F2 = 2 x 3 / 6 and saves the measurement.
+    [Fact]
+    public void GaugeLiftsTheLoadedSecondClassLeverToBalance()
+    {
+        EngineHost.Reset();
+        GuiPrefabTests.ForgetGui();
+        Assert.NotNull(GUIManager.Instance);
+        var root = new GameObject("SecondClassLever");
+        var lever = root.AddComponent<SecondClassLever>();
+        lever.arm = new GameObject("Arm").transform;
+        lever.arm.parent = root.transform;
+        lever.arm.gameObject.AddComponent<MeshRenderer>();
+        lever.armLerp = lever.arm.gameObject.AddComponent<Lerp>();
+        lever.angleOrienteer1 = new GameObject("Pivot").transform;
+        lever.angleOrienteer1.parent = root.transform;
+        lever.clutchs = new Transform[10];
+        for (int i = 0; i < 10; i++)
+        {
+            lever.clutchs[i] = new GameObject("Clutch" + i).transform;
+            lever.clutchs[i].parent = lever.arm;
+            lever.clutchs[i].localPosition = new Vector3(0.1f * (i + 1), 0f, 0f);
+        }
+        // The gauge slides along its stand's z (the arm's direction, from the far end toward the pivot).
+        var stand = new GameObject("Stand").transform;
+        stand.parent = root.transform;
+        stand.localRotation = Quaternion.Euler(0f, -90f, 0f);
+        var gauge = new GameObject("Dynamometr").AddComponent<LeverDynamometr>();
+        gauge.transform.parent = stand;
+        gauge.transform.localRotation = Quaternion.identity;
+        gauge.transform.position = lever.clutchs[5].position;
+        gauge.gameObject.AddComponent<MeshRenderer>();
+        lever.dynamoLerp = gauge.gameObject.AddComponent<Lerp>();
+        lever.dynamoLerp.enabled = false;
+        gauge.arrow = new GameObject("Arrow").transform;
+        gauge.lever = lever;
+        lever.dynamometr = gauge;
+        lever.dynamometerPoint = new GameObject("Hook").transform;
+        lever.dynamometerPoint.parent = gauge.transform;
+        lever.dynamometerPoint.localPosition = Vector3.zero;
+        lever.dynamometerPoint.localRotation = Quaternion.identity;
+        lever.dumbbels = new GameObject("Dumbbels");
+        lever.weightsColliders = new BoxCollider[0];
+        var weights = new LeverWeight[2];
+        for (int i = 0; i < 2; i++)
+        {
+            weights[i] = new GameObject("Weight" + i).AddComponent<LeverWeight>();
+            weights[i].transform.parent = lever.dumbbels.transform;
+            weights[i].transform.localPosition = new Vector3(i, -1f, 0f);
+            weights[i].lever = lever;
+            weights[i].linkagePoint = new GameObject("hook").transform;
+            weights[i].linkagePoint.parent = weights[i].transform;
+            weights[i].linkagePoint.localPosition = new Vector3(0f, -0.1f, 0f);
+        }
+
+        var fsm = Lab.Fsm("LeverFSM");
+        var f2 = fsm.Variables.GetFsmFloat("F2");
+        var f2Text = fsm.Variables.GetFsmString("F2s");
+        var ratio = fsm.Variables.GetFsmFloat("ratio");
+        var none = new FsmEvent("NONE");
+        fsm.AddState("WaitLoad", new SecondClassLeverAction
+        {
+            leverObject = root, currentOption = SecondClassLeverAction.Options.WaitDisBalanced, onDisBalancedEvent = new FsmEvent("LOADED")
+        });
+        fsm.AddState("WaitLevel", new SecondClassLeverAction
+        {
+            leverObject = root, currentOption = SecondClassLeverAction.Options.WaitBalanced, onBalancedEvent = new FsmEvent("LEVEL")
+        });
+        fsm.AddState("Read",
+            new SecondClassLeverAction { leverObject = root, currentOption = SecondClassLeverAction.Options.DynamoNewtons, dynamoNewtons = f2, dynamoNewtonsStr = f2Text, everyFrame = false },
+            new SecondClassLeverAction { leverObject = root, currentOption = SecondClassLeverAction.Options.LenghtProportion, lenghtProportion = ratio, lenghtProportionStr = new FsmString() },
+            new SecondClassLeverAction { leverObject = root, currentOption = SecondClassLeverAction.Options.SaveMeasurement });
+        fsm.AddState("Check", new SecondClassLeverAction
+        {
+            leverObject = root, currentOption = SecondClassLeverAction.Options.CheckExistCurrentMeasurement,
+            existMeasurement = new FsmEvent("SAVED"), notExistMeasurement = none
+        });
+        fsm.AddState("Saved");
+        fsm.AddTransition("WaitLoad", "LOADED", "WaitLevel");
+        fsm.AddTransition("WaitLevel", "LEVEL", "Read");
+        fsm.AddTransition("Read", "FINISHED", "Check");
+        fsm.AddTransition("Check", "SAVED", "Saved");
+        EngineHost.Step();
+        Assert.True(lever.IsEquilibrium);
+
+        EngineHost.Click(weights[0].gameObject);
+        EngineHost.Run(30);
+        EngineHost.Click(weights[1].gameObject);
+        EngineHost.Run(30);
+        Assert.False(gauge.Fix);
+        Assert.Same(weights[0].transform.parent, weights[1].transform.parent);
+        Assert.Equal(2, weights[0].transform.parent.GetComponent<LeverChain>().GetWeightCount());
+        EngineHost.KeyDown(KeyCode.RightArrow);
+        EngineHost.Step();
+        EngineHost.KeyUp(KeyCode.RightArrow);
+        EngineHost.Step();
+        EngineHost.KeyDown(KeyCode.RightArrow);
+        EngineHost.Step();
+        EngineHost.KeyUp(KeyCode.RightArrow);
+        EngineHost.Run(60);
+        Assert.Equal(2, lever.GetChainPosition());
+        Assert.True(lever.CurrentAngle <= -40f);
+        Assert.Equal("WaitLevel", fsm.ActiveStateName);
+
+        EngineHost.KeyDown(KeyCode.Tab);
+        EngineHost.Step();
+        EngineHost.KeyUp(KeyCode.Tab);
+        EngineHost.Step();
+        Assert.Equal(SecondClassLever.WorkState.Dynamo, lever.workState);
+        Assert.True(lever.dynamoLerp.enabled);
+        EngineHost.KeyDown(KeyCode.UpArrow);
+        for (int i = 0; i < 100 && fsm.ActiveStateName == "WaitLevel"; i++)
+        {
+            EngineHost.Step();
+        }
+        EngineHost.KeyUp(KeyCode.UpArrow);
+        EngineHost.Run(2);
+        Assert.Equal("Saved", fsm.ActiveStateName);
+        Assert.InRange(lever.CurrentAngle, -2f, 2f);
+        Assert.Equal(1f, f2.Value);
+        Assert.Equal("1", f2Text.Value);
+        Assert.Equal(2f, ratio.Value);
+        Assert.Equal(Quaternion.Euler(0f, 0f, 288f), gauge.arrow.localRotation);
+    }
 }
 
     static class Lab
@@ -368,6 +494,67 @@ public class Job34LeversTests
         }
     }
 
+    // Job 38, 09.12 distance: the end electrode follows the mouse marker along its parent's X; the dimension
+    // lines (sticks and the two-sided arrow copied from their templates) span the electrodes and the label
+    // shows the scaled distance.
+    public class Job38DistanceTests
+    {
+        static ArrowSetPosition Arrow(string name)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            var arrow = go.AddComponent<ArrowSetPosition>();
+            arrow.StartPos = new GameObject("Start").transform;
+            arrow.StartPos.parent = go.transform;
+            arrow.EndPos = new GameObject("End").transform;
+            arrow.EndPos.parent = go.transform;
+            arrow.EndPos.localPosition = new Vector3(1f, 0f, 0f);
+            go.SetActive(true);
+            return arrow;
+        }
+
+        [Fact]
+        public void ElectrodeFollowsTheMarkerAndTheLabelShowsTheDistance()
+        {
+            EngineHost.Reset();
+            var plate = new GameObject("Plate").transform;
+            plate.position = new Vector3(0f, 0f, 1f);
+            var start = new GameObject("Electrode1").transform;
+            start.parent = plate;
+            start.localPosition = Vector3.zero;
+            var end = new GameObject("Electrode2").transform;
+            end.parent = plate;
+            var follow = end.gameObject.AddComponent<L0912_SetLocalPositionOfTarget>();
+            follow.MarkerToDistance = new GameObject("MouseMarker").transform;
+            follow.MarkerToDistance.position = new Vector3(0f, 3f, 5f);
+            var show = new GameObject("Distance").AddComponent<L0912_ShowDistance>();
+            show.StickOrigin = Arrow("Stick");
+            show.TwoSideArrowOrigin = Arrow("TwoSideArrow");
+            show.TextWithShadowOrigin = new GameObject("Text").AddComponent<TextMesh>();
+            show.StartPoint = start;
+            show.EndPoint = end;
+            show.DistanceScale = 0.1f;
+
+            EngineHost.Run(3);
+            Assert.Equal(new Vector3(5f, 0f, 1f), end.position);
+            Assert.Equal(0.5f, show.GetDistance());
+            TextMesh label = null;
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<TextMesh>())
+            {
+                if (text != show.TextWithShadowOrigin)
+                {
+                    label = text;
+                }
+            }
+            Assert.Equal("0.5", label.text);
+            Assert.Equal(new Vector3(2.5f, 1f, 0f), label.transform.position);
+            var arrows = UnityEngine.Object.FindObjectsOfType<ArrowSetPosition>();
+            Assert.Equal(5, arrows.Length);
+            Assert.Contains(arrows, a => a.StartPos.position == new Vector3(0f, 0f, 0f) && a.EndPos.position == new Vector3(5f, 0f, 0f));
+            Assert.Contains(arrows, a => a.StartPos.position == new Vector3(5f, 0f, 1f) && a.EndPos.position == new Vector3(5f, 0f, -0.1f));
+        }
+    }
+
     // Job 40: optics: a light source's ray meets a mirror, which makes a reflected child source; that ray
     // runs on to the wall; each ray's line ends where it hits.
     public class Job40OpticsTests
@@ -456,6 +643,122 @@ public class Job34LeversTests
         }
     }
 
+    // Job 41, induction device: the magnet (moved as its stage animation would) going into the coil swings the
+    // ammeter needle one way, shows the in-arrows and runs the field forward; standing brings the needle back
+    // and fades the arrows; drawn out, the needle and arrows turn round; the two-magnet stage doubles the swing.
+    public class Job41InductionDeviceTests
+    {
+        static GameObject Animated(string name, Transform parent, params string[] clips)
+        {
+            var go = new GameObject(name);
+            go.transform.parent = parent;
+            var animation = go.AddComponent<Animation>();
+            foreach (string clip in clips)
+            {
+                animation.AddClip(new AnimationClip(), clip);
+            }
+            return go;
+        }
+
+        static GameObject Shown(string name, Transform parent)
+        {
+            var go = new GameObject(name);
+            go.transform.parent = parent;
+            go.AddComponent<MeshRenderer>();
+            return go;
+        }
+
+        static InductionDeviceElectrons Wire(string name, InductionDeviceMagnet magnet)
+        {
+            var wire = Animated(name, null, "Take 001").AddComponent<InductionDeviceElectrons>();
+            wire.magnet = magnet;
+            wire.arrowsIn = new[] { Shown("In1", wire.transform), Shown("In2", wire.transform) };
+            wire.arrowsOut = new[] { Shown("Out1", wire.transform), Shown("Out2", wire.transform) };
+            return wire;
+        }
+
+        static void Move(InductionDeviceMagnet magnet, float dy, int frames)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                magnet.transform.position += new Vector3(0f, dy, 0f);
+                EngineHost.Step();
+            }
+        }
+
+        [Fact]
+        public void MagnetMovesInAndOutOfTheCoilDrivingNeedleArrowsAndField()
+        {
+            EngineHost.Reset();
+            GuiPrefabTests.ForgetGui();
+            Assert.NotNull(GUIManager.Instance);
+            var coil = new GameObject("Coil").transform;
+            var magnet = Animated("Magnet", null, "base_stage", "rotate_stage", "changing_speed_stage").AddComponent<InductionDeviceMagnet>();
+            magnet.transform.position = new Vector3(0f, 2f, 0f);
+            magnet.CENTER = coil;
+            magnet.ORIENTEER = magnet.transform;
+            magnet.magnetOne = new GameObject("MagnetOne");
+            magnet.magnetOne.transform.parent = magnet.transform;
+            magnet.magnetTwo = new GameObject("MagnetTwo");
+            magnet.magnetTwo.transform.parent = magnet.transform;
+            var device = new GameObject("InductionDevice").AddComponent<InductionDevice>();
+            device.magnet = magnet;
+            device.ammeter = new GameObject("Ammeter").AddComponent<InductionDeviceAMMeter>();
+            device.ammeter.magnet = magnet;
+            device.ammeter.arrow = new GameObject("Needle").transform;
+            device.firstWire = Wire("Wire1", magnet);
+            device.secondWire = Wire("Wire2", magnet);
+            device.magneticField = new GameObject("Field").AddComponent<InductionDeviceMagneticField>();
+            device.magneticField.magnet = magnet;
+            device.magneticField.shellRenderer = Shown("Shell", device.magneticField.transform).GetComponent<MeshRenderer>();
+            var part = Animated("FieldPart", device.magneticField.transform, "Take 001").AddComponent<InductionDeviceMagneticFieldPart>();
+            part.arrows = new[] { Shown("FieldArrow", part.transform) };
+            Shown("Reversed", part.arrows[0].transform);
+            device.magneticField.parts = new[] { part };
+            var lamp = new GameObject("Lamp").AddComponent<InductionDeviceLamp>();
+            lamp.magnet = magnet;
+            lamp.shines = new[] { Shown("Shine", lamp.transform) };
+            EngineHost.Run(2);
+            var firstIn = device.firstWire.arrowsIn[0].GetComponent<MeshRenderer>().material;
+
+            // In at 0.05 a frame: needle at -45 x (0.05 x 3) / 0.5, arrows in, field forward, lamp alight.
+            Move(magnet, -0.05f, 20);
+            Assert.Equal(InductionDeviceMagnet.Move.MOVE_IN, magnet.CurrentMove);
+            Assert.Equal(0.05f, magnet.Speed, 4);
+            Assert.Equal(-13.5f, device.ammeter.arrow.localEulerAngles.y - 360f, 2);
+            Assert.True(device.firstWire.arrowsIn[0].activeSelf);
+            Assert.False(device.firstWire.arrowsOut[0].activeSelf);
+            Assert.Equal(1f, firstIn.color.a);
+            Assert.Equal(0.25f, device.firstWire.GetComponent<Animation>()["Take 001"].speed, 4);
+            Assert.Equal(0.5f, part.GetComponent<Animation>()["Take 001"].speed, 4);
+            Assert.Equal(0.175f, lamp.shines[0].GetComponent<MeshRenderer>().material.GetColor("_TintColor").a, 4);
+
+            // Standing: the needle returns, the arrows fade out.
+            EngineHost.Run(20);
+            Assert.Equal(InductionDeviceMagnet.Move.STANDING, magnet.CurrentMove);
+            Assert.Equal(0f, device.ammeter.arrow.localEulerAngles.y, 2);
+            Assert.Equal(0f, firstIn.color.a);
+
+            // Out: needle the other way, out-arrows, field played backwards.
+            Move(magnet, 0.05f, 20);
+            Assert.Equal(13.5f, device.ammeter.arrow.localEulerAngles.y, 2);
+            Assert.True(device.firstWire.arrowsOut[0].activeSelf);
+            Assert.False(device.firstWire.arrowsIn[0].activeSelf);
+            Assert.Equal(-0.5f, part.GetComponent<Animation>()["Take 001"].speed, 4);
+            Assert.True(part.arrows[0].transform.GetChild(0).GetComponent<MeshRenderer>().enabled);
+
+            // Two magnets: both shown, base animation running, the same motion swings the needle 22.5.
+            EngineHost.Run(20);
+            device.NextStage();
+            Assert.True(magnet.magnetTwo.activeSelf);
+            Assert.True(magnet.GetComponent<Animation>().IsPlaying("base_stage"));
+            Assert.Equal(new Vector3(0.07f, 0.1f, 0.1f), device.magneticField.transform.localScale);
+            Move(magnet, -0.05f, 20);
+            Assert.Equal(-22.5f, device.ammeter.arrow.localEulerAngles.y - 360f, 2);
+            Assert.Equal(0.5f, device.firstWire.GetComponent<Animation>()["Take 001"].speed, 4);
+        }
+    }
+
     // Job 42: Oersted demo 3: closing the switch starts the current (electrons, field rings) and turns the
     // compass needle north, the FSM's OnRun action follows; turning the battery reverses the current and
     // the needle; a click on a ring shows the field cylinder.
@@ -527,6 +830,119 @@ public class Job34LeversTests
         }
     }
 
+    // Job 42, Oersted demo 2: the switch starts the current (electrons, field rings, iron filings ringed) and the
+    // compass in the field turns across the wire, the FSM's OnRun action follows; the rheostat handle dragged
+    // to its middle speeds the current and widens the rings; the battery turned reverses current and needle;
+    // the Active action turns the machine's colliders off.
+    public class Job42OerstedTwoTests
+    {
+        static GameObject Animated(string name, Transform parent)
+        {
+            var go = new GameObject(name);
+            go.transform.parent = parent;
+            go.AddComponent<Animation>().AddClip(new AnimationClip(), "Take 001");
+            go.SetActive(false);
+            return go;
+        }
+
+        static T Clickable<T>(string name, Transform parent) where T : Component
+        {
+            var go = new GameObject(name);
+            go.transform.parent = parent;
+            go.AddComponent<ClickOnObject>();
+            return go.AddComponent<T>();
+        }
+
+        [Fact]
+        public void SwitchRheostatAndBatteryDriveTheFieldAndCompass()
+        {
+            EngineHost.Reset();
+            var cam = new GameObject("Main Camera");
+            cam.tag = "MainCamera";
+            cam.AddComponent<Camera>();
+            cam.transform.position = new Vector3(0f, 0f, -10f);
+            var machine = new GameObject("OerstedMachine2").AddComponent<OerstedMachine2>();
+            var t = machine.transform;
+            machine.plusElectrons = Animated("PlusElectrons", t);
+            machine.minusEletrons = Animated("MinusElectrons", t);
+            machine.magneticFieldAnimObject = Animated("FieldAnim", t);
+            machine.magneticFieldCircle1 = Clickable<OerstedMachine2FieldCircle>("Circle1", t);
+            machine.magneticFieldCircle2 = Clickable<OerstedMachine2FieldCircle>("Circle2", t);
+            machine.magneticFieldCilinders = Clickable<Transform>("Cylinders", t).gameObject;
+            machine.magneticFieldCilinders.SetActive(false);
+            machine.sysntheticPolar = new GameObject("Wire");
+            machine.magneticField = new GameObject("Field").AddComponent<OerstedMachine2MagneticField>();
+            machine.switcher = new GameObject("Switcher").AddComponent<OerstedMachine2Switcher>();
+            machine.switcher.transform.parent = t;
+            var handle = Clickable<Transform>("Handle", machine.switcher.transform).gameObject;
+            machine.battery = new GameObject("Battery").AddComponent<OerstedMachine2Battery>();
+            machine.battery.transform.parent = t;
+            machine.battery.gameObject.AddComponent<BoxCollider>();
+            // The compass lies flat (its x-y plane horizontal) 2 units along x from the wire.
+            machine.compass = new GameObject("compas").AddComponent<OerstedMachine2Compass>();
+            machine.compass.transform.position = new Vector3(2f, 0f, 0f);
+            machine.compass.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+            machine.compass.arrow = new GameObject("Arrow").transform;
+            machine.compass.arrow.parent = machine.compass.transform;
+            machine.compass.arrow.localPosition = Vector3.zero;
+            var rail = new GameObject("Rheostat");
+            rail.transform.position = new Vector3(0f, -3f, 0f);
+            rail.AddComponent<BoxCollider>().size = new Vector3(2f, 0.5f, 0.1f);
+            machine.rheostat = rail.AddComponent<OerstedMachine2Rheostat>();
+            machine.rheostat.handle = new GameObject("RheostatHandle").AddComponent<OerstedMachine2RheostatHandle>();
+            machine.rheostat.handle.transform.parent = rail.transform;
+            machine.rheostat.handle.transform.localPosition = new Vector3(0.6f, 0f, -0.1f);
+            machine.rheostat.handle.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.1f, 0.3f, 0.1f);
+            machine.sawSheet = new GameObject("SawSheet").AddComponent<OerstedMachine2SawSheet>();
+            machine.sawSheet.saw = new GameObject("Saw");
+            machine.sawSheet.NUMBER_OF_SAWS = 100;
+            var fsm = Lab.Fsm("OerstedFSM");
+            fsm.AddState("Wait", new OerstedActions2 { oerstedMachine2GameObject = machine.gameObject, option = OerstedActions2.Option.OnRun, onRunEvent = new FsmEvent("RUN") });
+            fsm.AddState("Running");
+            fsm.AddState("Off", new OerstedActions2 { oerstedMachine2GameObject = machine.gameObject, option = OerstedActions2.Option.Active, oerstedActive = false });
+            fsm.AddTransition("Wait", "RUN", "Running");
+            fsm.AddTransition("Running", "OFF", "Off");
+            EngineHost.Run(2);
+            Assert.InRange(Vector3.Distance(machine.compass.arrow.forward, Vector3.right), 0f, 1e-3f);
+
+            EngineHost.Click(handle);
+            EngineHost.Run(60);
+            Assert.True(machine.switcher.IsSwitched);
+            Assert.Equal("Running", fsm.ActiveStateName);
+            Assert.True(machine.plusElectrons.activeSelf && machine.plusElectrons.GetComponent<Animation>().isPlaying);
+            Assert.Equal(0.7885f, machine.plusElectrons.GetComponent<Animation>()["Take 001"].speed, 2);
+            Assert.Equal(-0.7885f, machine.magneticFieldAnimObject.GetComponent<Animation>()["Take 001"].speed, 2);
+            Assert.Equal(Quaternion.Euler(-90f, 0f, 0f), machine.magneticFieldCircle1.transform.localRotation);
+            Assert.InRange(Vector3.Distance(machine.compass.arrow.forward, Vector3.forward), 0f, 1e-3f);
+            Assert.Equal(11, machine.sawSheet.FORCE);
+            Assert.Equal(100, machine.sawSheet.transform.childCount);
+
+            // The handle dragged from near its end (factor 0.04) to the middle of the rail: factor 0.5.
+            Camera camera = Camera.main;
+            EngineHost.Drag(machine.rheostat.handle.gameObject, camera.WorldToScreenPoint(new Vector3(0.6f, -3f, -0.15f)),
+                camera.WorldToScreenPoint(new Vector3(0f, -3f, -0.15f)), 6);
+            EngineHost.Run(2);
+            Assert.Equal(0.5f, machine.rheostat.FACTOR, 2);
+            Assert.Equal(1.25f, machine.plusElectrons.GetComponent<Animation>()["Take 001"].speed, 2);
+            Assert.Equal(1.5f, machine.magneticFieldCircle2.transform.localScale.x, 2);
+            Assert.Equal(7, machine.sawSheet.FORCE);
+
+            // The battery turned round: the minus electrons run, the rings and the needle turn over.
+            EngineHost.Click(machine.battery.gameObject);
+            EngineHost.Run(90);
+            Assert.False(machine.battery.IsPlus);
+            Assert.False(machine.plusElectrons.activeSelf);
+            Assert.True(machine.minusEletrons.activeSelf);
+            Assert.Equal(Quaternion.Euler(90f, 0f, 0f), machine.magneticFieldCircle1.transform.localRotation);
+            Assert.InRange(Vector3.Distance(machine.compass.arrow.forward, Vector3.back), 0f, 1e-3f);
+
+            machine.magneticFieldCircle1.SendMessage("OnMouseUp");
+            Assert.True(machine.magneticFieldCilinders.activeSelf);
+            fsm.Event("OFF");
+            Assert.False(machine.battery.GetComponent<Collider>().enabled);
+        }
+    }
+
     // Job 39: 08.25 magnets: the magnet dragged with the mouse brings its S pole into the car's N pole
     // trigger: the car is pulled toward it (the other pole's collider off); dragged away, the car stops;
     // turned round and brought back, like poles push the car away.
@@ -589,6 +1005,168 @@ public class Job34LeversTests
             EngineHost.Run(10);
             Assert.True(logic.EqualTag);
             Assert.True(car.transform.position.x > stopped);
+        }
+
+        // The drop stage (GUILogic_L0825, Logic_L0825, LogicDragObject_L0825, Magnet_Logic, StageScript_L0825): the
+        // stage action shows it; Next selects the second part; the held mouse over the board makes a copy of it
+        // and sets it there; dropped on the cap it turns the magnet on, which joins it; Back clears the copy.
+        [Fact]
+        public void PartDroppedOnTheCapTurnsTheMagnetOn()
+        {
+            EngineHost.Reset();
+            var cam = new GameObject("Main Camera");
+            cam.tag = "MainCamera";
+            cam.AddComponent<Camera>();
+            cam.transform.position = new Vector3(0f, 0f, -10f);
+            var stageOne = new GameObject("StageOne");
+            var stageTwo = new GameObject("StageTwo");
+            stageTwo.SetActive(false);
+            new GameObject("Quad");
+            var board = new GameObject("Board");
+            board.tag = "PlaneTakeRay";
+            board.AddComponent<BoxCollider>().size = new Vector3(10f, 10f, 0.1f);
+            board.transform.position = new Vector3(0f, 0f, 1f);
+            var cap = new GameObject("Cap_Collider").AddComponent<BoxCollider>();
+            cap.size = new Vector3(1f, 0.1f, 1f);
+            cap.transform.position = new Vector3(-2f, -1f, 0.9f);
+            var logic = new GameObject("Logic").AddComponent<Logic_L0825>();
+            logic.Magnet = new GameObject("Magnet");
+            logic.Magnet.AddComponent<Rigidbody>().isKinematic = true;
+            logic.Magnet.transform.position = new Vector3(-2f, 1f, 0.9f);
+            logic.MagnetLogic = logic.Magnet.AddComponent<Magnet_Logic>();
+            logic.MagnetLogic.S_dot = logic.Magnet;
+            var gui = new GameObject("GUILogic").AddComponent<GUILogic_L0825>();
+            gui.MainLogic = logic;
+            gui.ObjectDot = new GameObject("ObjectDot").transform;
+            gui.ObjectDot.position = new Vector3(4f, 3f, 0.5f);
+            gui.ArrayDragObject = new GameObject("DragObjects");
+            for (int i = 0; i < 8; i++)
+            {
+                var part = new GameObject("Part" + i);
+                part.transform.parent = gui.ArrayDragObject.transform;
+                part.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.2f);
+                part.AddComponent<Rigidbody>().isKinematic = true;
+                var drag = part.AddComponent<LogicDragObject_L0825>();
+                drag.Cup = board;
+                drag.MainLogic = logic;
+            }
+            var fsm = Lab.Fsm("StagesFSM");
+            fsm.AddState("Stage2", new StageScript_L0825
+            {
+                StageOwn = stageOne, StageTwo = stageTwo, GUI = gui.gameObject,
+                ActivateStageOwn = false, ActivateStageTwo = true, ActivateGUI = true
+            });
+            EngineHost.Step(0.02f);
+            Assert.False(stageOne.activeSelf);
+            Assert.True(stageTwo.activeSelf);
+            Assert.False(logic.Magnet.activeSelf);
+
+            gui.NextMethod();
+            Assert.Same(gui.ArrayDragObject.transform.GetChild(1).gameObject, logic.dragObject);
+            Assert.True(logic.dragObject.activeSelf);
+            Assert.False(gui.ArrayDragObject.transform.GetChild(0).gameObject.activeSelf);
+
+            EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(new Vector3(-2f, 0f, 0.95f)));
+            EngineHost.MouseDown(0);
+            EngineHost.Run(2, 0.02f);
+            EngineHost.MouseUp(0);
+            GameObject copy = logic.moveObj;
+            Assert.Equal("Part1#", copy.name);
+            Assert.Same(copy, logic.MagnetLogic.moveObj);
+            Assert.False(copy.GetComponent<Rigidbody>().isKinematic);
+            Assert.InRange(Vector3.Distance(copy.transform.position, new Vector3(-2f, 0f, 0.95f)), 0f, 0.15f);
+
+            EngineHost.Run(40, 0.02f);
+            Assert.True(logic.ActivateMagnet);
+            Assert.True(logic.Magnet.activeSelf);
+            Assert.Same(logic.Magnet.GetComponent<Rigidbody>(), copy.GetComponent<SpringJoint>().connectedBody);
+
+            gui.BackMethod();
+            EngineHost.Step(0.02f);
+            Assert.Null(GameObject.Find("Part1#"));
+            Assert.Same(gui.ArrayDragObject.transform.GetChild(0).gameObject, logic.dragObject);
+        }
+
+        static GameObject Piece(string name, Transform parent, string tag)
+        {
+            var go = new GameObject(name);
+            go.transform.parent = parent;
+            go.tag = tag;
+            go.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.2f);
+            go.AddComponent<Rigidbody>().isKinematic = true;
+            return go;
+        }
+
+        // The parts stage (GUI_Script, MagnetLogic): Next copies the next part to the spawn point, Ready frees it
+        // and shows the magnet, which follows the held mouse over the board; near the semiconductor it joins it
+        // by a spring and carries it along; Reset takes the copy away and hides the magnet.
+        [Fact]
+        public void MagnetFollowsTheMouseAndCarriesTheSemiconductor()
+        {
+            EngineHost.Reset();
+            var cam = new GameObject("Main Camera");
+            cam.tag = "MainCamera";
+            cam.AddComponent<Camera>();
+            cam.transform.position = new Vector3(0f, 0f, -10f);
+            var gui = new GameObject("GUI_Script").AddComponent<GUI_Script>();
+            gui.Button_Next = new GameObject("Next");
+            gui.Button_Back = new GameObject("Back");
+            gui.Button_Ready = new GameObject("Ready");
+            gui.Button_Reset = new GameObject("Reset");
+            gui.DragZoneOwn = new GameObject("DragZone1");
+            gui.DragZoneTwo = new GameObject("DragZone2");
+            gui.RespDot = new GameObject("RespDot");
+            gui.RespDot.transform.position = new Vector3(0f, 0f, 1.8f);
+            gui.DragObjects = new GameObject("DragObjects");
+            gui.DragObjects.transform.position = new Vector3(0f, -20f, 0f);
+            Piece("Wood", gui.DragObjects.transform, "Untagged");
+            Piece("Silicon", gui.DragObjects.transform, "Semiconductor");
+            var board = new GameObject("Board").AddComponent<BoxCollider>();
+            board.size = new Vector3(10f, 10f, 0.1f);
+            board.transform.position = new Vector3(0f, 0f, 2f);
+            gui.PlantTakeRay = board;
+            var floor = new GameObject("Floor").AddComponent<BoxCollider>();
+            floor.size = new Vector3(10f, 0.1f, 10f);
+            floor.transform.position = new Vector3(0f, -0.15f, 0f);
+            gui.Magnet = new GameObject("Magnet");
+            gui.Magnet.AddComponent<Rigidbody>().isKinematic = true;
+            gui.Magnet.AddComponent<MagnetLogic>().MainLogic = gui;
+            EngineHost.Step();
+            Assert.False(gui.Magnet.activeSelf);
+            Assert.False(gui.Button_Reset.activeSelf);
+
+            gui.ButtonNextLogic();
+            gui.ButtonReadyLogic();
+            Assert.Equal("Silicon(Clone)#", gui.CloneObj.name);
+            Assert.Equal(gui.RespDot.transform.position, gui.CloneObj.transform.position);
+            Assert.True(gui.Magnet.activeSelf && gui.Button_Reset.activeSelf && !gui.Button_Next.activeSelf);
+            EngineHost.Run(30, 0.02f);
+            Assert.InRange(gui.CloneObj.transform.position.y, -0.05f, 0.05f);
+
+            // Held mouse: the magnet comes onto the part, then carries it up in small steps.
+            Camera camera = Camera.main;
+            EngineHost.SetMousePosition(camera.WorldToScreenPoint(new Vector3(0f, 0.3f, 1.5f)));
+            EngineHost.MouseDown(0);
+            EngineHost.Run(10, 0.02f);
+            Assert.NotNull(gui.CloneObj.GetComponent<SpringJoint>());
+            Assert.Same(gui.Magnet.GetComponent<Rigidbody>(), gui.CloneObj.GetComponent<SpringJoint>().connectedBody);
+            for (int i = 1; i <= 20; i++)
+            {
+                EngineHost.SetMousePosition(camera.WorldToScreenPoint(new Vector3(0.05f * i, 0.3f + 0.05f * i, 1.95f)));
+                EngineHost.Run(5, 0.02f);
+            }
+            EngineHost.MouseUp(0);
+            EngineHost.Run(30, 0.02f);
+            // The spring (1000, lightly damped) keeps the part swinging about the magnet, within the 0.5 reach.
+            Assert.InRange(Vector3.Distance(gui.Magnet.transform.position, new Vector3(1f, 1.3f, 1.8f)), 0f, 0.1f);
+            Assert.InRange(Vector3.Distance(gui.Magnet.transform.position, gui.CloneObj.transform.position), 0f, 0.3f);
+            Assert.NotNull(gui.CloneObj.GetComponent<SpringJoint>());
+
+            gui.ButtonResetLogic();
+            EngineHost.Step();
+            Assert.False(gui.Magnet.activeSelf);
+            Assert.Null(GameObject.Find("Silicon(Clone)#"));
+            Assert.True(gui.Button_Next.activeSelf);
         }
     }
 }

@@ -12,11 +12,10 @@ public class Demo_08_07_logic : Demo
     // Use this for initialization
 	void Start ()
 	{
-        DisableFire();
-        DisableIce();
-
         // Only objects carrying iceTag when Start runs are included.
         ice = GameObject.FindGameObjectsWithTag(iceTag);
+        DisableFire();
+        DisableIce();
 	}
     void EnableIce()
     {

@@ -29,7 +29,7 @@ public class GUIMonoBehaviour : MonoBehaviour, ITooltipable {
         }
     }
 
-    public void OnMouseOut()
+    public void OnMouseExit()
     {
         if (isTooltipable) 
         {

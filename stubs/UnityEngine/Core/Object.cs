@@ -191,7 +191,11 @@ namespace UnityEngine
 
         public static Object[] FindObjectsOfType(Type type)
         {
-            return EngineHost.FindObjects(type, false);
+            // As in the engine, the array is of the asked type, so callers may cast it (e.g. to GameObject[]).
+            Object[] found = EngineHost.FindObjects(type, false);
+            Object[] typed = (Object[])Array.CreateInstance(type, found.Length);
+            Array.Copy(found, typed, found.Length);
+            return typed;
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object

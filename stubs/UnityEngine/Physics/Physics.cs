@@ -198,6 +198,10 @@ namespace UnityEngine
         // Called by the player loop after each FixedUpdate pass.
         internal static void Step(float fixedDeltaTime)
         {
+            foreach (SpringJoint joint in Object.FindObjectsOfType<SpringJoint>())
+            {
+                joint.Pull();
+            }
             foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
             {
                 body.Integrate(fixedDeltaTime);

@@ -67,9 +67,10 @@ namespace UnityEngine
             }
         }
 
+        // A clip that plays automatically counts as playing from the start, before the first frame moves it.
         public bool isPlaying
         {
-            get { return states.Exists(s => s.enabled); }
+            get { return states.Exists(s => s.enabled) || (!started && playAutomatically && clip != null); }
         }
 
         public bool IsPlaying(string name)
@@ -103,8 +104,10 @@ namespace UnityEngine
         }
 
         // Plays from the state's current time; the other states stop.
+        // A script's Play or Stop comes after the automatic play (done before any Start), so it replaces it.
         public bool Play(string animation, PlayMode mode = PlayMode.StopSameLayer)
         {
+            started = true;
             var state = this[animation];
             foreach (var s in states)
                 if (s != state)
@@ -137,6 +140,7 @@ namespace UnityEngine
 
         public void Stop()
         {
+            started = true;
             queued = null;
             foreach (var s in states)
                 StopState(s);
