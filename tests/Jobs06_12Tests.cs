@@ -593,8 +593,8 @@ namespace Jobs06_12
             TextInfo info = gui.TextInfoOne;
             info.Visible = true;
             info.isTooltipable = true;
-            TextInfo.SetHint("Сила тока в цепи");
-            // a still camera of its own (the program's camera rig may orbit with the mouse)
+            info.hintText = "Сила тока в цепи";
+            // a still camera of its own, the only main camera
             foreach (Camera other in UnityEngine.Object.FindObjectsOfType<Camera>().Where(c => c.CompareTag("MainCamera")))
             {
                 other.gameObject.SetActive(false);
