@@ -271,17 +271,16 @@ namespace Jobs13_21
   </Row>
 </TableModel>";
 
-        [Fact]
-        public void LabFsmLoadsATableAndWaitsForRightAnswers()
+        // The lab's FSM as the test below arranges it: the table loaded, bound to the table button, the full check waiting.
+        static Table LoadBoundTable(out Fsm fsm, FsmBool right)
         {
             EngineHost.Reset();
             GuiPrefabTests.ForgetGui();
             GUIManager gui = GUIManager.Instance;
             EngineHost.Step();
 
-            var fsm = new GameObject("Lab").AddComponent<PlayMakerFSM>().Fsm;
+            fsm = new GameObject("Lab").AddComponent<PlayMakerFSM>().Fsm;
             FsmGameObject tableGo = fsm.Variables.GetFsmGameObject("table");
-            var right = new FsmBool();
             fsm.AddState("Load", new TableActions
             {
                 SEQUENCE = "0;2;10", xml = new TextAsset(Xml), storageTable = tableGo, indexesForAddTable = tableGo,
@@ -300,8 +299,15 @@ namespace Jobs13_21
             fsm.AddTransition("Load", "FINISHED", "Check");
             fsm.AddTransition("Check", "RIGHT", "Done");
             EngineHost.Run(2);
+            return tableGo.Value.GetComponent<Table>();
+        }
 
-            Table table = tableGo.Value.GetComponent<Table>();
+        [Fact]
+        public void LabFsmLoadsATableAndWaitsForRightAnswers()
+        {
+            var right = new FsmBool();
+            Table table = LoadBoundTable(out Fsm fsm, right);
+            GUIManager gui = GUIManager.Instance;
             Assert.Same(gui.TableLoader.TablesPanel.transform, table.transform.parent);
             Assert.Equal("Check", fsm.ActiveStateName);
             Assert.False(right.Value);
@@ -317,6 +323,32 @@ namespace Jobs13_21
             Assert.Equal("Done", fsm.ActiveStateName);
             Assert.True(right.Value);
             Assert.Equal("19.6", table.GetValueFromCellByCoord(1, 1));
+            Assert.False(badge.activeSelf);
+        }
+
+        // Job 13: with the table open, the notificator fills in the right answers on Ctrl+Shift+Alt+F (KeyHandler); a click
+        // on the badge fills them only in the Windows editor, so in the player it leaves the answers as they are.
+        [Fact]
+        public void CtrlShiftAltFFillsTheBoundTableButAClickOnTheBadgeDoesNotInThePlayer()
+        {
+            var right = new FsmBool();
+            Table table = LoadBoundTable(out Fsm fsm, right);
+            EngineHost.Click(GUIManager.Instance.TableButtonObject.gameObject);
+            GameObject badge = GUIManager.Instance.TableButtonObject.transform.Find("Notificator").gameObject;
+            EngineHost.Click(badge);
+            EngineHost.Step();
+            Assert.Equal("Check", fsm.ActiveStateName);
+            Assert.Equal("1", badge.transform.Find("Label").GetComponent<UILabel>().text);
+
+            EngineHost.KeyDown(KeyCode.LeftControl);
+            EngineHost.KeyDown(KeyCode.LeftShift);
+            EngineHost.KeyDown(KeyCode.LeftAlt);
+            EngineHost.KeyDown(KeyCode.F);
+            EngineHost.Step();
+            EngineHost.Step();
+            Assert.Equal("2", table.GetValueFromCellByCoord(1, 0));
+            Assert.Equal("Done", fsm.ActiveStateName);
+            Assert.True(right.Value);
             Assert.False(badge.activeSelf);
         }
     }

@@ -740,6 +740,57 @@ namespace Jobs22_24
         }
     }
 
+    // Job 24: the 08.23 lab (branched circuit): a resistor and the ammeter in series with a lamp and a second resistor
+    // side by side, the voltmeter across the pair; the lab takes the first stage and the voltmeter shows the lamp's voltage.
+    public class BranchedCircuitLabTests
+    {
+        [Fact]
+        public void L0823AcceptsTheBranchedCircuitWithTheVoltmeterAcrossTheBranches()
+        {
+            EngineHost.Reset();
+            GuiPrefabTests.ForgetGui();
+            Assert.NotNull(GUIManager.Instance);
+            var playground = CircuitScene.Build(
+                ammeters: new[] { new PlaygroundConfigurator.AmpermeterConfig() },
+                batteries: new[] { new PlaygroundConfigurator.BatteryConfig { Voltage = 6 } },
+                lamps: new[] { new PlaygroundConfigurator.LampConfig { Resistance = 4, RatedPower = 9 } },
+                resistors: new[] { new PlaygroundConfigurator.ResistorConfig { Resistance = 2 }, new PlaygroundConfigurator.ResistorConfig { Resistance = 4 } },
+                switchers: new[] { new PlaygroundConfigurator.SwitcherConfig() },
+                voltmeters: new[] { new PlaygroundConfigurator.VoltmeterConfig() });
+            EngineHost.Run(2);
+            playground.IsActived = playground.IsSwitcherEnable = true;
+            var controller = new GameObject("L0823").AddComponent<L0823_Controller>();
+            var fsm = CircuitScene.Steps(controller.gameObject,
+                (new L0823_Actions { Controller = controller, CurrentOption = L0823_Actions.Option.FirstMake, OnFirstMakeEvent = new FsmEvent("A") }, "A"));
+            EngineHost.Step();
+
+            var battery = CircuitScene.InPalette<BatteryBehaviour>();
+            CircuitScene.DragOnto(battery, -0.3f, -0.3f);
+            var resistor = CircuitScene.InPalette<ResistorBehaviour>();
+            CircuitScene.DragOnto(resistor, 0, -0.35f);
+            var branch = CircuitScene.InPalette<ResistorBehaviour>();
+            CircuitScene.DragOnto(branch, 0.1f, 0.1f);
+            var ammeter = CircuitScene.InPalette<AmpermeterBehaviour>();
+            CircuitScene.DragOnto(ammeter, 0.3f, -0.3f);
+            var lamp = CircuitScene.InPalette<LampBehaviour>();
+            CircuitScene.DragOnto(lamp, 0.3f, 0.2f);
+            var switcher = CircuitScene.InPalette<SwitcherBehaviour>();
+            CircuitScene.DragOnto(switcher, -0.3f, 0.3f);
+            var voltmeter = CircuitScene.InPalette<VoltmeterBehaviour>();
+            CircuitScene.DragOnto(voltmeter, -0.1f, 0.1f);
+            CircuitScene.Loop(battery, resistor, ammeter, lamp, switcher);
+            CircuitScene.MouseClick(switcher.Handle);
+            CircuitScene.Wire(ammeter.CleatB, branch.CleatA);
+            CircuitScene.Wire(branch.CleatB, switcher.CleatA);
+            Assert.Equal("S0", fsm.ActiveStateName);
+            CircuitScene.Wire(ammeter.CleatB, voltmeter.CleatA);
+            CircuitScene.Wire(voltmeter.CleatB, switcher.CleatA);
+            Assert.Equal("S1", fsm.ActiveStateName);
+            Assert.Equal("I = 1.5 A ", GUIManager.Instance.TextInfoOne.label.text);
+            Assert.Equal("U = 3 В ", GUIManager.Instance.TextInfoSecond.label.text);
+        }
+    }
+
     // Job 23: the board's short-circuit reaction (Playground.ShortCircuit, which the connection manager calls when the
     // solver gives up on a shorted circuit): every placed element throws three sparks (Effects/demoEffect, 0.1 s apart,
     // each gone after its life) and all wires are taken away.
