@@ -99,7 +99,24 @@ namespace UnityEngine
             return found.ToArray();
         }
 
+        // Found types by name: a prefab names the same component types many times, and a search walks every loaded type.
+        static readonly Dictionary<string, Type> foundTypes = new Dictionary<string, Type>();
+
         internal static Type FindType(string name)
+        {
+            Type cached;
+            if (!foundTypes.TryGetValue(name, out cached))
+            {
+                cached = SearchType(name);
+                if (cached != null)
+                {
+                    foundTypes[name] = cached;
+                }
+            }
+            return cached;
+        }
+
+        static Type SearchType(string name)
         {
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
@@ -145,7 +162,7 @@ namespace UnityEngine
                         }
                     }
                 }
-                return FindType(name);
+                return SearchType(name);
             }
             return null;
         }
