@@ -20,6 +20,11 @@ public class WholeCircuitTests
         lamp = new Lamp(4, 8) { Name = "L" };
         r1 = new Resistor(6) { Name = "R1" };
         r2 = new Resistor(3) { Name = "R2" };
+        return Wire();
+    }
+
+    List<Connection> Wire()
+    {
         var c = new Connector();
         return new List<Connection>
         {
@@ -27,8 +32,9 @@ public class WholeCircuitTests
             c.Connect(switcher, switcher.B, lamp, lamp.A),
             c.Connect(lamp, lamp.B, r1, r1.A),
             c.Connect(lamp, lamp.B, r2, r2.A),
-            c.Connect(r1, r1.B, battery, battery.B),
-            c.Connect(r2, r2.B, battery, battery.B),
+            // the branches join at the battery, which the playground always puts on A
+            c.Connect(battery, battery.B, r1, r1.B),
+            c.Connect(battery, battery.B, r2, r2.B),
         };
     }
 
@@ -69,9 +75,12 @@ public class WholeCircuitTests
     {
         EngineHost.Reset();
         var conns = Circuit();
-        switcher.IsSwitched = false;
         new Calculator().Calculate(conns);
+        switcher.IsSwitched = false;
+        new Calculator().Calculate(Wire());
         Assert.Equal(0, lamp.Voltage);
+        Assert.Equal(0, lamp.Power);
+        Assert.Equal(0, r2.Amperage);
 
         conns = Circuit();
         switcher.IsSwitched = false;
@@ -79,7 +88,7 @@ public class WholeCircuitTests
         TestCircuitGenerator.NormalizeCleat(conns, out message);
         Assert.Equal(Test.CalculateResult.INCOMPLETE_CIRCUIT, Test.Calculate(conns, out message));
         conns = Circuit();
-        conns.RemoveAt(0);
+        conns.RemoveAll(x => x.A.Element == battery);
         Assert.Equal(Test.CalculateResult.THERE_IS_NOT_SOURCE, Test.Calculate(conns, out message));
     }
 }

@@ -28,6 +28,11 @@ public class ElementValuesTests
         Assert.Equal("[L->[R1:R2]]", serial.Name);
         Assert.Equal(4, lamp.Power, 4);
         Assert.Equal(1, lamp.Capacity, 4);
+
+        // A tiny end (an ammeter after 9 Ohm) carries the loop's current too.
+        var ammeter = new Ammeter(0.00001f, 0, 0);
+        new SerialElement { Start = new Resistor(9), End = ammeter }.Voltage = 4.5f;
+        Assert.Equal(0.5f, ammeter.Amperage, 3);
     }
 
     [Fact]

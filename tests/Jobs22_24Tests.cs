@@ -134,6 +134,7 @@ namespace Jobs22_24
                 batteries: new[] { new PlaygroundConfigurator.BatteryConfig { Voltage = 4.5f, ShowVoltage = true } },
                 lamps: new[] { new PlaygroundConfigurator.LampConfig { Resistance = 9, RatedPower = 40, ShowResistance = true },
                                new PlaygroundConfigurator.LampConfig { Resistance = 3, RatedPower = 20 } });
+            playground.gameObject.AddComponent<CircuitLIbrary.PlaygroundTouchHandler>();
             var fsm = playground.GetComponent<PlayMakerFSM>().Fsm;
             fsm.AddState("Enable", new PlaygroundActions { CurrentOption = PlaygroundActions.Option.EnableComponents,
                 EnableSwitcher = true, EnableReostat = false, EnableResistor = true });
@@ -172,6 +173,18 @@ namespace Jobs22_24
             Assert.Equal(3, next.GetCalculableElement().Resistance);
             Assert.Equal(1.25f, next.transform.localPosition.y, 3);
             Assert.Single(Object.FindObjectsOfType<BatteryBehaviour>());
+
+            // a finger drags the battery onto the board (the first touch moves the mouse position, as on a device)
+            var to = Camera.main.WorldToScreenPoint(playground.transform.TransformPoint(new Vector3(0.2f, -0.2f, 0)));
+            foreach (var (phase, p) in new[] { (TouchPhase.Began, Camera.main.WorldToScreenPoint(battery.transform.position)),
+                (TouchPhase.Moved, to), (TouchPhase.Ended, to) })
+            {
+                EngineHost.SetMousePosition(p);
+                EngineHost.SetTouches(new Touch { position = p, phase = phase });
+                EngineHost.Step();
+            }
+            EngineHost.SetTouches();
+            Assert.True(playground.IsElementPlaced(battery));
         }
     }
 
@@ -316,7 +329,7 @@ namespace Jobs22_24
                 switchers: new[] { new PlaygroundConfigurator.SwitcherConfig() });
             EngineHost.Run(2);
             var controller = new GameObject("L0805").AddComponent<L0805_Controlller>();
-            controller.AmmeterValue = 0.5f;
+            controller.AmmeterValue = 0.3f;
             var fsm = controller.gameObject.AddComponent<PlayMakerFSM>().Fsm;
             fsm.AddState("Enable", new PlaygroundActions { CurrentOption = PlaygroundActions.Option.EnableComponents,
                 EnableSwitcher = true, EnableReostat = true, EnableResistor = true });
@@ -351,10 +364,10 @@ namespace Jobs22_24
             Assert.True(((Switcher)switcher.GetCalculableElement()).IsSwitched);
             Assert.True(playground.IsRunnning);
             Assert.Equal("SecondScheme", fsm.ActiveStateName);
-            Assert.Equal("I = 0.5 A ", GUIManager.Instance.TextInfoSecond.label.text);
-            // the ammeter shows the lab's own reading on its four digits: 00.50
+            // the text and the ammeter's four digits (00.50) show the circuit's current, not AmmeterValue
+            Assert.Equal("I = 0.4999994 A ", GUIManager.Instance.TextInfoSecond.label.text);
             EngineHost.Run(70);
-            Assert.Equal(0.5f, ammeter.DigitIndicator.CurrentValue);
+            Assert.Equal(0.5f, ammeter.DigitIndicator.CurrentValue, 5);
             Assert.True(ammeter.DigitIndicator.Third.pieces[5].activeSelf);
             Assert.False(ammeter.DigitIndicator.Third.pieces[6].activeSelf);
         }

@@ -106,6 +106,8 @@ public class ElementBehaviour : MonoBehaviour
         
         Playground.Instance.PlaygroundConnectionManager.OnElementRemoved(this);
         Playground.Instance.ZoomZoneManager.OnElementRemoved(this);
+        foreach (var touchHandler in FindObjectsOfType<CircuitLIbrary.PlaygroundTouchHandler>())
+            touchHandler.UnSubscribe(this);
         DestroyImmediate(gameObject);
         wasDestroyed = true;
         
@@ -269,6 +271,8 @@ public class ElementBehaviour : MonoBehaviour
     {
         Playground.Instance.AddElementBehaviour(this);
         Playground.Instance.ZoomZoneManager.OnElementAdd(this);
+        foreach (var touchHandler in FindObjectsOfType<CircuitLIbrary.PlaygroundTouchHandler>())
+            touchHandler.Subscribe(this);
         startPosition = transform.localPosition;
         // The name is the prefab name plus the count of existing elements of this type, e.g.
         // "Lamp3" when this is the third lamp.

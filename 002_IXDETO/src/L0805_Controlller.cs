@@ -123,14 +123,13 @@ public class L0805_Controlller : PlaygroundCircuitLabController
     }
 
     /// <summary>
-    /// Reads the value set in the inspector while the simulation runs and zero otherwise, so it is
-    /// not computed from the circuit.
+    /// Reads the circuit's computed current while the simulation runs and zero otherwise.
     /// </summary>
     private float CustomAmperage()
     {
         Debug.LogWarning("Work CustomAmperage");
         if (Playground.Instance.IsRunnning)
-            return AmmeterValue;
+            return AmValue();
         else
             return 0f;
     }

@@ -324,8 +324,8 @@ public class Test : MonoBehaviour
         // positive one (B).
         parallelElement.B = new Element.Cleat() { Status = Element.Cleat.CleatStatus.POSITIVE };
         parallelElement.A = new Element.Cleat() { Status = Element.Cleat.CleatStatus.NEGATIVE };
-        firstInputParallelConn.B.Element = parallelElement;
-        firstInputParallelConn.B.Cleat = parallelElement.GetNegativeCleat();
+        firstInputParallelConn.Consumer.Element = parallelElement;
+        firstInputParallelConn.Consumer.Cleat = parallelElement.GetNegativeCleat();
 
 
         var firstOutputParallelConnection = outputParallelConnections[0];
@@ -334,8 +334,8 @@ public class Test : MonoBehaviour
         {
             conns.Remove(outputParallelConnection);
         }
-        firstOutputParallelConnection.A.Element = parallelElement;
-        firstOutputParallelConnection.A.Cleat = parallelElement.GetPositiveCleat();
+        firstOutputParallelConnection.Source.Element = parallelElement;
+        firstOutputParallelConnection.Source.Cleat = parallelElement.GetPositiveCleat();
 
         // The fork is used up; an outer fork can close on a later pass.
         probablyStartParallel.Pop();

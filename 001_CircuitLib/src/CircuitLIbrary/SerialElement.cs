@@ -49,7 +49,7 @@ namespace CircuitLIbrary
                 float sa = Start.Resistance/(Start.Resistance + End.Resistance);
 
                 Start.Voltage = value*sa;
-                End.Voltage = value * (1.0f - sa);
+                End.Voltage = value*End.Resistance/(Start.Resistance + End.Resistance);
             }
         }
 
