@@ -148,7 +148,7 @@ public class LocalizationDataTests
     }
 }
 
-// Job 12: the common hints and "<scene type>/hints" through HelpDialog; job 4's UDF/XML/panels_depths.xml through PanelsDepthTool on the GUI.
+// Job 12: the help dialog, hidden until its button's click, with the common hints and "<scene type>/hints"; job 4's UDF/XML/panels_depths.xml through PanelsDepthTool on the GUI.
 public class GuiDataTests
 {
     static string[] Keys(GUIManager gui)
@@ -167,12 +167,20 @@ public class GuiDataTests
         GUIManager gui = GUIManager.Instance;
         gui.HelpButtonObject.Visible = true;
         EngineHost.Step();
+        Assert.False(gui.HelpDialog.Visible);
+        EngineHost.Click(gui.HelpButtonObject.gameObject);
+        Assert.True(gui.HelpDialog.Visible);
         Assert.Contains("Pause", Keys(gui));
         Assert.Contains("Tab", Keys(gui));
 
-        Application.LoadLevel("Demo 09.18");
-        gui.ResetToDefault();
-        EngineHost.Step();
+        // The next work, loaded as the GUI loads it: its own hints, the dialog hidden until its button is clicked.
+        gui.SceneLoaderGui.LoadLevel("Demo 09.18");
+        EngineHost.Run(4);
+        Assert.Equal("Demo 09.18", Application.loadedLevelName);
+        Assert.True(gui.HelpButtonObject.Visible);
+        Assert.False(gui.HelpDialog.Visible);
+        EngineHost.Click(gui.HelpButtonObject.gameObject);
+        Assert.True(gui.HelpDialog.Visible);
         Assert.Contains("Pause", Keys(gui));
         Assert.DoesNotContain("Tab", Keys(gui));
     }

@@ -332,6 +332,11 @@ namespace Jobs06_12
             EngineHost.Step();
             Assert.False(IXDETO.ThreeGenUI.SettingsWindow.SettingsWindowTool.Visible);
             Assert.True(window == null);
+            // OK saved the general section, so the next start reads the changed value.
+            BaseSettings<InterfaceSettings>.Instance = null;
+            BaseSettings<InterfaceSettings>.Instance.Load();
+            Assert.False(BaseSettings<InterfaceSettings>.Instance.ShowDemoControls.Value);
+            File.Delete(Path.Combine(EngineHost.PersistentDataPath, "Settings", "InterfaceSettings.json"));
             BaseSettings<InterfaceSettings>.Instance = null;
         }
     }
@@ -403,6 +408,7 @@ namespace Jobs06_12
 
             var fsm = new GameObject("LabFSM").AddComponent<PlayMakerFSM>().Fsm;
             FsmFloat time = fsm.Variables.GetFsmFloat("time");
+            FsmGameObject saved = fsm.Variables.GetFsmGameObject("message");
             fsm.AddState("Intro",
                 new HeaderActions { SEQUENCE = "0;1;2", visible = true, topText = "Лабораторная работа", bottomText = "Измерьте время" },
                 new TimerActions { SEQUENCE = "0", visible = true },
@@ -422,7 +428,7 @@ namespace Jobs06_12
                 new TimerActions { SEQUENCE = "2;5", time = time },
                 new InfoMessageShow
                 {
-                    InfoMessage = "Время измерено", UseButton = InfoMessageShow.ButtonUsing.One, LifeTime = 0f,
+                    InfoMessage = "Время измерено", UseButton = InfoMessageShow.ButtonUsing.One, LifeTime = 0f, SaveInstance = saved,
                     Buttons = new[] { new InfoMessageShow.ButtonInfo { Text = "Ещё раз", Event = new FsmEvent("AGAIN"), CloseMessageAfterClick = true } }
                 });
             fsm.AddState("Wait");
@@ -460,6 +466,7 @@ namespace Jobs06_12
             Assert.Equal("Wait", fsm.ActiveStateName);
             Assert.Equal(stopped, gui.Timer.GetCurrentTime());
             InfoMessageBehaviour message = UnityEngine.Object.FindObjectsOfType<InfoMessageBehaviour>().Single();
+            Assert.Same(message.gameObject, saved.Value);
             Assert.Equal("Время измерено", message.transform.Find("Back/FirstLine/Message").GetComponent<Text>().text);
             GameObject again = message.transform.Find("Back/ButtonsContainer/0").gameObject;
             Assert.Equal("Ещё раз", again.GetComponentInChildren<Text>().text);
@@ -551,7 +558,7 @@ namespace Jobs06_12
     }
 
     // Job 11: the legacy menu button opens its list and holds the focus; a component button taking the focus closes
-    // the list; the list's Back button leaves the lab for MainScene.
+    // the list and releases the menu button; the list's Back button leaves the lab for MainScene.
     public class LegacyMenuTests
     {
         [Fact]
@@ -570,8 +577,8 @@ namespace Jobs06_12
             Assert.Equal(1, graphClicks);
             Assert.True(gui.FocusController.IsCurrentFocus(gui.GraphButtonObject));
             Assert.False(menu.buttonsList.activeSelf);
+            Assert.False(menu.IsPressed);
 
-            EngineHost.Click(menu.gameObject);
             EngineHost.Click(menu.gameObject);
             Assert.True(menu.buttonsList.activeSelf);
             EngineHost.Click(menu.buttonsList.transform.Find("BackButton").gameObject);

@@ -104,6 +104,8 @@ public class WidgetPrefabTests
         Assert.Equal("Да", buttons[0].GetComponentInChildren<UILabel>().text);
         buttons[0].SendMessage("OnPress", false);
         Assert.Equal(1, clicks);
+        dialog.closeButton.SendMessage("OnPress", false);
+        Assert.False(dialog.IsVisible());
     }
 
     // HelpDialog fills its list with "GUIPrefabs/HelpWidgets/KeyHelpWidget" items from the common hints XML once the help button shows.

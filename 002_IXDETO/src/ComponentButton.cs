@@ -10,15 +10,6 @@ public class ComponentButton : MonoBehaviour, FocusController.IFocusable, GUIMan
 
 	private System.Action clickOn = ()=>{};
 
-	/// <summary>
-	/// Only Help gets a built-in handler; other targets rely on handlers assigned from outside.
-	/// </summary>
-	private void Awake() {
-		if (Target == TargetActivity.Help) {
-			ClickOn += ()=>{GUIManager.Instance.HelpDialog.Visible = !GUIManager.Instance.HelpDialog.Visible;};
-		}
-	}
-
 // Свойства *********************************************************************
 	
 	public bool Visible {
@@ -36,7 +27,14 @@ public class ComponentButton : MonoBehaviour, FocusController.IFocusable, GUIMan
 		}
 	}
 	
+	/// <summary>
+	/// Only Help gets a built-in handler, which Default does not clear; other targets rely on
+	/// handlers assigned from outside.
+	/// </summary>
 	public void ClickOnButton() {
+		if (Target == TargetActivity.Help) {
+			GUIManager.Instance.HelpDialog.Visible = !GUIManager.Instance.HelpDialog.Visible;
+		}
 		ClickOn();
 		GUIManager.Instance.FocusController.Focus(this);
 	}

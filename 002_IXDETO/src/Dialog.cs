@@ -47,8 +47,9 @@ public class Dialog : MonoBehaviour, FocusController.IFocusable, GUIManager.IGUI
     void Start()
     {
         ClickOnObject clickOnObjectComponent = closeButton.GetComponent<ClickOnObject>();
-        // Clicking the close button only moves focus to this dialog.
+        // Clicking the close button focuses this dialog, then hides it.
         clickOnObjectComponent.action += () => ClickOnBody();
+        clickOnObjectComponent.action += () => Hide();
     }
 
     void Update()

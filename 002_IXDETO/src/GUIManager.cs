@@ -54,7 +54,7 @@ public class GUIManager : MonoBehaviour
         (s) => {};
 
     /// <summary>
-    /// Invoked by ResetToDefault with the loaded scene name; HelpDialog subscribes to rebuild its
+    /// Invoked by OnLevelWasLoaded with the loaded scene name; HelpDialog subscribes to rebuild its
     /// hints.
     /// </summary>
     public Action<string> onLevelWasLoaded =
@@ -176,17 +176,16 @@ public class GUIManager : MonoBehaviour
 
     private void OnLevelWasLoaded(int level)
     {
+        onLevelWasLoaded.Invoke(Application.loadedLevelName);
     }
 
     public void ResetToDefault()
     {
-        // Only the registered instance resets components; the scene-loaded event is raised either
-        // way.
+        // Only the registered instance resets components.
         if (isInit && instance == this)
             {
                 Reset();
             }
-        onLevelWasLoaded.Invoke(Application.loadedLevelName);
     }
 
 

@@ -60,9 +60,10 @@ public class HelpDialog: MonoBehaviour,  GUIManager.IGUIComponent
         // already have fired.
         OnLevelWasLoad(Application.loadedLevelName);
 
-        // Set after the first fill; the Visible setter does nothing until here, so the scene
-        // check's hide is skipped on the first pass.
+        // Set after the first fill; the Visible setter does nothing until here, so the dialog is
+        // hidden once it is set.
         isInit = true;
+        Visible = false;
     }
 
     void Start()

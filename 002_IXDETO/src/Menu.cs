@@ -12,6 +12,9 @@ public class Menu : ParentMenu, FocusController.IFocusable {
     }
 
     public void OnLostFocus() {
+        if (IsPressed) {
+            OnClick();
+        }
         if (buttonsList != null) {
             buttonsList.SetActive(false);
         }

@@ -123,7 +123,7 @@ public class TextInfosActions : ParentActions {
 	}
 
 	/// <summary>
-	/// TextInfos addresses one panel at a time, so ReInit must precede each SetVisible or the call
+	/// TextInfo addresses one panel at a time, so ReInit must precede each SetVisible or the call
 	/// lands on whichever panel was selected last.
 	/// </summary>
 	private void SetVisibleAll(bool visible) {
@@ -145,7 +145,7 @@ public class TextInfosActions : ParentActions {
 		foreach (var index in choicedSubOptions)
 		{
 			var subInfo = optionInfo.subInfos[index];
-			// Every branch calls ReInit first because another action may have switched TextInfos
+			// Every branch calls ReInit first because another action may have switched TextInfo
 			// to a different panel since the last call.
 			if (subInfo.subOption == "Visible" && !isUpdate) { TextInfo.ReInit(TextInfo.NAME_FIRST); TextInfo.SetVisible(firstVisible.Value); }
 			if (subInfo.subOption == "Text") { TextInfo.ReInit(TextInfo.NAME_FIRST); TextInfo.SetText(firstText.Value); }

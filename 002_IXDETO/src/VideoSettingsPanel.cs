@@ -86,7 +86,6 @@ public class VideoSettingsPanel : ParentSettingsPanel
 		System.Action changeEvent = () => {
 
 		};
-		// x and the initial value are 0 and false, the defaults the named-argument form left them at.
 		this.AddCheck (targetPanel, 0, 115, false, changeEvent, ref twoCamsChecker);
 	}
 }

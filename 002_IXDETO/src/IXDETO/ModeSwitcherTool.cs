@@ -25,15 +25,15 @@ namespace IXDETO {
         }
 
         public static void ResetToNormal() {
-            // Does nothing if already in normal mode or if normal mode is NotSupported on this
-            // platform.
+            // Does nothing if already in normal mode or if normal mode's status on this platform is
+            // None.
             if (CamManager.ARActive && ScenesDescriptions.Current.NormalMode.StatusForCurrentPlatform != MetaInfo.AvailableStatus.None) {
                 BaseSettings<ARSettings>.Instance.UseAR.Value = false;
             }
         }
 
         public static void ResetToAR() {
-            // Does nothing if AR is already active or if AR is NotSupported on this platform.
+            // Does nothing if AR is already active or if AR's status on this platform is None.
             if (!CamManager.ARActive && ScenesDescriptions.Current.AR.StatusForCurrentPlatform != MetaInfo.AvailableStatus.None) {
                 BaseSettings<ARSettings>.Instance.UseAR.Value = true;
             }

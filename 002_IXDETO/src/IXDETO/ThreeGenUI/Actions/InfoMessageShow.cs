@@ -79,7 +79,7 @@ namespace IXDETO.ThreeGenUI.Actions
 
             // Kept so that StopInstance and the button close actions can reach the
             // InfoMessageBehaviour later.
-            SaveInstance = InfoMessageTool.ShowInfoMessageWithButtons(
+            SaveInstance.Value = InfoMessageTool.ShowInfoMessageWithButtons(
                 InfoMessage.Value,
                 buttonTexts[0],
                 buttonTexts[1],

@@ -1,9 +1,12 @@
 namespace IXDETO.ThreeGenUI.SettingsWindow.ContentControllers
 {
-    /// <summary>
-    /// Uses the base behaviour: applies its rows and no settings object.
-    /// </summary>
     public class GeneralContentController : ContentController
     {
+        public override void Apply()
+        {
+            // Rows are applied before InterfaceSettings.Apply runs.
+            base.Apply();
+            BaseSettings<InterfaceSettings>.Instance.Apply();
+        }
     }
 }
