@@ -83,6 +83,31 @@ namespace Jobs13_21
             Assert.Equal(0.5f * Plot.ScaleOy, from.y, 4);
             Assert.Equal(4f / 12, to.x, 4);
             Assert.Equal(Plot.ScaleOy, to.y, 4);
+
+            // Later settings reach the drawn plot: PlotController's range redraws the line and its position and scale
+            // move the plot; then GraphicLineController's width thickens the line.
+            fsm.AddState("Move", new PlotController
+            {
+                Show = Fsms.None<FsmBool>(), MinX = Fsms.None<FsmFloat>(), MaxX = 8, MinY = Fsms.None<FsmFloat>(),
+                MaxY = Fsms.None<FsmFloat>(), XPosition = 0.5f, YPosition = 0.3f, XScale = 0.5f, YScale = 0.4f
+            });
+            fsm.AddState("Thick", new GraphicLineController
+            {
+                CurrentAction = GraphicLineController.GraphicLineActions.SetWidth, GraphicLineStorage = line, Width = 0.05f
+            });
+            fsm.AddTransition("Wider", "MOVE", "Move");
+            fsm.AddTransition("Move", "THICK", "Thick");
+            fsm.Event("MOVE");
+            EngineHost.Step();
+            quad = drawn.ToArray();
+            Assert.Equal(4f / 8, (quad[2].x + quad[3].x) / 2, 4);
+            Transform placed = Plot.Instance.graphicPosGO.transform;
+            Assert.True(Vector3.Distance(new Vector3(0.5f - (float)Screen.width / Screen.height, -0.7f, 0), placed.position) < 1e-4f);
+            Assert.Equal(new Vector3(0.5f, 0.4f, 0), placed.localScale);
+            fsm.Event("THICK");
+            EngineHost.Step();
+            quad = drawn.ToArray();
+            Assert.Equal(0.05f, Vector3.Distance(quad[0], quad[1]), 4);
         }
     }
 
@@ -131,13 +156,12 @@ namespace Jobs13_21
             Assert.Equal(new Vector3(120, 40, 0), zone.transform.localPosition);
         }
 
-        // The mouse zoom dispatcher on the GUI lets the highest active priority have the wheel: an open table takes it
-        // from the desktop orbit camera, which still turns; the main menu takes every mouse source.
+        // The mouse zoom dispatcher on the GUI lets the highest active priority have the wheel: a lab's table, opened by
+        // the table button, takes it from the desktop orbit camera, which still turns; the main menu takes every mouse source.
         [Fact]
         public void TablePriorityTakesTheWheelFromTheOrbitCamera()
         {
-            EngineHost.Reset();
-            GuiPrefabTests.ForgetGui();
+            Table table = DataTablesTests.LoadBoundTable(out Fsm fsm, new FsmBool());
             GUIManager gui = GUIManager.Instance;
             var orbit = new GameObject("Main Camera").AddComponent<MouseOrbitWithWheelZoom>();
             orbit.Target = new GameObject("Table").transform;
@@ -147,7 +171,7 @@ namespace Jobs13_21
             EngineHost.Step();
             Assert.Equal(7f, orbit.Distance, 3);
 
-            var table = new GameObject("DataTable").AddComponent<IXDETO.ZoomDispatcher.TableZoomPriority>();
+            EngineHost.Click(gui.TableButtonObject.gameObject);
             EngineHost.Step();
             EngineHost.Scroll(1f);
             EngineHost.SetAxis("Mouse X", 0.1f);
@@ -156,7 +180,8 @@ namespace Jobs13_21
             Assert.Equal(7f, orbit.Distance, 3);
             Assert.Equal(25f, orbit.X, 3);
 
-            table.gameObject.SetActive(false);
+            EngineHost.Click(gui.TableButtonObject.gameObject);
+            Assert.False(table.IsVisible());
             EngineHost.Scroll(1f);
             EngineHost.Step();
             Assert.Equal(4f, orbit.Distance, 3);
@@ -244,9 +269,10 @@ namespace Jobs13_21
             EngineHost.Step();
             Assert.Equal(new Vector3(0, 0, -5), camOrbit.transform.position);
             EngineHost.MouseDown(1);
-            EngineHost.SetAxis("Mouse X", 7.5f);
-            EngineHost.Step();
+            EngineHost.SetAxis("Mouse X", 2.5f);
+            EngineHost.Run(3);
             EngineHost.SetAxis("Mouse X", 0f);
+            EngineHost.Step();
             Assert.Equal(90f, camOrbit.transform.eulerAngles.y, 2);
             Assert.True(Vector3.Distance(new Vector3(-5, 0, 0), camOrbit.transform.position) < 1e-3f);
         }
@@ -258,7 +284,11 @@ namespace Jobs13_21
     public class DataTablesTests
     {
         const string Xml = @"<TableModel>
-  <TableInfo><Coordinates x=""0"" y=""0""/></TableInfo>
+  <TableInfo><Coordinates x=""0"" y=""0""/>
+    <Button i=""0"" j=""0"" backgroundColor=""RGBA(1, 1, 1, 1)""><DefaultValue id=""b0"">Проверить</DefaultValue><Actions/></Button>
+    <Button i=""0"" j=""1"" backgroundColor=""RGBA(1, 1, 1, 1)""><DefaultValue id=""b1"">Сброс</DefaultValue><Actions/></Button>
+    <Button i=""0"" j=""2"" backgroundColor=""RGBA(1, 1, 1, 1)""><DefaultValue id=""b2"">Ответ</DefaultValue><Actions/></Button>
+  </TableInfo>
   <Row id=""0"">
     <Label i=""0"" j=""0"" backgroundColor=""RGBA(0.3, 0.3, 0.3, 0.8)""><DefaultValue id=""h0"">m, кг</DefaultValue></Label>
     <Label i=""0"" j=""1"" backgroundColor=""RGBA(0.3, 0.3, 0.3, 0.8)""><DefaultValue id=""h1"">P, Н</DefaultValue></Label>
@@ -272,7 +302,7 @@ namespace Jobs13_21
 </TableModel>";
 
         // The lab's FSM as the test below arranges it: the table loaded, bound to the table button, the full check waiting.
-        static Table LoadBoundTable(out Fsm fsm, FsmBool right)
+        internal static Table LoadBoundTable(out Fsm fsm, FsmBool right)
         {
             EngineHost.Reset();
             GuiPrefabTests.ForgetGui();
@@ -314,6 +344,9 @@ namespace Jobs13_21
             Assert.False(table.IsVisible());
             EngineHost.Click(gui.TableButtonObject.gameObject);
             Assert.True(table.IsVisible());
+            // Each of the model's three buttons shows on its own button.
+            Assert.Equal(new[] { "True Проверить", "True Сброс", "True Ответ" }, new[] { table.buttonFirst, table.buttonSecond, table.buttonThird }
+                .Select(b => b.activeSelf + " " + b.GetComponentsInChildren<UILabel>(true)[0].text));
             GameObject badge = gui.TableButtonObject.transform.Find("Notificator").gameObject;
             Assert.True(badge.activeSelf);
             Assert.Equal("1", badge.transform.Find("Label").GetComponent<UILabel>().text);

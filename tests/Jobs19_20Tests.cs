@@ -176,6 +176,7 @@ namespace Jobs19_20
             MarkerObject marker = null;
             PlayMakerFSM logic = null;
             var seen = new FsmBool();
+            var held = new FsmBool();
             EngineHost.RegisterScene("Demo 09.18", () =>
             {
                 marker = new GameObject("Marker0").AddComponent<MarkerObject>();
@@ -185,7 +186,7 @@ namespace Jobs19_20
                 logic.Fsm.AddState("Wait", new Assets.PRO3.Scripts.FsmActions.MarkerDetectionZoneAction { SEQUENCE = "1", OnDetect = new FsmEvent("DETECTED"), OnlyThisState = true },
                     new MarkerDetected { MarkerNum = 0, DelayEvent = 0f, trueEvent = new FsmEvent("SEEN"), falseEvent = new FsmEvent("LOST"), storeResult = seen });
                 logic.Fsm.AddTransition("Wait", "DETECTED", "Demo");
-                logic.Fsm.AddState("Demo");
+                logic.Fsm.AddState("Demo", new MarkerDetected { MarkerNum = 0, DelayEvent = 0f, trueEvent = new FsmEvent("SEEN"), falseEvent = new FsmEvent("LOST"), storeResult = held });
             });
             try
             {
@@ -211,6 +212,8 @@ namespace Jobs19_20
                 Assert.True(model.activeSelf);
                 Assert.Equal("Demo", logic.ActiveStateName);
                 Assert.True(seen.Value);
+                // Entered with the marker already seen, MarkerDetected stores that too.
+                Assert.True(held.Value);
 
                 // A loss counts once it has lasted 0.2 s of real time (the tracker's dropout filter).
                 ARWrapperHost.SetMarker(0, false, Vector3.zero, Quaternion.identity);

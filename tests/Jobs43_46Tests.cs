@@ -1355,7 +1355,8 @@ namespace Jobs43_46
             Assert.Equal(15.67f, rounded.Value);
             Assert.Equal(47f, total.Value, 4);
 
-            EngineHost.Click(measure);
+            // A later click on the answered button does nothing (and throws nothing).
+            Assert.DoesNotContain("Exception", GuiPrefabTests.Logged(() => EngineHost.Click(measure)));
             Assert.Equal("Done", owner.ActiveStateName);
             EngineHost.Click(again);
             Assert.Equal("Wait", owner.ActiveStateName);

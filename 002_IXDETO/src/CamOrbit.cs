@@ -55,11 +55,6 @@ public class CamOrbit : MonoBehaviour {
 				
 			transform.rotation = rotation;
 			transform.position = position;
-			
-			// Zeroing after use means each frame's rotation comes only from that frame's mouse
-			// motion.
-			x = 0;
-			y = 0;
 	} else if (Input.GetAxis("Mouse ScrollWheel") != 0) {
 			// Distance is re-measured first. For example, distance 5 with scroll 0.1 and speed 10
 			// gives 4, then it is clamped into [zoomMin, zoomMax].

@@ -83,7 +83,9 @@ public class ClickOnObjectPMController : FsmStateAction {
 			this.Fsm.Event(evt);
 			clickComponent.action -= method;
 		};
-		clickComponent.action = method;
+		// The empty default stays under the handler, so unsubscribing never leaves the action null.
+		clickComponent.action = delegate() { };
+		clickComponent.action += method;
 	}
 
 }

@@ -16,7 +16,7 @@ public class GraphicLine : Object, IEnumerable, IEnumerable<Vector3>
     private bool needToRecalculate = true;
     private bool normalized;
 
-    private float lineWidth = 2;
+    private float lineWidth = 0.01f;
     private Color color = Color.red;
 
     public GraphicLine(List<Vector2> coordinates) : this(coordinates, new Color(0f, 0f, 0f, 1f))
@@ -41,17 +41,15 @@ public class GraphicLine : Object, IEnumerable, IEnumerable<Vector3>
         return calculatedArray.GetEnumerator();
     }
 
-    /// <summary>
-    /// The range setters do not flag a rebuild either. Set them before the first enumeration, or
-    /// call Invalidate.
-    /// </summary>
-    public float MaxX { private get; set; }
+    private float maxX, minX, maxY, minY;
 
-    public float MinX { private get; set; }
+    public float MaxX { private get { return maxX; } set { maxX = value; needToRecalculate = true; } }
 
-    public float MaxY { private get; set; }
+    public float MinX { private get { return minX; } set { minX = value; needToRecalculate = true; } }
 
-    public float MinY { private get; set; }
+    public float MaxY { private get { return maxY; } set { maxY = value; needToRecalculate = true; } }
+
+    public float MinY { private get { return minY; } set { minY = value; needToRecalculate = true; } }
 
     public bool Normalized
     {
@@ -126,7 +124,7 @@ public class GraphicLine : Object, IEnumerable, IEnumerable<Vector3>
         // vertices.
         for (var i = 1; i < Coordinates.Count; i++)
         {
-            Plot.AddLineWithScale(calculatedArray, getVector2(Coordinates[i - 1]), getVector2(Coordinates[i]), 0.01f);
+            Plot.AddLineWithScale(calculatedArray, getVector2(Coordinates[i - 1]), getVector2(Coordinates[i]), lineWidth);
         }
         this.needToRecalculate = false;
     }

@@ -41,9 +41,9 @@ public class MarkerDetected : FsmStateAction {
 
         MarkerObjectsBehaviour.Event(MarkerNum.Value).OnDetectedChanged += OnDetectedChanged;
 
-        // Sends the current detection state once on enter, so a state fires even if no change
-        // arrives while this state is active.
-        Fsm.DelayedEvent((MarkerObjectsBehaviour.Event(MarkerNum.Value).Detected) ? trueEvent : falseEvent, DelayEvent.Value);
+        // Stores and sends the current detection state once on enter, so a state fires even if no
+        // change arrives while this state is active.
+        OnDetectedChanged(MarkerObjectsBehaviour.Event(MarkerNum.Value).Detected);
     }
 
     public override void OnExit() {

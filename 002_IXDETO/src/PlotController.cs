@@ -101,5 +101,6 @@ public class PlotController : FsmStateAction
 		{
 			plot.Scale = new Vector3(plot.Scale.x, YScale.Value, 0f);
 		}
+		plot.UpdatePos();
 	}
 }

@@ -76,8 +76,8 @@ public class Table : MonoBehaviour {
 			TableRow _r = CreateRowContruction (r);
 			_rows.Add (_r.id, _r);
 		}
-		// Index 0 maps to the first button and index 1 to the second. Any later model button falls
-		// through to First and overwrites its name.
+		// Index 0 maps to the first button, 1 to the second and 2 to the third. Any later model
+		// button falls through to First and overwrites its name.
 		for (int i = 0; i < this.model.Info.Buttons.Count; i++) {
 			Button b = this.model.Info.Buttons [i];
 			Buttons bu = Buttons.First;
@@ -85,6 +85,8 @@ public class Table : MonoBehaviour {
 				bu = Buttons.First;
 			if (i == 1)
 				bu = Buttons.Second;
+			if (i == 2)
+				bu = Buttons.Third;
 			SetButtonVisible (bu, true);
 			SetButtonName (bu, b.DefaultValue.mValue);
 		}
