@@ -163,6 +163,36 @@ namespace Jobs25_33
             Assert.Equal("Balanced", owner.ActiveStateName);
             EngineHost.Run(300, 0.02f);
             Assert.Equal(1.65f, balance.GetComponent<Animation>()["Take 001"].time, 2);
+
+            // Lab 05.07: an apple brought onto the left pan's spawn point drops a copy there, which the balance weighs.
+            var vesi = new GameObject("Vesi");
+            vesi.transform.position = new Vector3(100f, 0f, 0f);
+            vesi.SetActive(false);
+            vesi.AddComponent<Animation>();
+            var main = vesi.AddComponent<L0705_VesiMain>();
+            LabScene.Wire(main);
+            var apple = new GameObject("Apple");
+            apple.AddComponent<BoxCollider>();
+            apple.AddComponent<Rigidbody>().isKinematic = true;
+            apple.GetComponent<Rigidbody>().mass = 0.2f;
+            var points = new L0705_SpaunObject[2];
+            for (int i = 0; i < 2; i++)
+            {
+                var point = new GameObject(i == 0 ? "SpawnLeft" : "SpawnRight");
+                point.transform.SetParent(vesi.transform, false);
+                point.transform.localPosition = new Vector3(6f * i - 3f, 0f, 0f);
+                point.AddComponent<BoxCollider>().isTrigger = true;
+                point.AddComponent<L0705_ActionOnCollision>().targetObjects = new[] { apple.transform };
+                points[i] = point.AddComponent<L0705_SpaunObject>();
+            }
+            main.spaunePointLeft = points[0];
+            main.spaunePointRight = points[1];
+            vesi.SetActive(true);
+            EngineHost.Step();
+            apple.transform.position = points[0].transform.position;
+            EngineHost.Run(5, 0.02f);
+            Assert.Equal("Mass:0.2", main.LeftText.text);
+            Assert.Equal("Mass:0", main.RightText.text);
         }
 
         // Lab 07.05, volume: the body is lowered into the measuring vessel and the liquid rises by its volume; the
@@ -260,13 +290,12 @@ namespace Jobs25_33
             Assert.Equal(0.01279999f, cursor.transform.localPosition.y, 5);
             Assert.Equal(0.1f, cursor.transform.localPosition.x);
 
-            // Held past the top, the cursor stops there: rate 0.
+            // Held past the top, the cursor stops there: rate 0, read while the key is still held.
             EngineHost.KeyDown(KeyCode.UpArrow);
             EngineHost.Run(60);
-            EngineHost.KeyUp(KeyCode.UpArrow);
-            EngineHost.Step();
             owner.SendEvent("READ");
             Assert.Equal(0f, rate.Value, 3);
+            EngineHost.KeyUp(KeyCode.UpArrow);
 
             owner.SendEvent("FLY");
             EngineHost.Run(30);
@@ -425,6 +454,7 @@ namespace Jobs25_33
             Assert.Equal("600 M", action.lengthRoad.Value);
             Assert.Equal("300 M", action.lenghHight.Value);
             Assert.Equal(1f, action._n1.Value);
+            Assert.Equal("1", action.n.Value);
         }
     }
 
@@ -469,6 +499,21 @@ namespace Jobs25_33
             Assert.Equal("1", read.F2.Value);
             Assert.Equal("0", read.FRezult.Value);
 
+            // With everyFrame off, the action reads once and finishes.
+            var once = new GetValueL0714
+            {
+                Stage3 = stage, StageThree = true,
+                F1 = v.GetFsmString("G1"), F2 = v.GetFsmString("G2"), F3 = v.GetFsmString("G3"), F4 = v.GetFsmString("G4"), FRezult = v.GetFsmString("GR")
+            };
+            owner.Fsm.AddState("Once", once);
+            owner.Fsm.AddState("Done");
+            owner.Fsm.AddTransition("Read", "ONCE", "Once");
+            owner.Fsm.AddTransition("Once", "FINISHED", "Done");
+            owner.SendEvent("ONCE");
+            Assert.Equal("Done", owner.ActiveStateName);
+            Assert.Equal(new[] { read.F1.Value, read.F2.Value, read.F3.Value, read.F4.Value, read.FRezult.Value },
+                new[] { once.F1.Value, once.F2.Value, once.F3.Value, once.F4.Value, once.FRezult.Value });
+
             var body = new GameObject("Block");
             var rb = body.AddComponent<Rigidbody>();
             var mover = new GameObject("Stages").AddComponent<DisabledMoveObject_L0714>();
@@ -489,7 +534,7 @@ namespace Jobs25_33
     }
 
     // Job 32, lab 07.19: the button starts the lift and the stopwatch; the load stops at the first checkpoint and the
-    // measure is saved; the FSM waits for it and reads the time, height and their ratio.
+    // measure is saved; the FSM waits for it, reads the time, height and their ratio, and checks for the third measure.
     public class L0719LiftingByRopeTests
     {
         static ModernTimerNumber Digit(string name)
@@ -529,10 +574,17 @@ namespace Jobs25_33
                 measureLenghtStr = v.GetFsmString("hs"), measurePower = v.GetFsmFloat("p"), measurePowerStr = v.GetFsmString("ps")
             };
             owner.Fsm.AddState("Read", get);
+            owner.Fsm.AddState("Check", new L07_19_Actions
+            {
+                currentOption = L07_19_Actions.Option.CheckCompleteMeasures, controllerGameObject = loadVar,
+                measuresComplete = new FsmEvent("COMPLETE"), measuresNotComplete = new FsmEvent("MORE")
+            });
             owner.Fsm.AddState("Done");
             owner.Fsm.AddTransition("WaitStart", "STARTED", "WaitMeasure");
             owner.Fsm.AddTransition("WaitMeasure", "MEASURED", "Read");
-            owner.Fsm.AddTransition("Read", "FINISHED", "Done");
+            owner.Fsm.AddTransition("Read", "FINISHED", "Check");
+            owner.Fsm.AddTransition("Check", "MORE", "WaitStart");
+            owner.Fsm.AddTransition("Check", "COMPLETE", "Done");
             EngineHost.Run(2, 0.02f);
             Assert.Equal("WaitStart", owner.ActiveStateName);
 
@@ -542,7 +594,7 @@ namespace Jobs25_33
             Assert.Equal("WaitMeasure", owner.ActiveStateName);
             // The first checkpoint: 1.7002 / 3 * 0.55 * 1.2 above the bottom, 75 steps of 0.005, 1.5 s.
             EngineHost.Run(30, 0.02f);
-            Assert.Equal("Done", owner.ActiveStateName);
+            Assert.Equal("WaitStart", owner.ActiveStateName);
             float y = load.transform.localPosition.y;
             Assert.Equal(0.6999351f + 0.374044f, y, 2);
             Assert.Equal(1.5f, get.measureTime.Value, 1);
@@ -552,6 +604,15 @@ namespace Jobs25_33
             EngineHost.Run(20, 0.02f);
             Assert.Equal(y, load.transform.localPosition.y);
             Assert.Equal(get.measureTime.Value, timer.CurrentTime, 2);
+
+            // Two more lifts to the next checkpoints: the third measure completes the set.
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Equal("WaitStart", owner.ActiveStateName);
+                EngineHost.Click(button);
+                EngineHost.Run(80, 0.02f);
+            }
+            Assert.Equal("Done", owner.ActiveStateName);
         }
     }
 

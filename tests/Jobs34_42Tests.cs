@@ -162,6 +162,12 @@ public class Job34LeversTests
             weights[i].linkagePoint.parent = weights[i].transform;
             weights[i].linkagePoint.localPosition = new Vector3(0f, -0.1f, 0f);
         }
+        var marker = new GameObject("ChainMarker").AddComponent<SecondLeverLineage>();
+        marker.transform.parent = lever.arm;
+        marker.transform.localPosition = new Vector3(0.1f, 0f, 0f);
+        marker.lever = lever;
+        marker.arrow = new GameObject("ChainArrow");
+        marker.arrow.transform.parent = lever.arm;
 
         var fsm = Lab.Fsm("LeverFSM");
         var f2 = fsm.Variables.GetFsmFloat("F2");
@@ -231,6 +237,15 @@ public class Job34LeversTests
         Assert.Equal("1", f2Text.Value);
         Assert.Equal(2f, ratio.Value);
         Assert.Equal(Quaternion.Euler(0f, 0f, 288f), gauge.arrow.localRotation);
+
+        // The chain marker dragged along the arm to clutch 4 takes the chain there.
+        var cam = new GameObject("Main Camera");
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>().transform.position = new Vector3(0f, 0f, -10f);
+        new GameObject("Board").AddComponent<BoxCollider>().size = new Vector3(40f, 40f, 0.01f);
+        var view = cam.GetComponent<Camera>();
+        EngineHost.Drag(marker.gameObject, view.WorldToScreenPoint(marker.transform.position), view.WorldToScreenPoint(lever.clutchs[3].position), 5);
+        Assert.Equal(3, lever.GetChainPosition());
     }
 }
 

@@ -1,7 +1,11 @@
+using System.Linq;
+using System.Reflection;
+using HutongGames.PlayMaker;
 using UnityEngine;
 using Xunit;
 
-// Lab 07.08 buoyancy: L0708_Floater pushes its rigidbody up with Archimedes' force on the physics step.
+// Lab 07.08 buoyancy: L0708_Floater pushes its rigidbody up with Archimedes' force on the physics step; the FSM's
+// finished measure reaches the table.
 public class BuoyancyLabTests
 {
     static ArrowSetPosition MakeArrow(string name)
@@ -46,6 +50,40 @@ public class BuoyancyLabTests
         Assert.Equal(-0.01f, body.transform.localPosition.y, 3);
         Assert.True(floater.ArchimForce.gameObject.activeSelf);
         Assert.Equal(0f, rb.velocity.magnitude, 2);
+
+        // The FSM takes the chosen body from its controller into the aquarium and back: the finished measure fills
+        // the table's next row (mass, weight, full Archimedes force), and clearing the measures empties it.
+        var table = new GameObject("Table").AddComponent<L0708_Table>();
+        var controller = new GameObject("Controller");
+        controller.SetActive(false);
+        body.transform.SetParent(controller.transform, false);
+        controller.AddComponent<ObjectSwitcher>();
+        controller.AddComponent<MarkerObject>();
+        var scene = controller.AddComponent<L0708_SceneController>();
+        scene.startPos = new GameObject("StartPos").transform;
+        scene.aquarium = pool.gameObject;
+        scene.mObjController = new GameObject("Marker").AddComponent<L0708_MarkerObjController>();
+        scene.GoldGameObj = new GameObject("Gold").transform;
+        controller.SetActive(true);
+        var fsm = new GameObject("Logic").AddComponent<PlayMakerFSM>();
+        fsm.Fsm.AddState("Start", new L0708_Controller { currentAction = L0708_Controller.Actions.Start });
+        fsm.Fsm.AddState("Measuring");
+        fsm.Fsm.AddState("Stop", new L0708_Controller { currentAction = L0708_Controller.Actions.Stop });
+        fsm.Fsm.AddState("Clear", new L0708_Controller { currentAction = L0708_Controller.Actions.ClearCurrentMeasures });
+        fsm.Fsm.AddTransition("Start", "FINISHED", "Measuring");
+        fsm.Fsm.AddTransition("Measuring", "STOP", "Stop");
+        fsm.Fsm.AddTransition("Stop", "FINISHED", "Measuring");
+        fsm.Fsm.AddTransition("Measuring", "CLEAR", "Clear");
+        EngineHost.Run(10, 0.02f);
+        Assert.Same(pool, body.transform.parent);
+        fsm.SendEvent("STOP");
+        Assert.Same(controller.transform, body.transform.parent);
+        var rows = (string[][])typeof(L0708_Table).GetField("output", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(table);
+        float[] row = rows[1].Skip(1).Take(3).Select(c => float.Parse(c.Substring(1))).ToArray();
+        Assert.Equal(new[] { 50f, 490.5f, 981f }, row.Select(f => (float)System.Math.Round(f, 2)));
+        Assert.Equal("^", rows[2][1]);
+        fsm.SendEvent("CLEAR");
+        Assert.Equal("^", rows[1][1]);
     }
 }
 

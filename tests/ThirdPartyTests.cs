@@ -89,6 +89,8 @@ public class RopeDoteTubeTests
         dots.dotFinish = new GameObject("Finish");
         dots.lookAtPOsSnowmobile = new GameObject("Snowmobile");
         dots.lookAtPOsSnowmobile.transform.position = new Vector3(5, 1, 0);
+        dots.lookAtPOsGrader = new GameObject("Grader");
+        dots.lookAtPOsGrader.transform.position = new Vector3(3, 0, 0);
         RopeDote.obj = dots;
 
         var ropeObject = new GameObject("Rope");
@@ -113,6 +115,11 @@ public class RopeDoteTubeTests
         Assert.Equal(new Vector3(-1, 0, 0), tube.vertices[0].point);
         Assert.Equal(new Vector3(5, 1, 0), tube.vertices[3].point);
         Assert.Equal(100, tube.crossSegments);
+
+        dots.goSnowmobileBool = false;
+        dots.goGraderBool = true;
+        EngineHost.Step();
+        Assert.Equal(new Vector3(3, 0, 0), tube.vertices[3].point);
     }
 }
 

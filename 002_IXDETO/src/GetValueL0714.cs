@@ -64,9 +64,10 @@ public class GetValueL0714 : FsmStateAction
 
     public override void OnEnter()
     {
-        // With everyFrame off, the action finishes as soon as it is entered.
+        // With everyFrame off, the action reads once and finishes.
         if (!everyFrame)
         {
+            OnUpdate();
             Finish();
         }
     }

@@ -45,7 +45,6 @@ public class GetValuesForces : FsmStateAction
 		lengthRoad.Value = $"{object0710.lengthRoad} M";
 		lenghHight.Value = $"{object0710.lengthHight} M";
 		powerTrust.Value = $"{object0710.powerThrust} Н";
-		n.Value = $"{object0710.n}";
 		a1.Value = $"{object0710.a1} кДж";
 		a2.Value = $"{object0710.a2} кДж";
 		v.Value = $"{object0710.v} M";
@@ -55,6 +54,7 @@ public class GetValuesForces : FsmStateAction
 		// Ratio a2 / a1, e.g. 30 / 40 = 0.75. If a1 is zero, float division gives infinity or NaN
 		// instead of throwing.
 		_n1.Value = _a2.Value / _a1.Value;
+		n.Value = $"{_n1.Value}";
 		Finish();
 	}
 }

@@ -43,6 +43,7 @@ public class L0705_SpaunObject : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		GetComponent<L0705_ActionOnCollision>().action = SpaunGameObject;
 	}
 	
 	// Update is called once per frame

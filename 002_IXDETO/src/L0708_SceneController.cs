@@ -112,17 +112,19 @@ public class L0708_SceneController : MonoSingleton<L0708_SceneController>
         gameObject.GetComponent<MarkerObject>().enabled = true;
         gameObject.SetActive(true);
         aquarium.SetActive(false);
+        AddMeasure();
     }
 
     public void AddMeasure()
     {
-        return;
+        float mass = currentFloater.GetComponent<Rigidbody>().mass;
+        FindObjectOfType<L0708_Table>().AddResults(mass, mass * Physics.gravity.magnitude, currentFloater.LiquidDensity * currentFloater.Volume * Physics.gravity.magnitude);
     }
 
 
     public void ClearCurrentMeasures()
     {
-        return;
+        FindObjectOfType<L0708_Table>().ClearResults();
     }
 
 }

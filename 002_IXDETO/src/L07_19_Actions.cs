@@ -127,6 +127,16 @@ public class L07_19_Actions : FsmStateAction
 		{
 			return;
 		}
+		L07_19_Controller.Measure measure;
+		if (this.controller.GetMeasure(this.controller.autoMeasurementStep - 1, out measure))
+		{
+			base.Fsm.Event(this.measuresComplete);
+		}
+		else
+		{
+			base.Fsm.Event(this.measuresNotComplete);
+		}
+		base.Finish();
 	}
 
 	private void ClickOnButton()

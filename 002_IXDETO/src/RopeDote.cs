@@ -41,19 +41,11 @@ public class RopeDote : MonoBehaviour
         {
             tubeRenderer.vertices[3].point = obj.lookAtPOsGrader.transform.position;
         }
-        else
-        {
-            tubeRenderer.vertices[3].point = obj.dotFinish.transform.position;
-        }
-        if (obj.goSledgeBool)
+        else if (obj.goSledgeBool)
         {
             tubeRenderer.vertices[3].point = obj.lookAtSledge.transform.position;
         }
-        else
-        {
-            tubeRenderer.vertices[3].point = obj.dotFinish.transform.position;
-        }
-        if (obj.goSnowmobileBool)
+        else if (obj.goSnowmobileBool)
         {
             tubeRenderer.vertices[3].point = obj.lookAtPOsSnowmobile.transform.position;
         }

@@ -49,7 +49,7 @@ public class SecondLeverLineage : MonoBehaviour {
 			// arm.
 			transform.localPosition = new Vector3(transform.parent.InverseTransformPoint(hit.point).x, transform.localPosition.y, transform.localPosition.z);
 		}
-		lever.ArrowMove(arrow.transform.position);
+		lever.ArrowMove(transform.position);
 	}
 
 	/// <summary>

@@ -61,11 +61,9 @@ namespace IXDETO.L0706
 
         private void ChangePositionListener()
         {
-            // current is read before the clamp, so the value for this frame can fall outside 0..10
-            // if the cursor overshoots.
-            current = cursor.transform.localPosition.y;
+            current = Mathf.Clamp(cursor.transform.localPosition.y, min, max);
             //определили позицию бегунка
-            cursor.transform.localPosition = new Vector3(localX, Mathf.Clamp(current, min, max), localZ);
+            cursor.transform.localPosition = new Vector3(localX, current, localZ);
             //ограничили
 
         }
