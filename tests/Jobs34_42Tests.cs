@@ -594,6 +594,47 @@ public class Job34LeversTests
             UnityEngine.Object.Destroy(mirror);
             EngineHost.Run(2);
             Assert.Equal(0, source.transform.childCount);
+
+            // Two facing mirrors with a lens between: each bounce and pass is a level shallower, so a depth-4 ray ends
+            // after four child sources instead of making one more every frame.
+            EngineHost.Reset();
+            source = Source(new Vector3(1f, 0f, 0f));
+            source.RecursionDepth = 4;
+            foreach (float x in new[] { -3f, 3f })
+            {
+                var face = new GameObject("Mirror");
+                face.AddComponent<BoxCollider>().size = new Vector3(0.1f, 2f, 2f);
+                face.AddComponent<LIOMirror>();
+                face.transform.position = new Vector3(x, 0f, 0f);
+            }
+            var lens = new GameObject("Lens");
+            lens.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 0.1f);
+            lens.AddComponent<LIOLens>().N2Coeff = 1.5f;
+            lens.transform.position = new Vector3(1.5f, 0f, 0f);
+            lens.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+            EngineHost.Run(30);
+            Assert.Equal(5, UnityEngine.Object.FindObjectsOfType<LightSource>().Length);
+
+            // The prism's inside face (n2 = 1/1.5) turns a ray meeting it at 30° out to 48.6°: sin B = sin A · n1 / n2.
+            EngineHost.Reset();
+            source = Source(new Vector3(0.5f, 0f, Mathf.Sqrt(0.75f)));
+            var prism = new GameObject("Prism");
+            prism.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 0.1f);
+            prism.AddComponent<LIOPrism>().N2Coeff = 1f / 1.5f;
+            prism.GetComponent<LIOPrism>().PrismINOUTType = LIOPrism.PrismType.In;
+            prism.transform.position = new Vector3(0f, 0f, 2f);
+            EngineHost.Run(3);
+            Vector3 exit = source.transform.GetChild(0).GetComponent<LightSource>().Direction;
+            Assert.InRange(Mathf.Atan2(exit.x, exit.z) * Mathf.Rad2Deg, 48.5f, 48.7f);
+        }
+
+        static LightSource Source(Vector3 direction)
+        {
+            var source = new GameObject("LightSource").AddComponent<LightSource>();
+            source.StartTrasform = source.transform;
+            source.DirectionTransform = new GameObject("Dir").transform;
+            source.DirectionTransform.position = direction;
+            return source;
         }
     }
 

@@ -108,7 +108,12 @@ namespace Jobs43_46
             Assert.Equal("Middle", owner.ActiveStateName);
             Assert.Equal("Turbine", logic.ActiveStateName);
 
-            EngineHost.Click(gui.MeasureButton.gameObject);
+            // Back past the first stage wraps to the last one.
+            EngineHost.Click(gui.DemoButtons.PreviousButton);
+            EngineHost.Click(gui.DemoButtons.PreviousButton);
+            Assert.Equal("Last", owner.ActiveStateName);
+            Assert.Equal("Generator", logic.ActiveStateName);
+
             EngineHost.Click(gui.MeasureButton.gameObject);
             Assert.Equal("Exit", owner.ActiveStateName);
         }
@@ -834,7 +839,7 @@ namespace Jobs43_46
         }
 
         // Demo 09.18 (chain reaction): a neutron seeks the nearest unclaimed atom; the atom it reaches explodes (clip,
-        // burst, hidden mesh) and frees two neutrons that seek the next; a core splits into fragments and neutrons when
+        // burst, hidden mesh) and frees two neutrons that seek an atom each; a core splits into fragments and neutrons when
         // another body comes within its radius.
         [Fact]
         public void ChainReactionSplitsAtomAfterAtom()
@@ -854,11 +859,11 @@ namespace Jobs43_46
             Demo_09_18_neutron neutronPrefab = neutronTemplate.AddComponent<Demo_09_18_neutron>();
             neutronPrefab.MovementSpeed = 5f;
 
-            Demo_09_18_athom[] atoms = new Demo_09_18_athom[2];
-            for (int i = 0; i < 2; i++)
+            Demo_09_18_athom[] atoms = new Demo_09_18_athom[3];
+            for (int i = 0; i < 3; i++)
             {
                 GameObject atom = Make("Atom" + i, world.transform);
-                atom.transform.localPosition = new Vector3(i * 1.5f, 0f, 0f);
+                atom.transform.localPosition = new Vector3(i % 2 * 1.5f, i / 2 * 1.5f, 0f);
                 atom.AddComponent<SphereCollider>().radius = 0.2f;
                 atom.GetComponent<SphereCollider>().isTrigger = true;
                 atom.AddComponent<Animation>();
@@ -882,12 +887,14 @@ namespace Jobs43_46
             Assert.Equal(1000, sparks.particleCount);
             EngineHost.Step(0.02f);
             Assert.True(atoms[1].Targeted);
+            Assert.True(atoms[2].Targeted);
             Assert.Equal(2, world.GetComponentsInChildren<Demo_09_18_neutron>().Length);
 
             EngineHost.Run(30, 0.02f);
             Assert.True(atoms[1].Exploded);
+            Assert.True(atoms[2].Exploded);
             Assert.False(atoms[1].HideMesh.enabled);
-            Assert.True(sparks.particleCount >= 2000);
+            Assert.True(sparks.particleCount >= 3000);
             EngineHost.Run(3, 0.02f);
             Assert.Empty(world.GetComponentsInChildren<Demo_09_18_neutron>());
 
@@ -1205,9 +1212,11 @@ namespace Jobs43_46
             Assert.False(states.ice_partic[0].enableEmission);
             states.SendMessage("EnableIce");
             Assert.Same(states.IceMtl, cube.GetComponent<Renderer>().sharedMaterial);
+            Assert.True(cube.GetComponent<Renderer>().enabled);
             Assert.True(states.ice_partic[0].enableEmission);
             states.SendMessage("EnableFire");
             Assert.Same(states.FireMtl, cube.GetComponent<Renderer>().sharedMaterial);
+            Assert.True(cube.GetComponent<Renderer>().enabled);
             Assert.False(states.ice_partic[0].enableEmission);
             Assert.True(states.fire_partic[0].enableEmission);
 
@@ -1383,6 +1392,11 @@ namespace Jobs43_46
             jetVan.boiling = new GameObject("Boiling").AddComponent<ParticleSystem>();
             jetVan.steam = new GameObject("Steam").AddComponent<ParticleSystem>();
             jetVan.fire = new GameObject("Fire").AddComponent<ParticleSystem>();
+            GameObject extinguisher = new GameObject("C_Extinguisher");
+            extinguisher.transform.SetParent(root.transform, false);
+            new GameObject("Nozzle").transform.SetParent(extinguisher.transform, false);
+            extinguisher.AddComponent<Demo_09_09_Extinguisher>().fameParticle = new GameObject("Jet");
+            extinguisher.GetComponent<Demo_09_09_Extinguisher>().fameParticle.SetActive(false);
             ExecutableObjectSwitcher switcher = root.AddComponent<ExecutableObjectSwitcher>();
             GameObject arrow = new GameObject("NextArrow");
             arrow.AddComponent<ActivateNext>().sobj = switcher;
@@ -1416,6 +1430,12 @@ namespace Jobs43_46
             Assert.Same(idle, current.Value);
             Assert.True(idle.activeSelf);
             Assert.False(van.activeSelf);
+
+            // Two steps on, the extinguisher starts its jet.
+            EngineHost.Click(arrow);
+            EngineHost.Click(arrow);
+            Assert.True(extinguisher.activeSelf);
+            Assert.True(extinguisher.GetComponent<Demo_09_09_Extinguisher>().fameParticle.activeSelf);
         }
     }
 
@@ -1777,8 +1797,8 @@ namespace Jobs43_46
     }
 
     // Job 46, line renderers: BindDotLineRenderer and TwoPointsLineRenderer stretch a line between two moving points,
-    // LineRendererByTransform draws through its points (world or local), and DrawLineGlobal traces a moving cursor up
-    // to its vertex limit in its own space.
+    // LineRendererByTransform draws through its points (world or local), TubeRendererByTransform lays its tube's vertices
+    // on them, and DrawLineGlobal traces a moving cursor up to its vertex limit in its own space.
     public class LineRenderersTests
     {
         [Fact]
@@ -1811,6 +1831,9 @@ namespace Jobs43_46
             LineRendererByTransform byTransform = path.AddComponent<LineRendererByTransform>();
             byTransform.points = points;
             byTransform.useLocalPosition = false;
+            TubeRenderer tube = path.AddComponent<TubeRenderer>();
+            tube.vertices = new[] { new TubeVertex(), new TubeVertex(), new TubeVertex() };
+            path.AddComponent<TubeRendererByTransform>().points = points;
             GameObject trail = new GameObject("Trail");
             trail.transform.position = new Vector3(0f, 0f, 5f);
             DrawLineGlobal draw = trail.AddComponent<DrawLineGlobal>();
@@ -1832,6 +1855,7 @@ namespace Jobs43_46
             Assert.Equal(a.position, twoLine.GetPosition(1));
             Assert.Equal(3, pathLine.positionCount);
             Assert.Equal(new Vector3(10f, 2f, 0f), pathLine.GetPosition(2));
+            Assert.Equal(new Vector3(0f, 2f, 0f), tube.vertices[2].point);
             LineRenderer trailLine = trail.GetComponent<LineRenderer>();
             Assert.Equal(4, trailLine.positionCount);
             Assert.Equal(new Vector3(0.5f, 0f, -5f), trailLine.GetPosition(0));

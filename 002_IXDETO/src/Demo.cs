@@ -93,7 +93,7 @@ public class Demo : MonoBehaviour
         {
             if (currentStageIndex == 0)
             {
-                currentStageIndex = stages.Count - 1;
+                currentStageIndex = stages.Count;
             }
             currentStageIndex -= 1;
 

@@ -22,6 +22,7 @@ public class Demo_08_07_logic : Demo
         foreach (GameObject s in ice)
         {
             s.GetComponent<Renderer>().material = IceMtl;
+            s.GetComponent<Renderer>().enabled = true;
         }
         SwitchParticle(true, ice_partic);
     }
@@ -45,6 +46,7 @@ public class Demo_08_07_logic : Demo
         foreach (GameObject s in ice)
         {
             s.GetComponent<Renderer>().material = FireMtl;
+            s.GetComponent<Renderer>().enabled = true;
         }
         SwitchParticle(true, fire_partic);
     }

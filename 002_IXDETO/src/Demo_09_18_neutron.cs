@@ -22,7 +22,7 @@ public class Demo_09_18_neutron : MonoBehaviour {
 		// Scans pairs of neighbours, so the last collider is only examined as colliders[i+1].
 		for(int i=0;i<colliders.Length-1;i++)
 		{
-			if(colliders[i].GetComponent<Demo_09_18_athom>()!=null && nearedCollider==null)
+			if(colliders[i].GetComponent<Demo_09_18_athom>()!=null && !colliders[i].GetComponent<Demo_09_18_athom>().Targeted && nearedCollider==null)
 			{
 				nearedCollider = colliders[i];
 				continue;

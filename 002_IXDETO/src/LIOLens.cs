@@ -12,10 +12,13 @@ public class LIOLens : LightInteractObject {
 
     protected override List<LightSource> getRays(LightSource lightSource, RaycastHit hit) {
         List<LightSource> results = new List<LightSource>();
-        // Each hit makes one child ray parented under the incoming one, keeping its recursion
-        // depth, width, wavelengths and colour.
+        if (lightSource.RecursionDepth <= 0) {
+            return results;
+        }
+        // Each hit makes one child ray parented under the incoming one, one level shallower,
+        // keeping its width, wavelengths and colour.
         LightSource newLightSource = new GameObject().AddComponent<LightSource>() as LightSource;
-        newLightSource.RecursionDepth = lightSource.RecursionDepth;
+        newLightSource.RecursionDepth = lightSource.RecursionDepth - 1;
         newLightSource.transform.parent = lightSource.transform;
         newLightSource.RayWidth = lightSource.RayWidth;
         newLightSource.WaveLenghts = lightSource.WaveLenghts;

@@ -3,13 +3,16 @@ using UnityEngine;
 
 public class LIOMirror : LightInteractObject {
     /// <summary>
-    /// Makes one reflected child ray at the hit point, carrying over depth, width, wavelengths and
-    /// colour.
+    /// Makes one reflected child ray at the hit point, one level shallower, carrying over width,
+    /// wavelengths and colour.
     /// </summary>
     protected override List<LightSource> getRays(LightSource lightSource, RaycastHit hit) {
         List<LightSource> results = new List<LightSource>();
+        if (lightSource.RecursionDepth <= 0) {
+            return results;
+        }
         LightSource newLightSource = new GameObject().AddComponent<LightSource>() as LightSource;
-        newLightSource.RecursionDepth = lightSource.RecursionDepth;
+        newLightSource.RecursionDepth = lightSource.RecursionDepth - 1;
         newLightSource.transform.parent = lightSource.transform;
         newLightSource.RayWidth = lightSource.RayWidth;
         newLightSource.WaveLenghts = lightSource.WaveLenghts;

@@ -99,7 +99,7 @@ public class LIOPrism : LightInteractObject {
                 double radB = Math.Asin(sinB) * 180 / Math.PI;
                 q = Quaternion.AngleAxis((float)Math.Abs(radB - radA), Vector3.Cross(Normal, Direction));
             } else {
-                sinB = sinA * n1 * n2;
+                sinB = sinA * n1 / n2;
                 double radA = Math.Asin(sinA) * 180 / Math.PI;
                 double radB = Math.Asin(sinB) * 180 / Math.PI;
                 q = Quaternion.AngleAxis((float)Math.Abs(radB - radA), Vector3.Cross(Direction, Normal));

@@ -20,7 +20,11 @@ public class TubeRendererByTransform : MonoBehaviour
 		{
 			if (this.useLocalPosition)
 			{
-				continue;
+				this.tubeRenderer.vertices[i].point = this.points[i].localPosition;
+			}
+			else
+			{
+				this.tubeRenderer.vertices[i].point = this.points[i].position;
 			}
 		}
 	}
