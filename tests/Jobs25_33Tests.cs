@@ -37,7 +37,9 @@ namespace Jobs25_33
             lab.SetActive(false);
             var car = new GameObject("Car");
             car.transform.SetParent(lab.transform, false);
-            car.AddComponent<Animation>();
+            var carAnim = car.AddComponent<Animation>();
+            carAnim.AddClip(new AnimationClip(), "turn_up");
+            carAnim.AddClip(new AnimationClip(), "fly");
             var obj = car.AddComponent<L0703_ObjController>();
             obj.Left = new[] { new GameObject("L0").AddComponent<ParticleSystem>(), new GameObject("L1").AddComponent<ParticleSystem>() };
             obj.Right = new[] { new GameObject("R0").AddComponent<ParticleSystem>(), new GameObject("R1").AddComponent<ParticleSystem>() };
@@ -107,7 +109,7 @@ namespace Jobs25_33
             balance.transform.SetParent(root.transform, false);
             var beam = new GameObject("Beam");
             beam.transform.SetParent(balance.transform, false);
-            balance.AddComponent<Animation>();
+            balance.AddComponent<Animation>().AddClip(new AnimationClip { length = 3.3f }, "Take 001");
 
             var weightPrefab = new GameObject("WeightPrefab");
             weightPrefab.transform.position = new Vector3(0f, 0f, 50f);
@@ -174,7 +176,7 @@ namespace Jobs25_33
             var table = new GameObject("Table");
             var vessel = new GameObject("Vessel");
             vessel.transform.SetParent(table.transform, false);
-            vessel.AddComponent<Animation>();
+            vessel.AddComponent<Animation>().AddClip(new AnimationClip { length = 3.35f }, "Take 001");
             var measure = vessel.AddComponent<MeasurementVolume>();
             measure.Up = new GameObject("Up").transform;
             measure.Up.position = new Vector3(0f, 3f, 0f);

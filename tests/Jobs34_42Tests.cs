@@ -767,7 +767,7 @@ public class Job34LeversTests
         static GameObject Animated(string name)
         {
             var go = new GameObject(name);
-            go.AddComponent<Animation>();
+            go.AddComponent<Animation>().AddClip(new AnimationClip(), "Take 001");
             go.SetActive(false);
             return go;
         }

@@ -303,6 +303,7 @@ namespace Jobs43_46
             EngineHost.Reset();
             GameObject relayGo = new GameObject("Relay");
             Animation anim = relayGo.AddComponent<Animation>();
+            anim.AddClip(new AnimationClip(), "magnetic");
             Relay relay = relayGo.AddComponent<Relay>();
             relay.cleat1 = new GameObject("Cleat1").AddComponent<Cleat>();
             relay.cleat1.gameObject.AddComponent<BoxCollider>().isTrigger = true;
@@ -361,7 +362,9 @@ namespace Jobs43_46
             GameObject stage = Make(name, parent);
             if (animated)
             {
-                stage.AddComponent<Animation>();
+                Animation anim = stage.AddComponent<Animation>();
+                anim.AddClip(new AnimationClip(), "Take 001");
+                anim.AddClip(new AnimationClip(), "idle");
             }
             return stage;
         }
@@ -410,7 +413,8 @@ namespace Jobs43_46
             transc.AddComponent<ObjectSwitcher>();
             transc.AddComponent<Demo_transc_main>();
             GameObject scaled = Make("Scaled");
-            scaled.AddComponent<Animation>();
+            scaled.AddComponent<Animation>().AddClip(new AnimationClip(), "Take 001");
+            scaled.GetComponent<Animation>().AddClip(new AnimationClip(), "idle");
             Demo_transc_scaled scaling = scaled.AddComponent<Demo_transc_scaled>();
             scaling.target = Make("Target").transform;
             scaling.target.position = new Vector3(0.25f, 0f, 0f);
@@ -485,7 +489,7 @@ namespace Jobs43_46
 
             Demo_08_23_Controller flags = Make("Demo0823").AddComponent<Demo_08_23_Controller>();
             flags.animatedObject = Make("Animated");
-            flags.animatedObject.AddComponent<Animation>();
+            flags.animatedObject.AddComponent<Animation>().AddClip(new AnimationClip(), "Take 001");
             flags.firstSystem = Make("First").AddComponent<ParticleSystem>();
             flags.secondSystem = Make("Second").AddComponent<ParticleSystem>();
             flags.secondSystem.enableEmission = false;
@@ -500,6 +504,8 @@ namespace Jobs43_46
 
             GameObject field = Make("FieldDemo");
             Animation fieldAnim = field.AddComponent<Animation>();
+            fieldAnim.AddClip(new AnimationClip(), "intro");
+            fieldAnim.AddClip(new AnimationClip(), "working");
             dem_00_XX.StartDemo fieldDemo = field.AddComponent<dem_00_XX.StartDemo>();
             fieldDemo.magnField = Make("Field").AddComponent<ParticleSystem>();
             fieldDemo.energy = new Material(Shader.Find("Particles/Additive"));
@@ -588,7 +594,7 @@ namespace Jobs43_46
                 drops[i] = Make("Drop" + i, dummy).AddComponent<MeshRenderer>();
             }
             GameObject heat = Make("B_Heat", stages.transform);
-            heat.AddComponent<Animation>();
+            heat.AddComponent<Animation>().AddClip(new AnimationClip(), "Take 001");
             MeshRenderer heatMesh = Make("Mesh", heat.transform).AddComponent<MeshRenderer>();
             heatMesh.enabled = false;
             ObjectSwitcher switcher = stages.AddComponent<ObjectSwitcher>();
@@ -603,6 +609,8 @@ namespace Jobs43_46
             logic.waterController = water;
             logic.waterObject = Make("Balloon");
             Animation balloon = logic.waterObject.AddComponent<Animation>();
+            balloon.AddClip(new AnimationClip(), "baloon");
+            balloon.AddClip(new AnimationClip(), "idle");
             EngineHost.Step(0.05f);
             Assert.Equal(0f, water.s.maxEnergy);
 
@@ -861,7 +869,7 @@ namespace Jobs43_46
                 atom.transform.localPosition = new Vector3(i * 1.5f, 0f, 0f);
                 atom.AddComponent<SphereCollider>().radius = 0.2f;
                 atom.GetComponent<SphereCollider>().isTrigger = true;
-                atom.AddComponent<Animation>();
+                atom.AddComponent<Animation>().AddClip(new AnimationClip(), "Take 001");
                 atoms[i] = atom.AddComponent<Demo_09_18_athom>();
                 atoms[i].Explosion = explosion;
                 atoms[i].NeutronPrefab = neutronPrefab;
@@ -1093,7 +1101,7 @@ namespace Jobs43_46
             for (int i = 0; i < 7; i++)
             {
                 stages[i] = Make("Stage" + (i + 1));
-                stages[i].AddComponent<Animation>();
+                stages[i].AddComponent<Animation>().AddClip(new AnimationClip(), "Take 001");
                 stages[i].transform.localPosition = new Vector3(50f, 0f, 0f);
                 stages[i].SetActive(false);
             }
@@ -1243,9 +1251,9 @@ namespace Jobs43_46
             trail.spawnObj = line;
             trail.spObj = new System.Collections.Generic.List<GameObject>();
             trail.paren = Make("Path");
-            trail.paren.AddComponent<Animation>();
+            trail.paren.AddComponent<Animation>().AddClip(new AnimationClip(), "Take 001");
             trail.sceneObj = Make("Scene");
-            trail.sceneObj.AddComponent<Animation>();
+            trail.sceneObj.AddComponent<Animation>().AddClip(new AnimationClip(), "Take 001");
             trail.sColor = new[] { Color.red, Color.green, Color.blue };
             trail.timer = Make("Timer").AddComponent<TextMesh>();
             trail.timer.gameObject.AddComponent<MeshRenderer>();
@@ -1492,7 +1500,7 @@ namespace Jobs43_46
 
     // Job 45, the animation actions: GetAnimationNameFromObject picks a door's clip by index, AnimationActions plays it by
     // frames (backwards, after a delay) and waits for the end frame, then FrameAnimatorActionController plays the other clip
-    // between two frames through a FrameAnimator and holds it there.
+    // between two frames through a FrameAnimator and holds it there; a clip the door doesn't hold sends the error event.
     public class PlayMakerAnimationActionsTests
     {
         [Fact]
@@ -1519,9 +1527,17 @@ namespace Jobs43_46
                 START_FRAME = 30, END_FRAME = 60, withPause = true, animationName = "open"
             });
             fsm.AddState("Done");
+            fsm.AddState("Slam", new AnimationActions
+            {
+                SEQUENCE = "0", gameObject = new FsmOwnerDefault { OwnerOption = OwnerOption.SpecifyGameObject, GameObject = door },
+                animName = "slam", finishAfterStart = false, animationErrorEvent = new FsmEvent("NO CLIP")
+            });
+            fsm.AddState("Failed");
             fsm.AddTransition("Name", "FINISHED", "Close");
             fsm.AddTransition("Close", "CLOSED", "Open");
             fsm.AddTransition("Open", "FINISHED", "Done");
+            fsm.AddTransition("Done", "SLAM", "Slam");
+            fsm.AddTransition("Slam", "NO CLIP", "Failed");
 
             EngineHost.Run(10, 1f / 30f);
             Assert.Equal("close", clipName.Value);
@@ -1541,6 +1557,9 @@ namespace Jobs43_46
             Assert.Equal(0f, anim["open"].speed);
             Assert.InRange(anim["open"].time, 2f, 2.1f);
             Assert.Null(GameObject.Find("AnimationListener"));
+
+            owner.SendEvent("SLAM");
+            Assert.Equal("Failed", owner.ActiveStateName);
         }
     }
 
@@ -1940,6 +1959,7 @@ namespace Jobs43_46
             fan.AddComponent<BoxCollider>();
             Animation fanAnim = fan.AddComponent<Animation>();
             fanAnim.playAutomatically = false;
+            fanAnim.AddClip(new AnimationClip(), "Take 001");
             fan.AddComponent<MouseDragScript>();
             EngineHost.SetMousePosition(Vector3.zero);
             EngineHost.Step();

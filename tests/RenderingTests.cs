@@ -12,6 +12,8 @@ public class RenderingTests
         EngineHost.Reset();
         var motor = new GameObject("Motor");
         var anim = motor.AddComponent<Animation>();
+        foreach (string clip in new[] { "idle", "Take 001", "rotate1", "rotate2" })
+            anim.AddClip(new AnimationClip(), clip);
         var building = motor.AddComponent<ElecticMotorBuilding>();
         building.arrowsStorage = new GameObject("Arrows");
         new GameObject("Cone1").transform.SetParent(building.arrowsStorage.transform, false);

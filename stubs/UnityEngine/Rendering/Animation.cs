@@ -16,7 +16,7 @@ namespace UnityEngine
 
     public partial class AnimationClip : Object
     {
-        // A clip that isn't there is a blank one-second placeholder.
+        // Clips hold no keys here; one made without a length lasts a second.
         public float length = 1f;
         public WrapMode wrapMode;
     }
@@ -52,19 +52,10 @@ namespace UnityEngine
             MediaClock.Add(this);
         }
 
-        // A state that isn't there gets a blank one-second placeholder clip.
+        // Only the clips the object was given have states; any other name gives null.
         public AnimationState this[string name]
         {
-            get
-            {
-                var state = states.Find(s => s.name == name);
-                if (state == null)
-                {
-                    AddClip(null, name);
-                    state = states[states.Count - 1];
-                }
-                return state;
-            }
+            get { return states.Find(s => s.name == name); }
         }
 
         // A clip that plays automatically counts as playing from the start, before the first frame moves it.
@@ -92,12 +83,13 @@ namespace UnityEngine
             return states.Count;
         }
 
-        // Plays the default clip; an object without one gets a placeholder named as the default
-        // take of an imported model.
+        // Plays the default clip, else the first one the object holds; without any it plays nothing.
         public bool Play()
         {
+            if (clip == null && states.Count == 0)
+                return false;
             if (clip == null)
-                clip = states.Count > 0 ? states[0].clip : new AnimationClip { name = "Take 001" };
+                clip = states[0].clip;
             if (!states.Exists(s => s.clip == clip))
                 AddClip(clip, clip.name);
             return Play(states.Find(s => s.clip == clip).name);
@@ -107,8 +99,10 @@ namespace UnityEngine
         // A script's Play or Stop comes after the automatic play (done before any Start), so it replaces it.
         public bool Play(string animation, PlayMode mode = PlayMode.StopSameLayer)
         {
-            started = true;
             var state = this[animation];
+            if (state == null)
+                return false;
+            started = true;
             foreach (var s in states)
                 if (s != state)
                     StopState(s);
@@ -122,6 +116,8 @@ namespace UnityEngine
         public void Blend(string animation, float targetWeight)
         {
             var state = this[animation];
+            if (state == null)
+                return;
             state.enabled = true;
             state.weight = targetWeight;
             MediaClock.Add(this);
@@ -131,6 +127,8 @@ namespace UnityEngine
         public AnimationState CrossFadeQueued(string animation)
         {
             var state = this[animation];
+            if (state == null)
+                return null;
             if (isPlaying)
                 queued = animation;
             else
