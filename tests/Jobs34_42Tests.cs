@@ -824,8 +824,7 @@ public class Job34LeversTests
             Assert.Equal(180f, machine.compass.arrow.localEulerAngles.z, 2);
             Assert.InRange(Quaternion.Angle(Quaternion.Euler(0f, -90f, 90f), machine.magneticFieldCircle2.transform.localRotation), 0f, 0.1f);
 
-            // The engine's mouse-up on the ring (EngineHost.Click would also send NGUI's OnPress: two toggles).
-            machine.magneticFieldCircle1.SendMessage("OnMouseUp");
+            EngineHost.Click(machine.magneticFieldCircle1);
             Assert.True(machine.magneticFieldCilynder.activeSelf);
         }
     }
@@ -936,7 +935,7 @@ public class Job34LeversTests
             Assert.Equal(Quaternion.Euler(90f, 0f, 0f), machine.magneticFieldCircle1.transform.localRotation);
             Assert.InRange(Vector3.Distance(machine.compass.arrow.forward, Vector3.back), 0f, 1e-3f);
 
-            machine.magneticFieldCircle1.SendMessage("OnMouseUp");
+            EngineHost.Click(machine.magneticFieldCircle1.gameObject);
             Assert.True(machine.magneticFieldCilinders.activeSelf);
             fsm.Event("OFF");
             Assert.False(machine.battery.GetComponent<Collider>().enabled);

@@ -1349,6 +1349,7 @@ namespace Jobs43_46
             fsm.AddTransition("Average", "FINISHED", "Done");
             fsm.AddTransition("Done", "AGAIN", "Wait");
             GameObject again = new GameObject("AgainButton");
+            again.transform.parent = new GameObject("UI Root").AddComponent<UIRoot>().transform;
             CallEventOnClick callEvent = again.AddComponent<CallEventOnClick>();
             callEvent.fsm = owner;
             callEvent.evnt = new FsmEvent("AGAIN");

@@ -13,10 +13,11 @@ public class NGUITableInputTests
         public UIImageButton Up;
     }
 
-    // A float cell: reference 2.5 +- 0.1, step 0.05 (two decimals), as a table row would hold it.
+    // A float cell: reference 2.5 +- 0.1, step 0.05 (two decimals), as a table row under the GUI's root would hold it.
     static Cell MakeCell()
     {
         var go = new GameObject("Cell");
+        go.transform.parent = new GameObject("UI Root").AddComponent<UIRoot>().transform;
         var cell = new Cell();
         cell.Input = go.AddComponent<TableInput>();
         cell.Input.widget = go.AddComponent<UIWidget>();

@@ -73,14 +73,23 @@ namespace UnityEngine
             }
         }
 
+        // A widget under NGUI's root (UIRoot, looked up by name: NGUI is the program's) gets NGUI's press and click,
+        // a scene object the engine's mouse messages.
         public static void Click(GameObject go)
         {
-            Send(go, "OnMouseDown");
-            Send(go, "OnPress", true);
-            Send(go, "OnMouseUp");
-            Send(go, "OnMouseUpAsButton");
-            Send(go, "OnPress", false);
-            Send(go, "OnClick");
+            Type root = FindType("UIRoot");
+            if (root != null && !Object.IsNull(go) && go.GetComponentInParent(root) != null)
+            {
+                Send(go, "OnPress", true);
+                Send(go, "OnPress", false);
+                Send(go, "OnClick");
+            }
+            else
+            {
+                Send(go, "OnMouseDown");
+                Send(go, "OnMouseUp");
+                Send(go, "OnMouseUpAsButton");
+            }
         }
 
         // Presses on go at screenFrom, moves to screenTo in steps (one frame each) and lets go.
