@@ -74,7 +74,8 @@ namespace Jobs06_12
             Assert.Equal(grade8Labs, Works(menu).Select(t => t.Substring(0, 9)));
 
             // Three letters start a search over every work, shown as a "search results" section on top.
-            menu.SearchInput.value = "маятник";
+            EngineHost.Click(menu.SearchInput.gameObject);
+            EngineHost.TypeText("маятник");
             EngineHost.Run(3);
             Assert.Equal("Результаты поиска", menu.SectionList.transform.GetChild(0).GetComponent<MainMenuSectionButton>().label.text);
             Assert.Equal(3, Works(menu).Length);

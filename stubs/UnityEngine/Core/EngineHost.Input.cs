@@ -26,6 +26,12 @@ namespace UnityEngine
             }
         }
 
+        // Types the characters into this frame's Input.inputString, as a keyboard does; the focused input takes them.
+        public static void TypeText(string text)
+        {
+            Input.typed += text;
+        }
+
         public static void MouseDown(int button)
         {
             KeyDown(KeyCode.Mouse0 + button);
