@@ -557,8 +557,9 @@ namespace Jobs25_33
         }
     }
 
-    // Job 33, lab 07.21: Tab picks a marker, the arrow puts the next substance on it; the substance falls into the
-    // bowl, blasts, and the liquid takes its colour; a second substance gives the mixture's colour.
+    // Job 33, lab 07.21 (with the GUI up, as the program runs it): Tab picks a marker, the arrow puts the next substance
+    // on it; the substance falls into the bowl, blasts, and the liquid takes its colour; a second substance gives the
+    // mixture's colour.
     public class L0721MixingSubstancesTests
     {
         static GameObject Substance(string name, Transform prefabs, L07_21Engine engine, CollisionScript hits)
@@ -586,6 +587,8 @@ namespace Jobs25_33
         public void DroppedSubstancesColourTheLiquidAndTheirMixture()
         {
             EngineHost.Reset();
+            GuiPrefabTests.ForgetGui();
+            Assert.NotNull(GUIManager.Instance);
             var library = new GameObject("Library");
             library.SetActive(false);
             var engine = library.AddComponent<L07_21Engine>();
