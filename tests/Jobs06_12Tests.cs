@@ -41,8 +41,8 @@ namespace Jobs06_12
         }
     }
 
-    // Job 6: the main menu shown by its action in MainScene lists the works of the chosen section, class and type,
-    // searches by name, and launches the clicked work through the scene loader.
+    // Job 6: the main menu shown by its action in MainScene lists the works of the chosen section, class (the item under
+    // the mouse lit) and type, searches by the typed name, and launches the clicked work through the scene loader.
     public class MainMenuTests
     {
         static string[] Works(MainMenu menu)
@@ -63,9 +63,13 @@ namespace Jobs06_12
             Assert.True(menu.Visibility);
 
             MainMenuSectionButton section = menu.SectionList.GetComponentsInChildren<MainMenuSectionButton>().Single(b => b.section.Id == 4);
+            MainMenuDropButton grade8 = menu.ClassChoicer.GetComponentsInChildren<MainMenuDropButton>(true).Single(b => b.buttonValue == "8 класс");
             EngineHost.Click(section.gameObject);
             EngineHost.Click(menu.ClassChoicer.gameObject);
-            EngineHost.Click(menu.ClassChoicer.GetComponentsInChildren<MainMenuDropButton>(true).Single(b => b.buttonValue == "8 класс").gameObject);
+            EngineHost.SetMousePosition(gui.GUICamera.WorldToScreenPoint(grade8.transform.position));
+            EngineHost.Step();
+            Assert.Equal(new[] { grade8.HOVER_COLOR, grade8.HOVER_SHADOW_COLOR }, new[] { grade8.label.color, grade8.label.effectColor });
+            EngineHost.Click(grade8.gameObject);
             EngineHost.Click(menu.TypeChoicer.labLabel.gameObject);
             EngineHost.Run(3);
             Assert.Equal(section.section.Name, menu.SectionNameLabel.text);

@@ -121,9 +121,12 @@ namespace Jobs13_21
             Assert.Same(zoomCam.RenderTexture, zone.ZoomZoneTexture.material.GetTexture("_MainTex"));
             Assert.Equal(new Vector3(100, 50, 0), zone.transform.localPosition);
 
-            zone.gameObject.SendMessage("OnScroll", 0.5f);
+            EngineHost.SetMousePosition(gui.GUICamera.WorldToScreenPoint(zone.transform.position));
+            EngineHost.Scroll(0.5f);
+            EngineHost.Step();
             Assert.Equal(65f, cam.fieldOfView, 3);
-            zone.gameObject.SendMessage("OnScroll", 20f);
+            EngineHost.Scroll(20f);
+            EngineHost.Step();
             Assert.Equal(65f, cam.fieldOfView, 3);
             zone.MoveUp();
             Assert.Equal(-0.5f, camGo.transform.localPosition.y, 3);
