@@ -170,7 +170,7 @@ namespace Jobs25_33
             var vesi = new GameObject("Vesi");
             vesi.transform.position = new Vector3(100f, 0f, 0f);
             vesi.SetActive(false);
-            vesi.AddComponent<Animation>();
+            vesi.AddComponent<Animation>().AddClip(new AnimationClip { length = 3.3f }, "Take 001");
             var main = vesi.AddComponent<L0705_VesiMain>();
             LabScene.Wire(main);
             var apple = new GameObject("Apple");
