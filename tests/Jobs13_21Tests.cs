@@ -133,8 +133,9 @@ namespace Jobs13_21
             var fsm = new GameObject("Lab").AddComponent<PlayMakerFSM>().Fsm;
             fsm.AddState("Zoom", new ZoomZoneActions
             {
-                SEQUENCE = "0;1;2;4", zoneInstance = ZoomZoneActions.ZoneInstance.First, visible = true,
-                zoneCamera = camGo, position = new FsmVector2 { Value = new Vector2(100, 50) }
+                SEQUENCE = "0;1;2;4;5", zoneInstance = ZoomZoneActions.ZoneInstance.First, visible = true,
+                zoneCamera = camGo, position = new FsmVector2 { Value = new Vector2(100, 50) },
+                scale = new FsmVector2 { Value = new Vector2(1.5f, 1.5f) }
             });
             EngineHost.Step();
 

@@ -44,16 +44,19 @@ public class StartTests : IDisposable
     public void AWellFormedKeyIsRefusedByTheActivationServerAndMarkedFailed()
     {
         var activator = GUIManager.Instance.KeyActivator;
-        foreach (var input in activator.KeyInputs)
+        // Typed a letter a frame: each fourth letter fills a field and moves the focus to the next one.
+        EngineHost.Click(activator.KeyInputs[0].gameObject);
+        foreach (char letter in "M3K8Z2Q7W9E4R5T1Y6U0")
         {
-            input.value = "AB12";
+            EngineHost.TypeText(letter.ToString());
+            EngineHost.Step();
         }
         activator.NameInput.value = "Ученик";
         activator.EmailInput.value = "pupil@school.test";
         EngineHost.Click(activator.OkButton.gameObject);
         EngineHost.Run(3);
 
-        Assert.Equal("AB12-AB12-AB12-AB12-AB12", KeyActivatorUtils.Key);
+        Assert.Equal("M3K8-Z2Q7-W9E4-R5T1-Y6U0", KeyActivatorUtils.Key);
         Assert.Equal("Ключ не прошел активацию", activator.MessageLabel.text);
         Assert.True(KeyActivatorUtils.KeyIsFailure(KeyActivatorUtils.Key));
         Assert.False(KeyActivatorUtils.IsActivated);

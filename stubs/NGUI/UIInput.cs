@@ -32,6 +32,8 @@ public class UIInput : MonoBehaviour
     public event Action<UIInput, string> OnBackspace;
 
     [SerializeField] string mValue = string.Empty;
+    // The frame the field took the focus in: a keystroke of that frame went to the field focused before.
+    int mSelectFrame = -1;
 
     public string value
     {
@@ -89,15 +91,18 @@ public class UIInput : MonoBehaviour
     void OnSelect(bool selected)
     {
         if (selected)
+        {
             selection = this;
+            mSelectFrame = Time.frameCount;
+        }
         else if (selection == this)
             selection = null;
     }
 
-    /// <summary>While focused, takes Ctrl+V, Backspace, Enter and the typed characters from the input.</summary>
+    /// <summary>While focused since an earlier frame, takes Ctrl+V, Backspace, Enter and the typed characters from the input.</summary>
     void Update()
     {
-        if (!isSelected)
+        if (!isSelected || mSelectFrame == Time.frameCount)
             return;
         if ((Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl)) && Input.GetKeyDown(KeyCode.V))
         {

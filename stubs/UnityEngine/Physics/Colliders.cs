@@ -58,10 +58,23 @@ namespace UnityEngine
         internal virtual bool Intersect(Ray ray, float maxDistance, out RaycastHit hit)
         {
             hit = new RaycastHit();
-            Matrix4x4 toLocal = transform.worldToLocalMatrix;
+            Matrix4x4 toWorld = transform.localToWorldMatrix;
+            Bounds box = LocalBox;
+            for (int i = 0; i < 3; i++)
+            {
+                // An axis scaled to 0 leaves a flat box, met on its plane: the normal of the other two axes stands in
+                // for that axis, so the matrix can be inverted, and the box has no depth along it.
+                if (((Vector3)toWorld.GetColumn(i)).sqrMagnitude > 0f) continue;
+                Vector3 normal = Vector3.Cross(toWorld.GetColumn((i + 1) % 3), toWorld.GetColumn((i + 2) % 3)).normalized;
+                for (int r = 0; r < 3; r++) toWorld[r, i] = normal[r];
+                Vector3 flatCenter = box.center, flatSize = box.size;
+                flatCenter[i] = 0f;
+                flatSize[i] = 0f;
+                box = new Bounds(flatCenter, flatSize);
+            }
+            Matrix4x4 toLocal = toWorld.inverse;
             Vector3 o = toLocal.MultiplyPoint3x4(ray.origin);
             Vector3 d = toLocal.MultiplyVector(ray.direction);
-            Bounds box = LocalBox;
             Vector3 lo = box.min, hi = box.max;
             float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
             int axis = -1;
