@@ -1671,7 +1671,8 @@ namespace Jobs43_46
     }
 
     // Job 46, arrows: the hint arrows bob between their bounds (AnimationArrow, AnimationArrow1, AnimationArrow2), the
-    // grader arrow slides down, and AnimationArrowScale, whose coroutine is never started, leaves its arrow still.
+    // grader arrow slides down along z to its mark and stays, and AnimationArrowScale, whose coroutine is never started,
+    // leaves its arrow still.
     public class ArrowsTests
     {
         [Fact]
@@ -1714,7 +1715,8 @@ namespace Jobs43_46
             Assert.InRange(bounds[1].y, 1.2f, 1.216f);
             Assert.InRange(bounds[2].x, 0.2274f, 0.23f);
             Assert.InRange(bounds[2].y, 0.32f, 0.3226f);
-            Assert.Equal(-0.015f * 200, grader.localPosition.y, 1);
+            Assert.Equal(0f, grader.localPosition.y);
+            Assert.InRange(grader.localPosition.z, -2.42f, -2.4f);
             Assert.Equal(new Vector3(0f, 0.5f, 0f), scaled.localPosition);
             Assert.Equal(Vector3.zero, scale.arrowScale.transform.localPosition);
         }

@@ -11,8 +11,7 @@ public class AnimationArrowGrader : MonoBehaviour {
 	}
 
    /// <summary>
-   /// The loops test z but move y, so each loop either ends at once or never ends, depending on the
-   /// starting z.
+   /// The loops test z and move the arrow along z, each stepping it until its threshold is crossed.
    /// </summary>
    private IEnumerator DownArrow()
     {
@@ -21,21 +20,22 @@ public class AnimationArrowGrader : MonoBehaviour {
             while (transform.localPosition.z >= -2.2f)
             {
 
-                transform.localPosition -= new Vector3(0, 0.015f, 0);
+                transform.localPosition -= new Vector3(0, 0, 0.015f);
                 yield return new WaitForSeconds(0.01f);
             }
             while (transform.localPosition.z <= -2.6f)
             {
 
-                transform.localPosition += new Vector3(0, 0.015f, 0);
+                transform.localPosition += new Vector3(0, 0, 0.015f);
                 yield return new WaitForSeconds(0.01f);
             }
             while (transform.localPosition.z >= -2.4f)
             {
 
-                transform.localPosition -= new Vector3(0, 0.015f, 0);
+                transform.localPosition -= new Vector3(0, 0, 0.015f);
                 yield return new WaitForSeconds(0.01f);
             }
+            yield return null;
         }
 
         }
