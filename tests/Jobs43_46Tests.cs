@@ -1671,8 +1671,7 @@ namespace Jobs43_46
     }
 
     // Job 46, arrows: the hint arrows bob between their bounds (AnimationArrow, AnimationArrow1, AnimationArrow2), the
-    // grader arrow slides down along z to its mark and stays, and AnimationArrowScale, whose coroutine is never started,
-    // leaves its arrow still.
+    // grader arrow slides down along z to its mark and stays, and AnimationArrowScale moves its arrow's shaft.
     public class ArrowsTests
     {
         [Fact]
@@ -1718,7 +1717,7 @@ namespace Jobs43_46
             Assert.Equal(0f, grader.localPosition.y);
             Assert.InRange(grader.localPosition.z, -2.42f, -2.4f);
             Assert.Equal(new Vector3(0f, 0.5f, 0f), scaled.localPosition);
-            Assert.Equal(Vector3.zero, scale.arrowScale.transform.localPosition);
+            Assert.Equal(0.005f * 200, scale.arrowScale.transform.localPosition.x, 1);
         }
     }
 

@@ -6,10 +6,10 @@ public class AnimationArrowScale : MonoBehaviour {
     public GameObject arrowScale;
 	
 	/// <summary>
-	/// The coroutine is called as a method without StartCoroutine, so its body never runs.
+	/// Starts the arrow animation coroutine.
 	/// </summary>
 	void Start () {
-        DownArrow();
+        StartCoroutine(DownArrow());
 	}
 	
 	void Update () {
