@@ -20,6 +20,7 @@ namespace Assets.PRO3.Scripts.FsmActions
 
         private string[] options;
         private Dictionary<string, OptionInfo> optionsInfo;
+        private Action detectHandler;
 
 
         public MarkerDetectionZoneAction()
@@ -58,11 +59,13 @@ namespace Assets.PRO3.Scripts.FsmActions
                         {
                             Fsm.Event(OnDetect);
                             // With OnlyThisState the handler removes itself after its first call;
-                            // otherwise it stays subscribed and each entry adds one more.
+                            // otherwise it stays subscribed, and the next entry replaces it.
                             if (OnlyThisState.Value)
                                 GUIManager.Instance.MarkerDetectionZone.onDetect -= action;
                         };
+                        GUIManager.Instance.MarkerDetectionZone.onDetect -= detectHandler;
                         GUIManager.Instance.MarkerDetectionZone.onDetect += action;
+                        detectHandler = action;
                         
                     }
                 }
@@ -72,6 +75,15 @@ namespace Assets.PRO3.Scripts.FsmActions
                     GUIManager.Instance.MarkerDetectionZone.MarkerToCheck = DetectedMarkerNumber.Value;
                 }
 
+            }
+        }
+
+        public override void OnExit()
+        {
+            if (detectHandler != null && OnlyThisState.Value)
+            {
+                GUIManager.Instance.MarkerDetectionZone.onDetect -= detectHandler;
+                detectHandler = null;
             }
         }
 
