@@ -4,7 +4,7 @@ using System.Linq;
 namespace CircuitLib
 {
     /// <summary>
-    /// A replacement holds a template split into parts. A part of length 2 starting with "P" or "S"
+    /// A replacement holds a template split into parts. A part made of "P" or "S" followed by digits
     /// names another replacement, which is looked up in AllReplacements.
     /// </summary>
     public class BaseReplacement : IReplacement
@@ -74,9 +74,10 @@ namespace CircuitLib
 
         protected bool IsPartReplacement(string part)
         {
-            // Only two-character names count as references, so "P1" counts but "P12" is treated as
-            // an ordinary part.
-            return part.Length == 2 && (part.StartsWith("P") || part.StartsWith("S"));
+            // Names made of "P" or "S" followed by digits count as references, so both "P1" and
+            // "P12" count.
+            return part.Length >= 2 && (part.StartsWith("P") || part.StartsWith("S"))
+                && part.Skip(1).All(char.IsDigit);
         }
     }
 }
