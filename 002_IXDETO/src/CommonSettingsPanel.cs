@@ -201,6 +201,7 @@ public class CommonSettingsPanel : ParentSettingsPanel {
 	{
 		// Reset discards pending edits; the reload then shows the stored values again.
 		BaseSettings<InterfaceSettings>.Instance.Reset();
+		GUIManager.Instance.UpdateLocale();
 		
 		LoadSettings();
 	}
