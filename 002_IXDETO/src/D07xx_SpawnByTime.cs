@@ -129,6 +129,7 @@ public class D07xx_SpawnByTime : Demo {
         foreach (GameObject sp in spObj)
             sp.SetActive(false);
         paren.GetComponent<Animation>()["Take 001"].time = 0f;
+        sceneObj.GetComponent<Animation>()["Take 001"].time = 0f;
         sceneObj.GetComponent<Animation>()["Take 001"].speed = 0;
         sceneObj.GetComponent<Animation>().Play("Take 001");
     }
