@@ -29,7 +29,7 @@ public class D08_DrawImpulsFixedDirection : MonoBehaviour {
         Vector3 projectionDir = Vector3.Cross(transform.forward,transform.up);
         // Signed length of the momentum along that axis. The sign decides which way the arrow
         // points.
-        float projectionScalar = Vector3.Dot(transform.TransformDirection(impulse_glob), projectionDir);
+        float projectionScalar = Vector3.Dot(transform.parent != null ? transform.parent.TransformDirection(impulse_glob) : impulse_glob, projectionDir);
 
         // The arrow hides when the projection is small, even if the body moves fast across the
         // axis.
