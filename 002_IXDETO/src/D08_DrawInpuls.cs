@@ -24,7 +24,7 @@ public class D08_DrawInpuls : MonoBehaviour {
 
         // Unlike D08_DrawImpuls there is no threshold, so the arrow stays visible and shrinks to
         // zero length at rest.
-        localArrow.SetNewPosition(transform.position, transform.position + transform.TransformDirection(impulse_glob));
+        localArrow.SetNewPosition(transform.position, transform.position + (transform.parent != null ? transform.parent.TransformDirection(impulse_glob) : impulse_glob));
 
         // Must follow the draw so the next difference covers one frame.
         lastPos = transform.localPosition;
