@@ -8,6 +8,10 @@ public class Demo_07_xy_logic : Demo {
 	void Update () {
 		
 	}
+	void Start()
+	{
+		start();
+	}
 	void start()
 	{
 		// Rewinds the "work2" clip to its start before stopping, so the next Play begins from
