@@ -94,7 +94,14 @@ public class DropChoicer : MonoBehaviour
         // A temporary instance is made only to read the button prefab's height.
         GameObject tmp = Instantiate(Resources.Load("GUIPrefabs/DropChoicerButton")) as GameObject;
         int height = tmp.GetComponent<UISprite>().height;
-        Destroy(tmp);
+        if (Application.isPlaying)
+        {
+            Destroy(tmp);
+        }
+        else
+        {
+            DestroyImmediate(tmp);
+        }
 
 
         buttonsList = new List<GameObject>();
@@ -130,8 +137,8 @@ public class DropChoicer : MonoBehaviour
             if (count%2 == 0)
             {
                 // Even counts are offset by half a row so the pair around the middle straddles y =
-                // 0; e.g. height 20, offsetY 1, two buttons land at 0.5 and -20.5.
-                inc = -height / 2 - offsetY/2 - (height + offsetY) * (i - center);
+                // 0; e.g. height 20, offsetY 1, two buttons land at 10.5 and -10.5.
+                inc = height / 2 + offsetY/2 + (height + offsetY) * (i - center);
             }
             else
             {
