@@ -172,13 +172,15 @@ public class EVAugmentReality : MonoSingleton<EVAugmentReality>
 
     void OnEnable ()
     {
-        VideoBackgroundTexture.Play ();
+        if (VideoBackgroundTexture != null)
+            VideoBackgroundTexture.Play ();
         StartCoroutine ("CallPluginAtEndOfFrames");
     }
 
     void OnDisable ()
     {
-        VideoBackgroundTexture.Stop ();
+        if (VideoBackgroundTexture != null)
+            VideoBackgroundTexture.Stop ();
         StopCoroutine ("CallPluginAtEndOfFrames");
     }
 
@@ -327,7 +329,8 @@ public class EVAugmentReality : MonoSingleton<EVAugmentReality>
 
     void OnLevelWasLoaded ()
     {
-        VideoBackgroundTexture.Play ();
+        if (VideoBackgroundTexture != null)
+            VideoBackgroundTexture.Play ();
     }
 
     #endregion
