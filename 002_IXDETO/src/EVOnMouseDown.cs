@@ -37,7 +37,7 @@ public class EVOnMouseDown : EVType
     {
 
         // Fires only on the frame the left button goes down.
-        if (Input.GetMouseButtonDown(0))
+        if (Input.GetMouseButtonDown(0) && Input.touchCount == 0)
         {
             var ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
@@ -63,6 +63,8 @@ public class EVOnMouseDown : EVType
                 EventOccurred();
                 return;
             }
+            if (Vector3.Dot(hit.transform.position - hit.point, ray.direction) <= 0f)
+                return;
             ray = new Ray(hit.transform.position, ray.direction);
         }
     }
