@@ -114,6 +114,7 @@ public class FrameAnimator : MonoBehaviour {
 			if (ANIMATION_NAME != null) {
 				if (!playing) {
 					anim [ANIMATION_NAME].time = FrameToTime (START_FRAME);
+					anim [ANIMATION_NAME].speed = 1;
 					anim.Play (ANIMATION_NAME);
 					playing = true;
 				} else {
