@@ -171,7 +171,8 @@ public class GUIManager : MonoBehaviour
 
     void OnDestroy()
     {
-        instance = null;
+        if (instance == this)
+            instance = null;
     }
 
     private void OnLevelWasLoaded(int level)
