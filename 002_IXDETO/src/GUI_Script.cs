@@ -68,6 +68,10 @@ public class GUI_Script : MonoBehaviour {
 
     public void ButtonReadyLogic()                                           //Логика кнопки "ready".
     {
+        if (CloneObj == null)
+        {
+            return;
+        }
         ActivateGUIButton(false, false, false, true);
         // The clone stays kinematic until Ready so it sits at the spawn point; needs a clone made
         // by Next or Back first.
