@@ -212,12 +212,12 @@ public class GenerateCubs : MonoBehaviour
     }
 
     /// <summary>
-    /// isAnimating is cleared only when the last tween finishes; if items is null or empty it stays
-    /// true, and Build and Generate are then blocked.
+    /// isAnimating is set only when there are items to move, and is cleared when the last tween
+    /// finishes.
     /// </summary>
     private IEnumerator Animate(AnimationType _type)
     {
-        isAnimating = true;
+        isAnimating = items != null && items.Count > 0;
 
         if (items != null)
         {
