@@ -22,7 +22,7 @@ public class GestureHandler : MonoBehaviour
 
         OnZoomIn += (float oldValue, float currentValue) =>
             {
-                // A zoom value of 0 gives infinity here, since pinching in clamps the value to 0.
+                // A zoom value of 0 would give infinity here, so pinching in never lets the value reach 0.
                 CamManager.DepthScale = 1 / currentValue;
             };
         
@@ -56,9 +56,9 @@ public class GestureHandler : MonoBehaviour
                     // 1920x1080 screen (diagonal about 2203), a 220-pixel pinch changes zoom by
                     // about 0.1.
                     tmpValue = tmpValue - Math.Abs(oldZoomDistance - computedDistance) / ScreenDiagonal; 
-                    if (tmpValue < 0)
+                    if (tmpValue <= 0)
                     {
-                        tmpValue = 0.0f;
+                        tmpValue = currentZoom;
                     }
                     OnZoomIn(currentZoom,tmpValue);
                 } 
