@@ -132,8 +132,8 @@ public class GetValueFromComponent : FsmStateAction
             return;
         }
 
-        // Types must match exactly. A subclass such as Texture2D or Transform matches no branch,
-        // not even Texture or UnityEngine.Object, so the value is dropped.
+        // Types must match exactly, except that any Texture fills fsmTexture and any
+        // UnityEngine.Object, subclasses included, also fills fsmObject.
         Type valueType = _value.GetType();
 
         if (valueType == typeof(bool))
@@ -160,7 +160,7 @@ public class GetValueFromComponent : FsmStateAction
         {
             fsmMaterial.Value = (Material)_value;
         }
-        if (valueType == typeof(UnityEngine.Object))
+        if (_value is UnityEngine.Object)
         {
             fsmObject.Value = (UnityEngine.Object)_value;
         }
@@ -176,7 +176,7 @@ public class GetValueFromComponent : FsmStateAction
         {
             fsmString.Value = (string)_value;
         }
-        if (valueType == typeof(Texture))
+        if (_value is Texture)
         {
             fsmTexture.Value = (Texture)_value;
         }
