@@ -13,12 +13,15 @@ namespace IXDETO
 
         private void Start()
         {
-            // Measure-button subscription is made here regardless of Use, so enabling by hotkey
-            // adds a second handler.
+            // Measure-button subscription is made here only while Use is on; the hotkey adds or
+            // removes it afterwards.
             GUIManager.Instance.KeyHandler.OnCTRLShiftAltA += OnCtrlShiftAltA;
             GUIManager.Instance.KeyHandler.LeftArrowKeyUp += OnLeftArrowKeyUp;
             GUIManager.Instance.KeyHandler.RightArrowKeyUp += OnRightArrowKeyUp;
-            GUIManager.Instance.MeasureButton.onButtonEnable += OnMeasureButtonEnable;
+            if (Use)
+            {
+                GUIManager.Instance.MeasureButton.onButtonEnable += OnMeasureButtonEnable;
+            }
             GUIManager.Instance.DemoButtons.OnVisibleChange += OnDemoButtonVisibleChange;
         }
 
