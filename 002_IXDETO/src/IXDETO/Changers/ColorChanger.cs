@@ -26,7 +26,8 @@ namespace IXDETO.Changers
 		// Update is called once per frame
 		void Update ()
 		{
-			ApplyColor(renderer);
+			if (renderer != null)
+				ApplyColor(renderer);
 
 			if (ApplyToChildren)
 			{
