@@ -50,7 +50,11 @@ namespace IXDETO.ThreeGenUI
 
         private void Start()
         {
-            OnEnableChange(Enable);
+            // A disabled state can only come from the setter, which has already dimmed the color.
+            if (Enable)
+            {
+                OnEnableChange(Enable);
+            }
         }
 
         private void Awake()
