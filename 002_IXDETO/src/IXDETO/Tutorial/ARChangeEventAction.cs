@@ -18,6 +18,12 @@ namespace IXDETO.Tutorial
             CamManager.OnARSystemChange += OnARSystemChange;
         }
 
+        public override void OnExit()
+        {
+            CamManager.OnARSystemChange -= OnARSystemChange;
+            base.OnExit();
+        }
+
         private void OnARSystemChange()
         {
             CamManager.OnARSystemChange -= OnARSystemChange;
