@@ -88,6 +88,10 @@ public class InfoMessage : MonoBehaviour, GUIManager.IGUIComponent
     public void SetVisible(bool visible)
     {
         gameObject.SetActive(visible);
+        if (visible)
+        {
+            currentTime = 0.0f;
+        }
     }
 
     public bool IsVisible()
@@ -123,7 +127,7 @@ public class InfoMessage : MonoBehaviour, GUIManager.IGUIComponent
 
     public void SetButtonText(string _text)
     {
-        button.GetComponentInChildren<UILabel>().text = _text;
+        button.GetComponentsInChildren<UILabel>(true)[0].text = _text;
         ResetCurrentTime();
     }
 
