@@ -90,7 +90,8 @@ public class L0703_ObjController : MonoBehaviour
             // The end point is (t, t * speed), so the slope is speed. At 2 s with the default
             // speed it is about 766.7.
             graphPointsArray[1] = new Vector2(time, time * speed);
-			gameObject.GetComponent<Animation>().CrossFadeQueued("fly");
+			if(!gameObject.GetComponent<Animation>().isPlaying)
+				gameObject.GetComponent<Animation>().CrossFadeQueued("fly");
 			
 			if(Time.time - lastChangedTime > PeriodOfColorChange){
                 // Left and Right are indexed together, and the index wraps on Left.Length.
