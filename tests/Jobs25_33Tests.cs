@@ -348,6 +348,7 @@ namespace Jobs25_33
             Assert.Equal(new Vector3(-1f, 0f, 0f), engine.GorizontalPrefab.transform.position);
             Material board = engine.Board.GetComponent<Renderer>().material;
             Assert.Equal("Transparent/Parallax Diffuse", board.shader.name);
+            Assert.Same(engine.GlassTex, board.mainTexture);
             Assert.Equal(new Color(201f / 255f, 201f / 255f, 201f / 255f, 1f), board.GetColor("_MainColor"));
 
             engine.ActivateSwitchFirstWeight = true;

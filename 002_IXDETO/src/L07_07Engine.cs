@@ -194,12 +194,12 @@ public class L07_07Engine : MonoBehaviour
     {
         if (ActivateSetTextureBoardRubber)
         {
-            Board.GetComponent<Renderer>().material.SetTexture(0, RubberTex);
+            Board.GetComponent<Renderer>().material.mainTexture = RubberTex;
         }
 
         if (ActivateSetTextureBoardGlass)
         {
-            Board.GetComponent<Renderer>().material.SetTexture(0, GlassTex);
+            Board.GetComponent<Renderer>().material.mainTexture = GlassTex;
             // The shader is changed after the colour and texture calls on the same material
             // instance.
             Board.GetComponent<Renderer>().material.SetColor("_MainColor", new Color(201f / 255f, 201f / 255f, 201f / 255f, 1f));

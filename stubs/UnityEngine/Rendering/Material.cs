@@ -69,6 +69,12 @@ namespace UnityEngine
             set { SetColor("_Color", value); }
         }
 
+        public Texture mainTexture
+        {
+            get { return GetTexture("_MainTex"); }
+            set { SetTexture("_MainTex", value); }
+        }
+
         public void SetColor(string name, Color value) { values[Shader.PropertyToID(name)] = value; }
         public Color GetColor(string name)
         {
