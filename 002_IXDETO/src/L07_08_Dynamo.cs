@@ -7,6 +7,8 @@ public class L07_08_Dynamo : MonoBehaviour
     public GameObject SecondDymano;
     public GameObject Tools;
 
+    private Coroutine moveToolsRoutine;
+
     public void FirstDymanoVisible(bool visible)
     {
         if (FirstDynamo != null)
@@ -35,7 +37,11 @@ public class L07_08_Dynamo : MonoBehaviour
     public void MoveToolsToNewHeight(float height)
     {
         if (height > 0 && height < 1)
-            StartCoroutine(MoveTools(height));
+        {
+            if (moveToolsRoutine != null)
+                StopCoroutine(moveToolsRoutine);
+            moveToolsRoutine = StartCoroutine(MoveTools(height));
+        }
     }
 
     public IEnumerator MoveTools(float height)
