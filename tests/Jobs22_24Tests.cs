@@ -597,11 +597,6 @@ namespace Jobs22_24
             EngineHost.Run(2);
             playground.IsActived = playground.IsSwitcherEnable = playground.IsReostatEnable = playground.IsResistorEnable = true;
             var first = new GameObject("L0821").AddComponent<L0821_Controller>();
-            var fsm = CircuitScene.Steps(first.gameObject,
-                (new L0821_Actions { Controller = first, CurrentOption = L0821_Actions.Option.WaitMakeBuild, OnMakeBuildEvent = new FsmEvent("MADE") }, "MADE"),
-                (new L0821_Actions { Controller = first, CurrentOption = L0821_Actions.Option.WaitFirstMeasure, OnFirstMeasureEvent = new FsmEvent("1V") }, "1V"),
-                (new L0821_Actions { Controller = first, CurrentOption = L0821_Actions.Option.WaitSecondMeasure, OnSecondMeasureEvent = new FsmEvent("2V") }, "2V"),
-                (new L0821_Actions { Controller = first, CurrentOption = L0821_Actions.Option.WaitThirdMeasure, OnThirdMeasureEvent = new FsmEvent("5V") }, "5V"));
             EngineHost.Step();
 
             var battery = CircuitScene.InPalette<BatteryBehaviour>();
@@ -619,6 +614,15 @@ namespace Jobs22_24
             CircuitScene.Loop(battery, ammeter, resistor, switcher, reostat);
             CircuitScene.Wire(resistor.CleatA, voltmeter.CleatA);
             CircuitScene.Wire(voltmeter.CleatB, resistor.CleatB);
+            // The circuit is closed before the lab's steps wait for it; opening and closing the switch again counts it.
+            Assert.DoesNotContain("Exception", GuiPrefabTests.Logged(() => CircuitScene.MouseClick(switcher.Handle)));
+            var fsm = CircuitScene.Steps(first.gameObject,
+                (new L0821_Actions { Controller = first, CurrentOption = L0821_Actions.Option.WaitMakeBuild, OnMakeBuildEvent = new FsmEvent("MADE") }, "MADE"),
+                (new L0821_Actions { Controller = first, CurrentOption = L0821_Actions.Option.WaitFirstMeasure, OnFirstMeasureEvent = new FsmEvent("1V") }, "1V"),
+                (new L0821_Actions { Controller = first, CurrentOption = L0821_Actions.Option.WaitSecondMeasure, OnSecondMeasureEvent = new FsmEvent("2V") }, "2V"),
+                (new L0821_Actions { Controller = first, CurrentOption = L0821_Actions.Option.WaitThirdMeasure, OnThirdMeasureEvent = new FsmEvent("5V") }, "5V"));
+            EngineHost.Step();
+            CircuitScene.MouseClick(switcher.Handle);
             CircuitScene.MouseClick(switcher.Handle);
             Assert.Equal("S1", fsm.ActiveStateName);
             Assert.Equal("U = 0.91 В ", GUIManager.Instance.TextInfoSecond.label.text);

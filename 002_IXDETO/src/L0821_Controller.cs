@@ -99,8 +99,10 @@ public class L0821_Controller : PlaygroundCircuitLabController {
 
 			var isVoltmeterCorrectPosition = CheckVoltmeter(voltmeter);
 			if (isVoltmeterCorrectPosition) {
-				OnMakeBuild();
-				currentLabState = LabState.WaitFirstMeasure;
+				if (OnMakeBuild != null) {
+					OnMakeBuild();
+					currentLabState = LabState.WaitFirstMeasure;
+				}
 			} else {
 				ShowBuildDoesNotMatchToScheme();
 			}
