@@ -106,8 +106,10 @@ public class L0821_SecondStageController : PlaygroundCircuitLabController {
 
             var isVoltmeterCorrectPosition = CheckVoltmeter(voltmeter);
             if (isVoltmeterCorrectPosition) {
-                OnMakeBuild();
-                currentLabState = LabState.WaitFirstMeasure;
+                if (OnMakeBuild != null) {
+                    OnMakeBuild();
+                    currentLabState = LabState.WaitFirstMeasure;
+                }
             } else {
                 ShowBuildDoesNotMatchToScheme();
             }
