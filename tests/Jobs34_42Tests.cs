@@ -641,6 +641,18 @@ public class Job34LeversTests
             EngineHost.Run(3);
             Vector3 exit = source.transform.GetChild(0).GetComponent<LightSource>().Direction;
             Assert.InRange(Mathf.Atan2(exit.x, exit.z) * Mathf.Rad2Deg, 48.5f, 48.7f);
+
+            // A ray meeting the lens (n2 = 1.5) steeply is bent toward the lens's normal: sin B = sin A · n1 / n2.
+            EngineHost.Reset();
+            source = Source(new Vector3(Mathf.Sqrt(0.75f), 0f, 0.5f));
+            lens = new GameObject("Lens");
+            lens.AddComponent<BoxCollider>().size = new Vector3(10f, 4f, 0.1f);
+            lens.AddComponent<LIOLens>().N2Coeff = 1.5f;
+            lens.transform.position = new Vector3(0f, 0f, 2f);
+            EngineHost.Run(3);
+            exit = source.transform.GetChild(0).GetComponent<LightSource>().Direction;
+            Assert.Equal(1f, exit.magnitude, 4);
+            Assert.InRange(Mathf.Atan2(exit.x, exit.z) * Mathf.Rad2Deg, 1f, 59f);
         }
 
         static LightSource Source(Vector3 direction)

@@ -30,7 +30,7 @@ public class LIOLens : LightInteractObject {
     }
 
     private bool IsInside(LightSource lightSource) {
-        // Inside means the ray is already in the lens list, so the ratio n1/n2 is inverted when
+        // Inside means the ray is already in the lens list, so the turn is reversed when
         // leaving.
         return insideLightObject.Contains(lightSource);
     }
@@ -55,8 +55,8 @@ public class LIOLens : LightInteractObject {
 
             if (!IsInside(lightSource)) {
                 // Snell's law as written here: entering with n1=1, N2=1.5 and 30° in gives sinB
-                // 0.75, about 48.6°, so the ray turns by about 18.6°.
-                sinB = sinA / n1 * N2Coeff;
+                // about 0.333, about 19.5°, so the ray turns by about 10.5°.
+                sinB = sinA * n1 / N2Coeff;
                 double radA = Math.Asin(sinA) * 180 / Math.PI;
                 double radB = Math.Asin(sinB) * 180 / Math.PI;
                 // The angle change is applied about the axis normal × direction. Swapping the
