@@ -36,7 +36,9 @@ public class LIOPrism : LightInteractObject {
         if (lightSource.WaveLenghts == null || lightSource.WaveLenghts.Length <= 1) {
             LightSource newLightSource = new GameObject().AddComponent<LightSource>() as LightSource;
             newLightSource.transform.parent = lightSource.transform;
+            newLightSource.RecursionDepth = lightSource.RecursionDepth - 1;
             newLightSource.RayWidth = lightSource.RayWidth;
+            newLightSource.WaveLenghts = lightSource.WaveLenghts;
             newLightSource.LightColor = lightSource.LightColor;
             newLightSource.UpdateColor();
             results.Add(newLightSource);
