@@ -414,6 +414,13 @@ public class Job34LeversTests
             Assert.Equal(time.Value / 10f, T.Value, 5);
             Assert.Equal(10f / time.Value, V.Value, 4);
 
+            // A second run starts from the full amplitude again and is timed the same way.
+            fsm.AddTransition("Done", "AGAIN", "Swing");
+            fsm.Event("AGAIN");
+            EngineHost.Run(800, 0.02f);
+            Assert.Equal("Done", fsm.ActiveStateName);
+            Assert.Equal(time.Value / 10f, T.Value, 5);
+
             var damped = Pendulum<L09_04Engine>("L0904");
             // With the script's default speed 0.1 the swing dies out after 11 crossings and never counts 20.
             damped.speed = 0.2f;

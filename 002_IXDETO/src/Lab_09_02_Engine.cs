@@ -53,6 +53,8 @@ public class Lab_09_02_Engine : MonoBehaviour
 
     int numberOscillations;
 
+    float startSubtrahend;
+
 
     void Start()
     {
@@ -66,6 +68,7 @@ public class Lab_09_02_Engine : MonoBehaviour
         if (ropeAnimation)
         {
             numberOscillations = 0;
+            startSubtrahend = subtrahend;
             StartCoroutine("AnimationSpherePluse");
             timer.Play();
             ropeAnimation = false;
@@ -129,6 +132,8 @@ public class Lab_09_02_Engine : MonoBehaviour
             // This stops this coroutine and all others, so when the amplitude reaches zero the
             // animation ends without OnAnimationFinish.
             StopAllCoroutines();
+            subtrahend = startSubtrahend;
+            yield break;
         }
 
         StartCoroutine("AnimationSphereMinus");
@@ -160,6 +165,8 @@ public class Lab_09_02_Engine : MonoBehaviour
             time = timer.CurrentTime;
 
             Calculation();
+
+            subtrahend = startSubtrahend;
 
             StartCoroutine("AnimationNullZone");
         }
