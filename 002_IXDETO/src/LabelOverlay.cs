@@ -14,14 +14,18 @@ public class LabelOverlay : MonoBehaviour
 	private LineRenderer line;
 	GameObject sp1,sp2;
 	/// <summary>
-	/// The two marker spheres are created once per Start and parented here, so they move with this
-	/// object.
+	/// The two marker spheres are created once, reused on later Starts, and parented here, so they
+	/// move with this object.
 	/// </summary>
 	void Start () {
 		line = GetComponent<LineRenderer>();
 		line.SetVertexCount(3);
-		sp1 = GameObject.CreatePrimitive(PrimitiveType.Sphere);
-		sp2 = GameObject.CreatePrimitive(PrimitiveType.Sphere);
+		Transform t1 = transform.Find ("Marker1");
+		Transform t2 = transform.Find ("Marker2");
+		sp1 = t1 != null ? t1.gameObject : GameObject.CreatePrimitive(PrimitiveType.Sphere);
+		sp2 = t2 != null ? t2.gameObject : GameObject.CreatePrimitive(PrimitiveType.Sphere);
+		sp1.name = "Marker1";
+		sp2.name = "Marker2";
 		sp1.transform.parent = transform;
 		sp2.transform.parent = transform;
 		sp1.transform.localScale = new Vector3 (0.025f, 0.025f, 0.025f);
