@@ -148,11 +148,10 @@ public class LeverDynamometr : MonoBehaviour
 			return;
 		}
 
-		if (!CheckIntervals ())
-			return;
-
 		IsMoving = true;
 		transform.localPosition += new Vector3 (0f, 0f, 0.05f);
+		if (!CheckIntervals ())
+			transform.localPosition -= new Vector3 (0f, 0f, 0.05f);
 	}
 
 	private void Right()
@@ -173,11 +172,10 @@ public class LeverDynamometr : MonoBehaviour
 			return;
 		}
 
-		if (!CheckIntervals ())
-			return;
-
 		IsMoving = true;
 		transform.localPosition += new Vector3 (0f, 0f, -0.05f);
+		if (!CheckIntervals ())
+			transform.localPosition -= new Vector3 (0f, 0f, -0.05f);
 	}
 
 	private void OnMouseDrag()
@@ -220,13 +218,12 @@ public class LeverDynamometr : MonoBehaviour
 			}
 
 			// Outside the clutch span the whole drag step is discarded, not clamped.
+			Vector3 previous = transform.localPosition;
+			transform.localPosition = new Vector3 (transform.localPosition.x, y, z);
 			if (!CheckIntervals ())
 			{
-				y = transform.localPosition.y;
-				z = transform.localPosition.z;
+				transform.localPosition = previous;
 			} 
-
-			transform.localPosition = new Vector3 (transform.localPosition.x, y, z);
 		}
 	}
 
