@@ -12,6 +12,7 @@ public class LeverWeight : MonoBehaviour
 
 	private LeverChain chain;
 	private bool isChained;
+	private bool isFlying;
 	private Vector3 startPosition;
 
 	public Transform linkagePoint;
@@ -48,8 +49,9 @@ public class LeverWeight : MonoBehaviour
 
 	void OnMouseUp()
 	{
-		if (!isChained) {
+		if (!isChained && !isFlying) {
 			if (lever.CurrentArmExist ()) {
+				isFlying = true;
 				StartCoroutine (MoveToOrienteer ());
 			} else {
 				Debug.Log ("Current Arm not Exist");
@@ -88,6 +90,7 @@ public class LeverWeight : MonoBehaviour
 		// The weight is registered only after it lands, so the chain never counts one still in
 		// flight.
 		lever.AddWeight (this);
+		isFlying = false;
 		isOnMoving = false;
 		yield return new WaitForSeconds (0.01f);
 	}
