@@ -75,6 +75,10 @@ public class MarkerDetectionZoneTimer : MonoBehaviour
                 }
                 sureWaitTime = 0;
             }
+            else
+            {
+                sureWaitTime = 0;
+            }
         }
     }
 
