@@ -104,6 +104,7 @@ public class MeasurementVolume : MonoBehaviour
             iTween.StopByName("ImmersionInWater");
         }
         catch (Exception) {}
+		StopAllCoroutines();
 		ObjectOfMeasure.transform.parent = startParent;
 		ObjectOfMeasure.transform.localRotation = startRotation;
 		ObjectOfMeasure.transform.localPosition = startPosition;
