@@ -108,6 +108,10 @@ public class ModeOptionList : MonoBehaviour, FocusController.IFocusable , GUIMan
         BaseSettings<Stereo3DSettings>.Instance.StereoMode.OnValueChange += OnStereoModeChange;
     }
 
+    private void OnDestroy() {
+        BaseSettings<Stereo3DSettings>.Instance.StereoMode.OnValueChange -= OnStereoModeChange;
+    }
+
     #region Messages
 
     private void OnStereoModeChange(Stereo3D.StereoMode target) {
