@@ -21,7 +21,8 @@ public class ModeSettingsPanel : ParentSettingsPanel
     {
         // Takes a snapshot of the live mode so that Update only reacts when the mode changes
         // somewhere other than this panel.
-        currentMode = Stereo3D.Instance.stereoMode;
+        if (Stereo3D.Instance)
+            currentMode = Stereo3D.Instance.stereoMode;
     }
 
     void Update()
@@ -70,7 +71,7 @@ public class ModeSettingsPanel : ParentSettingsPanel
 
         // The initial value comes from the live Stereo3D mode, not from the pending
         // Stereo3DSettings value.
-        string initValue = EnumLocalizator.LocalizedName(Stereo3D.Instance.stereoMode);
+        string initValue = EnumLocalizator.LocalizedName(Stereo3D.Instance ? Stereo3D.Instance.stereoMode : BaseSettings<Stereo3DSettings>.Instance.StereoMode.Value);
 
 
         Action preAction = () =>
