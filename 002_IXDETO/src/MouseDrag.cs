@@ -22,9 +22,10 @@ public class MouseDrag : MonoBehaviour {
 
 			if (Physics.Raycast(mouseRay, out hit))
 			{
-				// Unlike other drags here, the hit is changed into this object's own space, not
-				// its parent's.
-				tmp = new Vector3(transform.InverseTransformPoint(hit.point).x, transform.localPosition.y, transform.localPosition.z);
+				// The hit is changed into this object's parent space, the space its local position
+				// is measured in.
+				Vector3 local = transform.parent != null ? transform.parent.InverseTransformPoint(hit.point) : hit.point;
+				tmp = new Vector3(local.x, transform.localPosition.y, transform.localPosition.z);
 				transform.localPosition = tmp;
 				Debug.Log (hit.collider.name);
 
