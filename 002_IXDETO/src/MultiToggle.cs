@@ -80,7 +80,7 @@ public class MultiToggle : MonoBehaviour {
 			// Lays segments out around x = 0; with an even count they straddle the centre. For
 			// example count 3, width 40, offset 5 gives -45, 0, 45.
 			if(count % 2 == 0) {
-				x = -maxWidth / 2 - offsetX / 2 - ((float)maxWidth + offsetX) * (i - halfCount);
+				x = maxWidth / 2 + offsetX / 2 + ((float)maxWidth + offsetX) * (i - halfCount);
 			} else {
 				x = ((float)maxWidth + offsetX) * (i - halfCount);
 			}
