@@ -12,6 +12,7 @@ public class NewMaterialFont : MonoBehaviour
         // others unchanged.
         GetComponent<Renderer>().material = new Material(shader); //Создал материал с помощью ключевого слова new, деля ссылку, которая находится в скобках
         GetComponent<Renderer>().material.color = color;
+        GetComponent<Renderer>().material.mainTexture = texture;
     }
     void Update()
     {
