@@ -29,6 +29,10 @@ public class ObjectSwitcher : MonoBehaviour
 
     private void Awake()
     {
+        if (!needToInit)
+        {
+            return;
+        }
         int cCount = transform.childCount;
         // An empty serialized list is built from the direct children, sorted by name with an
         // ordinal compare.
