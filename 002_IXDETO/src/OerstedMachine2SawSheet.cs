@@ -106,9 +106,9 @@ public class OerstedMachine2SawSheet : MonoBehaviour
 
     void RepositionOnCircle(List<Transform> source, float radius)
     {
-        // Drops up to FORCE filings from the front of each slice. They keep their previous
-        // positions, which thins inner rings when FORCE is high.
-        source.RemoveRange(0, FORCE > source.Count ? source.Count : FORCE);
+        // Drops FORCE filings from the front of each slice that holds more than FORCE. They keep
+        // their previous positions, which thins inner rings when FORCE is high.
+        source.RemoveRange(0, FORCE >= source.Count ? 0 : FORCE);
         float pow = 360f / source.Count;
         for (int i = 0; i < source.Count; i++)
         {
