@@ -307,13 +307,16 @@ public partial class OtherUtils
         {
             string assemblyName = TypeName.Substring(0, TypeName.IndexOf('.'));
             // Assembly.Load throws rather than returning null when the assembly is not found, so a
-            // dotted name with an unknown prefix ends in an exception here.
-            Assembly assembly = Assembly.Load(assemblyName);
-            if (assembly == null)
-                return null;
-            type = assembly.GetType(TypeName);
-            if (type != null)
-                return type;
+            // dotted name with an unknown prefix falls through to the referenced assemblies.
+            Assembly assembly = null;
+            try { assembly = Assembly.Load(assemblyName); }
+            catch (Exception) { }
+            if (assembly != null)
+            {
+                type = assembly.GetType(TypeName);
+                if (type != null)
+                    return type;
+            }
         }
 
         // We still don't have it. Check
