@@ -21,6 +21,11 @@ public class PlaygroundConnectionAnimator : MonoBehaviour
         // Ignoring equal values keeps a second coroutine from starting and spares redundant stops.
         set
         {
+            if (!value && isInterrupted)
+            {
+                isInterrupted = false;
+                DoStop();
+            }
             if (isPlaying == value)
             {
                 return;
@@ -56,6 +61,7 @@ public class PlaygroundConnectionAnimator : MonoBehaviour
         if (isInterrupted)
         {
             isInterrupted = false;
+            isPlaying = true;
             DoPlay();
         }
     }
