@@ -309,6 +309,11 @@ namespace Jobs22_24
             Assert.Equal("R = 0", reostat.CurrentResistanceIndicator.text);
             Assert.Equal(3, ammeter.GetCalculableElement().Amperage, 2);
             Assert.Equal("0300", Digits(ammeter.DigitIndicator));
+
+            // a reading with reversed polarity shows its magnitude
+            ammeter.DigitIndicator.CurrentValue = -1f;
+            EngineHost.Step();
+            Assert.Equal("0100", Digits(ammeter.DigitIndicator));
         }
     }
 

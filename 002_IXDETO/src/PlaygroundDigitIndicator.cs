@@ -34,8 +34,8 @@ public class PlaygroundDigitIndicator : MonoBehaviour {
 	void UpdateView() {
 		// The "00.00" format drives four digits. For 3.5 it gives "03.50", which shows 0,3,5,0. A
 		// value of 100 or more gives three integer digits and only the first two are shown. A
-		// negative value gives "-" at index 0, which int.Parse rejects.
-		string[] components = currentValue.ToString ("00.00", CultureInfo.InvariantCulture).Split(new char[] {'.'});
+		// negative value is shown by its magnitude, as there is no digit for a sign.
+		string[] components = System.Math.Abs(currentValue).ToString ("00.00", CultureInfo.InvariantCulture).Split(new char[] {'.'});
 
 		First.Show (int.Parse(components[0][0].ToString()));
 		Second.Show (int.Parse(components[0][1].ToString()));
