@@ -41,7 +41,7 @@ public class PullingValuesElectricScript : FsmStateAction
         r.Value = obj.r;
         mWater.Value = obj.mWater;
 
-        Finish();
+        tempWater.Value = obj.tempWater;
     }
 
     /// <summary>
