@@ -64,9 +64,9 @@ public class ReostatBehaviourHandle : MonoBehaviour
 
         
         
-        // Changes are reported only after they exceed 0.025, which is 2.5% of the travel. This
-        // limits recalculations while dragging.
-        if (Math.Abs(val - oldValue) > 0.025)
+        // Changes are reported only after they exceed 0.025, which is 2.5% of the travel, or when
+        // an end stop is reached. This limits recalculations while dragging.
+        if (Math.Abs(val - oldValue) > 0.025 || (val != oldValue && (val == 0f || val == 1f)))
         {
             OnValueChange?.Invoke(val);
             oldValue = val;
