@@ -32,6 +32,7 @@ public class SceneLoaderGUI : MonoBehaviour, GUIManager.IGUIComponent
     private string appVersion;
     private List<string> allBundlesNames;
     private AssetBundleManifest rootManifest;
+    private bool isManifestLoading;
 
     #region IGUIComponent
 
@@ -81,8 +82,8 @@ public class SceneLoaderGUI : MonoBehaviour, GUIManager.IGUIComponent
                 // Strips stray tabs and line breaks so the version can sit inside a URL path.
                 appVersion = System.Text.RegularExpressions.Regex.Replace(appVersion, @"\t|\n|\r", string.Empty);
                 Debug.Log(appVersion);
-                // The manifest loads asynchronously; a scene request before it finishes finds
-                // allBundlesNames and rootManifest still null.
+                // The manifest loads asynchronously; a scene request before it finishes waits for it.
+                isManifestLoading = true;
                 StartCoroutine(CheckManifestFiles());
             }
         }
@@ -124,7 +125,8 @@ public class SceneLoaderGUI : MonoBehaviour, GUIManager.IGUIComponent
         // MainScene always loads from the build itself, even in bundle mode.
         if (isLoadingFromBundle && sceneName != "MainScene")
         {
-            if (!CheckIfSceneContainsInBundles(sceneName))
+            while (isManifestLoading) yield return 0;
+            if (allBundlesNames == null || !CheckIfSceneContainsInBundles(sceneName))
             {
                 ShowSceneLoadingError(string.Format("scene {0} not included in bundles", sceneName));
                 isLoading = false;
@@ -242,6 +244,7 @@ public class SceneLoaderGUI : MonoBehaviour, GUIManager.IGUIComponent
         WWW www = new WWW(path);
 
         yield return www;
+        isManifestLoading = false;
 
         // The bundle's manifest asset is always named "AssetBundleManifest".
         rootManifest = www.assetBundle.LoadAsset("AssetBundleManifest") as AssetBundleManifest;
