@@ -21,6 +21,7 @@ public class SecondClassLeverAction : FsmStateAction
     public Options currentOption;
     public FsmBool leverEnable; //Включить или выключить рычаг
     private SecondClassLever lever;
+    private Action balancedAction;
 
     public FsmEvent onBalancedEvent;
     public FsmEvent onDisBalancedEvent;
@@ -149,9 +150,8 @@ public class SecondClassLeverAction : FsmStateAction
             case Options.WeightProportion: WeightProportion();break;
             case Options.LenghtProportion: LenghtProportion();break;
             case Options.SaveMeasurement: lever.SaveMeasurement();Finish(); break;
-            // This option never calls Finish, so the state stays active until one of the two
-            // events moves the FSM on; with no event set for the result, the state does not leave
-            // on its own.
+            // This option sends the event set for the result; with no event set for the result,
+            // the action finishes instead.
             case Options.CheckExistCurrentMeasurement: bool measurementExists = lever.CheckExistCurrentMeasurement();
                 if (measurementExists)
                 {
@@ -159,12 +159,20 @@ public class SecondClassLeverAction : FsmStateAction
                     {
                         Fsm.Event(existMeasurement);
                     }
+                    else
+                    {
+                        Finish();
+                    }
                 }
                 else
                 {
                     if (notExistMeasurement != null)
                     {
                         Fsm.Event(notExistMeasurement);
+                    }
+                    else
+                    {
+                        Finish();
                     }
                 }
                 break;
@@ -281,6 +289,7 @@ public class SecondClassLeverAction : FsmStateAction
             lever.OnBalanced = () => { };
         };
         // Does not call Finish, so the state waits until the lever raises OnBalanced.
+        balancedAction = action;
         lever.OnBalanced += action;
     }
 
@@ -314,5 +323,10 @@ public class SecondClassLeverAction : FsmStateAction
     }
     public override void OnExit()
     {
+        if (lever != null && balancedAction != null)
+        {
+            lever.OnBalanced -= balancedAction;
+        }
+        balancedAction = null;
     }
 }
