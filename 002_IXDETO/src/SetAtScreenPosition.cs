@@ -20,8 +20,9 @@ public class SetAtScreenPosition : MonoBehaviour {
         if (!cam)
             cam = Camera.main;
 
-        // Uses Camera.main even when cam is assigned.
-        transform.position = Camera.main.ScreenToWorldPoint(screenPos); ;
+        // Uses the assigned camera, falling back to Camera.main.
+        if (cam)
+            transform.position = cam.ScreenToWorldPoint(screenPos); ;
     }
 
     void Start () {
@@ -31,6 +32,9 @@ public class SetAtScreenPosition : MonoBehaviour {
 	void Update () {
         // Recomputed every frame so a screen resize moves the object too.
         screenPos = new Vector3(Left ? HorizIndent : Screen.width - HorizIndent, Bottom ? VerticIndent : Screen.height - VerticIndent, distance);
-        transform.position = Camera.main.ScreenToWorldPoint(screenPos); ;
+        if (!cam)
+            cam = Camera.main;
+        if (cam)
+            transform.position = cam.ScreenToWorldPoint(screenPos); ;
     }
 }
