@@ -117,6 +117,7 @@ public class BaseSettings<T> where T : BaseSettings<T>
 
     public ApplyType Default()
     {
+        LoadDefault();
         return Apply();
     }
 
