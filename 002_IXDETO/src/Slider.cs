@@ -82,16 +82,17 @@ public class Slider : MonoBehaviour
 
 					Vector3 pos = new Vector3(transform.InverseTransformPoint(hit.point).x, 0f, 0f);
 					slideObject.transform.localPosition = pos;
-					// Assumes the track spans local x -0.5..0.5; with minf 0 and maxf 10, x 0.1
-					// gives 6. The value is computed before clamping, so it can fall outside
-					// minf..maxf.
-					value = minf + (slideObject.transform.localPosition.x + 0.5f) * (maxf - minf);
+					// Maps the handle x between the min and max markers onto minf..maxf; the x is
+					// clamped to the markers first, so the value stays within minf..maxf.
+					value = FloatExtention.Remap (
+						Mathf.Clamp (slideObject.transform.localPosition.x, min.transform.localPosition.x, max.transform.localPosition.x),
+						min.transform.localPosition.x, max.transform.localPosition.x, minf, maxf);
 					if (evenChangeValue != null)
 						evenChangeValue (value);
 
 
-					// Clamps only the handle position; value and the event already fired keep the
-					// unclamped number.
+					// Clamps the handle position to the markers; value was already computed from
+					// the clamped x.
 					if (slideObject.transform.localPosition.x > max.transform.localPosition.x) {
 
 						slideObject.transform.localPosition = new Vector3 (
