@@ -14,7 +14,8 @@ public class SphericalNormalRandom : MonoBehaviour {
     /// Awake runs before Start, so rb is assigned before Start touches it.
     /// </summary>
     void Awake() {
-        rb = GetComponent<Rigidbody>() ?? gameObject.AddComponent<Rigidbody>();
+        rb = GetComponent<Rigidbody>();
+        if (rb == null) rb = gameObject.AddComponent<Rigidbody>();
     }
 
     void LateUpdate()
