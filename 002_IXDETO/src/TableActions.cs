@@ -208,8 +208,8 @@ public class TableActions : ParentActions {
                                                                                                     new SubOptionsInfo("All", new string[]{}) },
                                                                                                    new string[] { "tableForFillRightValues", "fillOnlyOpened" }));
         optionsInfo.Add("SetRightValues", new OptionInfo("SetRightValues", new SubOptionsInfo[] { new SubOptionsInfo("Concrete Cells", new string[] { "posXToSetRightValues", "posYToSetRightValues" }),
-                                                                                                    new SubOptionsInfo("Collumns", new string[]{ "collumnIndexesToSetRightValues" }),
-                                                                                                    new SubOptionsInfo("Rows", new string[] { "rowIndexesToSetRightValues" }) },
+                                                                                                    new SubOptionsInfo("Collumns", new string[]{ "collumnIdToSetRightValues" }),
+                                                                                                    new SubOptionsInfo("Rows", new string[] { "rowIdToSetRightValues" }) },
                                                                                                    new string[] { "tableForSetRightValues", "rightValuesToSet" }));
 
         optionsInfo.Add("FullCheck", new OptionInfo("FullCheck", new string[] { "tableForFullCheck", "fullCheckOnlyOpened", "fullCkeckStoreResult", "fullCheckSuccessEvent", "fullCheckFailureEvent" }, true));
