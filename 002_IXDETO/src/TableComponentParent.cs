@@ -99,7 +99,7 @@ public class TableComponentParent : MonoBehaviour {
 					val = "0";
 				}
 				// This parse uses the current culture, the same as the TryParse above.
-				tmpVal = float.Parse (val, NumberStyles.Float);
+				tmpVal = float.Parse (val, NumberStyles.Float | NumberStyles.AllowThousands);
 				val = tmpVal.ToString ("F");
 				if (tmpVal < 0) {
 					val = "(0" + tmpVal + ")";
