@@ -67,6 +67,15 @@ public class NGUITableInputTests
         Assert.Equal(2.46f.ToString("F2"), cell.Label.text);
         Assert.Equal(cell.Label.text, cell.Input.GetValue());
         Assert.True(cell.Input.Check(false));
+
+        // a lone minus sign submitted counts as 0
+        EngineHost.Click(cell.Field.gameObject);
+        cell.Field.value = "-";
+        EngineHost.Step();
+        EngineHost.KeyDown(KeyCode.Return);
+        EngineHost.Step();
+        EngineHost.KeyUp(KeyCode.Return);
+        Assert.Equal(0f.ToString("F2"), cell.Label.text);
     }
 
     [Fact]

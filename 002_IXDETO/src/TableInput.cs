@@ -155,9 +155,11 @@ public class TableInput : TableInputParentAddingState, TableComponentParent.Chec
             if (String.IsNullOrEmpty(input.value))
                 input.value = "0";
 
-            // Parse throws on text the current culture cannot read as a number, such as a lone "-"
-            // or ".".
-            double value = Double.Parse(input.value);
+            // Text the current culture cannot read as a number, such as a lone "-"
+            // or ".", counts as 0.
+            double value;
+            if (!Double.TryParse(input.value, out value))
+                value = 0;
             
             input.value = FormatValue(value);
         }
@@ -186,7 +188,9 @@ public class TableInput : TableInputParentAddingState, TableComponentParent.Chec
             {
                 NewModelData.Input<int> intInputModel = (NewModelData.Input<int>)inputModel;
 
-                int value = Int32.Parse(input.value);
+                int value;
+                if (!Int32.TryParse(input.value, out value))
+                    return;
 
                 if (positive)
                     value += intInputModel.DeltaChangeValue.mValue;
@@ -199,7 +203,9 @@ public class TableInput : TableInputParentAddingState, TableComponentParent.Chec
             {
                 NewModelData.Input<float> floatInputModel = (NewModelData.Input<float>)inputModel;
 
-                double value = Double.Parse(input.value);
+                double value;
+                if (!Double.TryParse(input.value, out value))
+                    return;
 
                 value += positive ? floatInputModel.DeltaChangeValue.mValue: -floatInputModel.DeltaChangeValue.mValue;
 
