@@ -116,8 +116,8 @@ public class TestCircuitGenerator : MonoBehaviour
 
     /// <summary>
     /// When only one end's element has its cleats set, gives this wire's far cleat the opposite
-    /// polarity and that element's other cleat the matching one. Returns true whenever exactly one
-    /// side was set, even if that side's cleat matched neither polarity.
+    /// polarity and that element's other cleat the matching one. Returns true only when exactly one
+    /// side was set and the far element ends up set as well.
     /// </summary>
     private static bool NormalizeConnection(Connection target)
     {
@@ -149,7 +149,7 @@ public class TestCircuitGenerator : MonoBehaviour
 
             }
 
-            return true;
+            return target.B.Element.CleatSetted;
         }
 
         if (target.B.Element.CleatSetted && !target.A.Element.CleatSetted)
@@ -169,7 +169,7 @@ public class TestCircuitGenerator : MonoBehaviour
 
             Debug.LogWarning(message + " - > " + target.Name + " " + target.A.Cleat.Status + " " + target.B.Cleat.Status);
 
-            return true;
+            return target.A.Element.CleatSetted;
         }
 
         return false;
