@@ -20,11 +20,11 @@ class TextToOut
             summLenght += info.vert.width;
             if (charcter == '1')
             {
-                summLenght += 0.005f;
+                summLenght += 0.005f / kMapScale;
             }
             if (charcter == ' ')
             {
-                summLenght += 0.02f;
+                summLenght += 0.02f / kMapScale;
             }
         }
         summLenght *= kMapScale;
