@@ -22,7 +22,7 @@ public class TouchToMouse : MonoBehaviour
 
             RaycastHit hit;
             //ѕроверка столкновени€ луча с объектом, имеющим коллайдер
-            if (!Physics.Raycast(RAY, out hit))
+            if (!Physics.Raycast(Camera.main.ScreenPointToRay(t.position), out hit))
             {
                 continue;
             }
