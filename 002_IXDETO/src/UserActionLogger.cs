@@ -146,10 +146,9 @@ public class UserActionLogger : MonoBehaviour {
     private static long CurrentEpochTime {
         get {
             var epochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-            // The local clock is subtracted from a UTC epoch with no conversion, so the value
-            // carries the local UTC offset. FromUnixTime applied to it gives back the local wall
-            // time.
-            return (long)(System.DateTime.Now - epochStart).TotalSeconds;
+            // The UTC clock is subtracted from the UTC epoch, so the value carries no local UTC
+            // offset. FromUnixTime applied to it gives back the UTC time.
+            return (long)(System.DateTime.UtcNow - epochStart).TotalSeconds;
         }
     }
 
@@ -250,7 +249,7 @@ public class UserActionLogger : MonoBehaviour {
         CurrentSession = new Session();
         // The file name comes from the start time down to the second, so two sessions started in
         // the same second write to the same file.
-        SessionName = String.Format("{0:dd_MM_yyyy HH_mm_ss}", FromUnixTime(currentTime));
+        SessionName = String.Format("{0:dd_MM_yyyy HH_mm_ss}", FromUnixTime(currentTime).ToLocalTime());
         CurrentSession.actions = new List<UserAction>();
         CurrentSession.startTime = currentTime;
         SaveSession();
