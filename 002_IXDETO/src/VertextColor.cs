@@ -12,7 +12,7 @@ public class VertextColor : MonoBehaviour {
     void Start () {
         mesh = GetComponent<MeshFilter>().mesh;
         v = mesh.vertices;
-        c = mesh.colors;
+        c = new Color[v.Length];
         for (int i = 0; i < c.Length; i++)
         {
             c[i] = new Color(1, 1, 1);
