@@ -43,7 +43,7 @@ public class Water_Dynamic : MonoBehaviour
         k.ready = false;
         index = 0;
         s.maxEnergy = baseEmission;
-        StartCoroutine("DoSomething", waterSpeed);
+        StartCoroutine("DoSomething");
         return null;
     }
     /// <summary>
