@@ -164,7 +164,7 @@ public class Weigher : MonoBehaviour
     {
         foreach (var w in ListOfWeights)
         {
-            Destroy(w);
+            Destroy(w.gameObject);
         }
         ListOfWeights.Clear();
     }
