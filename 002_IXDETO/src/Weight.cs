@@ -126,7 +126,7 @@ public class Weight : MonoBehaviour
         SpawnObjectInstance.isKinematic = true;
         // This object's own collider is replaced by one of the same type as the spawned object's
         // collider.
-        Destroy(GetComponent<Collider>());
+        DestroyImmediate(GetComponent<Collider>());
         Utils.CopyComponent(spawnObjectGameObject.GetComponent<Collider>(), gameObject);
 
         // Shape settings are properties, which the field copy skips, so they are copied per
