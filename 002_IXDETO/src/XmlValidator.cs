@@ -30,7 +30,7 @@ public class XmlValidator
         try {
             //An XmlTextReader is used to supply the schema associated in the XML
             //document to the XmlSchema class
-            XmlTextReader reader = (XmlTextReader)XmlReader.Create(new StringReader(strXsd));
+            XmlTextReader reader = new XmlTextReader(new StringReader(strXsd));
 
             //Create an XmlSchema class and add it to the schemas collection.
             XmlSchemaCollection schemaCollection = new XmlSchemaCollection();
