@@ -715,6 +715,20 @@ public class Job34LeversTests
             EngineHost.Run(120);
             Assert.Equal(0f, coil.angleRage);
             Assert.Equal(-1.5f, coil.arrow.transform.localEulerAngles.z - 360f, 2);
+
+            // After a reset a zero target moves the needle one step and stops it; from a negative swing it brings
+            // the needle back past zero.
+            coil.resetObject = true;
+            coil.angleBool = true;
+            EngineHost.Run(60);
+            Assert.Equal(-1.5f, coil.arrow.transform.localEulerAngles.z - 360f, 2);
+            coil.angleRage = -20f;
+            coil.angleBool = true;
+            EngineHost.Run(60);
+            coil.angleRage = 0f;
+            coil.angleBool = true;
+            EngineHost.Run(60);
+            Assert.Equal(1.5f, coil.arrow.transform.localEulerAngles.z, 2);
         }
     }
 

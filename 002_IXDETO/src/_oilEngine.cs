@@ -308,13 +308,13 @@ public class СoilEngine : MonoBehaviour
     // определение значение угла поворота, а также направление для начала анимации вращения
     private void DetermineAngle()
     {
-        // For exactly zero both branches run: the plus loop advances while step is at most 0 and
-        // the minus loop pulls it back, with both coroutines acting on the shared step.
-        if (angleRage >= 0.0f)
+        // For exactly zero only the loop toward zero from the needle's side runs, so a single
+        // coroutine acts on the shared step.
+        if (angleRage > 0.0f || (angleRage == 0.0f && step < 0.0f))
         {
             StartCoroutine(AnimationArrowPlus(angleRage));
         }
-        if (angleRage <= 0.0f)
+        if (angleRage < 0.0f || (angleRage == 0.0f && step >= 0.0f))
         {
             StartCoroutine(AnimationArrowMinus(angleRage));
         }
@@ -333,6 +333,7 @@ public class СoilEngine : MonoBehaviour
     //Метод перезагрузки состояния приложения, сброс всех выпоняемых процессов
     private void ResetObject()
     {
+        StopAllCoroutines();
         // Zeroing step here is what lets the next swing start from rest; ArrowNull alone only
         // resets the visual rotation.
         step = 0f;
