@@ -34,7 +34,7 @@ public class D08_DrawImpuls : MonoBehaviour {
         else
         {
             localArrow.gameObject.SetActive(true);
-            localArrow.SetNewPosition(transform.position, transform.position + transform.TransformDirection(impulse_glob));
+            localArrow.SetNewPosition(transform.position, transform.position + (transform.parent != null ? transform.parent.TransformDirection(impulse_glob) : impulse_glob));
         }
 
 
