@@ -115,8 +115,11 @@ public class L0807_Controller : PlaygroundCircuitLabController
             {
                 // Callback is raised before the state changes; a handler reading currentLabState
                 // still sees WaitStart.
-                OnMakeBuild();
-                currentLabState = LabState.WaitFirstMeasure;
+                if (OnMakeBuild != null)
+                {
+                    OnMakeBuild();
+                    currentLabState = LabState.WaitFirstMeasure;
+                }
             }
             else
             {
