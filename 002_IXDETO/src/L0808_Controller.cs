@@ -120,8 +120,11 @@ public class L0808_Controller : PlaygroundCircuitLabController
                 ShowBuildDoesNotMatchToScheme();
                 return;
             }
-            currentLabState = LabState.WaitFirstMeasure;
-            OnMakeBuild();
+            if (OnMakeBuild != null)
+            {
+                currentLabState = LabState.WaitFirstMeasure;
+                OnMakeBuild();
+            }
         }
     }
 }
