@@ -78,10 +78,10 @@ public class L0809_Controller : PlaygroundCircuitLabController {
             }
             var isVoltmeterCorrectPosition = CheckVoltmeter(voltmeter);
             if (isVoltmeterCorrectPosition) {
-                // OnMakeBuild is invoked without a null check, so an action must be subscribed
-                // before a correct build arrives.
-                OnMakeBuild();
-                currentLabState = LabState.WaitFirstMeasure;
+                if (OnMakeBuild != null) {
+                    OnMakeBuild();
+                    currentLabState = LabState.WaitFirstMeasure;
+                }
             } else {
                 ShowBuildDoesNotMatchToScheme();
             }
