@@ -11,7 +11,8 @@ public class DragHandler : MonoBehaviour {
             Debug.LogError ("Need collider to handle OnMouse*** events.");
         }
         // Makes sure every handle has its hover animation.
-        var icc = GetComponent<DragVisualisation> () ?? gameObject.AddComponent<DragVisualisation> ();
+        var icc = GetComponent<DragVisualisation> ();
+        if (icc == null) icc = gameObject.AddComponent<DragVisualisation> ();
     }
 
     Vector3 lastPos;

@@ -309,9 +309,11 @@ public class EVAugmentReality : MonoSingleton<EVAugmentReality>
     {
         get
         {
-            return renderVideoBackground 
-                ?? (renderVideoBackground = GetComponent <RenderVideoBackground>()
-                ?? gameObject.AddComponent <RenderVideoBackground>());
+            if (renderVideoBackground == null)
+                renderVideoBackground = GetComponent <RenderVideoBackground>();
+            if (renderVideoBackground == null)
+                renderVideoBackground = gameObject.AddComponent <RenderVideoBackground>();
+            return renderVideoBackground;
         }
     }
 

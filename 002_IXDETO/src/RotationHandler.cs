@@ -7,7 +7,8 @@ public class RotationHandler : MonoBehaviour {
 	public System.Action<Vector3, Vector3, Transform> onMove = (pos, lastPos, tr) => { };
 
 	void Start () {
-		var icc = GetComponent<RotationVisualisation> () ?? gameObject.AddComponent<RotationVisualisation> ();
+		var icc = GetComponent<RotationVisualisation> ();
+		if (icc == null) icc = gameObject.AddComponent<RotationVisualisation> ();
 	}
 	Vector3 lastPos;
 	void OnMouseDown () {
