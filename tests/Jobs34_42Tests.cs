@@ -414,6 +414,13 @@ public class Job34LeversTests
             Assert.Equal(time.Value / 10f, T.Value, 5);
             Assert.Equal(10f / time.Value, V.Value, 4);
 
+            // A second run starts from the full amplitude again and is timed the same way.
+            fsm.AddTransition("Done", "AGAIN", "Swing");
+            fsm.Event("AGAIN");
+            EngineHost.Run(800, 0.02f);
+            Assert.Equal("Done", fsm.ActiveStateName);
+            Assert.Equal(time.Value / 10f, T.Value, 5);
+
             var damped = Pendulum<L09_04Engine>("L0904");
             // With the script's default speed 0.1 the swing dies out after 11 crossings and never counts 20.
             damped.speed = 0.2f;
@@ -641,6 +648,18 @@ public class Job34LeversTests
             EngineHost.Run(3);
             Vector3 exit = source.transform.GetChild(0).GetComponent<LightSource>().Direction;
             Assert.InRange(Mathf.Atan2(exit.x, exit.z) * Mathf.Rad2Deg, 48.5f, 48.7f);
+
+            // A ray meeting the lens (n2 = 1.5) steeply is bent toward the lens's normal: sin B = sin A · n1 / n2.
+            EngineHost.Reset();
+            source = Source(new Vector3(Mathf.Sqrt(0.75f), 0f, 0.5f));
+            lens = new GameObject("Lens");
+            lens.AddComponent<BoxCollider>().size = new Vector3(10f, 4f, 0.1f);
+            lens.AddComponent<LIOLens>().N2Coeff = 1.5f;
+            lens.transform.position = new Vector3(0f, 0f, 2f);
+            EngineHost.Run(3);
+            exit = source.transform.GetChild(0).GetComponent<LightSource>().Direction;
+            Assert.Equal(1f, exit.magnitude, 4);
+            Assert.InRange(Mathf.Atan2(exit.x, exit.z) * Mathf.Rad2Deg, 1f, 59f);
         }
 
         static LightSource Source(Vector3 direction)
@@ -696,6 +715,20 @@ public class Job34LeversTests
             EngineHost.Run(120);
             Assert.Equal(0f, coil.angleRage);
             Assert.Equal(-1.5f, coil.arrow.transform.localEulerAngles.z - 360f, 2);
+
+            // After a reset a zero target moves the needle one step and stops it; from a negative swing it brings
+            // the needle back past zero.
+            coil.resetObject = true;
+            coil.angleBool = true;
+            EngineHost.Run(60);
+            Assert.Equal(-1.5f, coil.arrow.transform.localEulerAngles.z - 360f, 2);
+            coil.angleRage = -20f;
+            coil.angleBool = true;
+            EngineHost.Run(60);
+            coil.angleRage = 0f;
+            coil.angleBool = true;
+            EngineHost.Run(60);
+            Assert.Equal(1.5f, coil.arrow.transform.localEulerAngles.z, 2);
         }
     }
 

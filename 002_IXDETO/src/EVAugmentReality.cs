@@ -172,13 +172,15 @@ public class EVAugmentReality : MonoSingleton<EVAugmentReality>
 
     void OnEnable ()
     {
-        VideoBackgroundTexture.Play ();
+        if (VideoBackgroundTexture != null)
+            VideoBackgroundTexture.Play ();
         StartCoroutine ("CallPluginAtEndOfFrames");
     }
 
     void OnDisable ()
     {
-        VideoBackgroundTexture.Stop ();
+        if (VideoBackgroundTexture != null)
+            VideoBackgroundTexture.Stop ();
         StopCoroutine ("CallPluginAtEndOfFrames");
     }
 
@@ -307,9 +309,11 @@ public class EVAugmentReality : MonoSingleton<EVAugmentReality>
     {
         get
         {
-            return renderVideoBackground 
-                ?? (renderVideoBackground = GetComponent <RenderVideoBackground>()
-                ?? gameObject.AddComponent <RenderVideoBackground>());
+            if (renderVideoBackground == null)
+                renderVideoBackground = GetComponent <RenderVideoBackground>();
+            if (renderVideoBackground == null)
+                renderVideoBackground = gameObject.AddComponent <RenderVideoBackground>();
+            return renderVideoBackground;
         }
     }
 
@@ -327,7 +331,8 @@ public class EVAugmentReality : MonoSingleton<EVAugmentReality>
 
     void OnLevelWasLoaded ()
     {
-        VideoBackgroundTexture.Play ();
+        if (VideoBackgroundTexture != null)
+            VideoBackgroundTexture.Play ();
     }
 
     #endregion
