@@ -188,7 +188,7 @@ namespace Jobs22_24
         }
     }
 
-    // Job 23 (and issue 9): wiring two cleats by clicking them, the manager's solve through NormalizeCleat,
+    // Job 23: wiring two cleats by clicking them, the manager's solve through NormalizeCleat,
     // Test.Calculate and Test.CalculateParams on a battery-lamp loop, the rope wires and the electrons on them.
     public class WiringCheckingSolvingTests
     {

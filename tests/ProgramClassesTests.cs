@@ -5,7 +5,7 @@ using CircuitLib;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: KeyHandler raises the labs' key events from the keys pressed on the loop.
+// KeyHandler raises the labs' key events from the keys pressed on the loop.
 public class KeyHandlerTests
 {
     [Fact]
@@ -50,7 +50,7 @@ public class KeyHandlerTests
     }
 }
 
-// Issue 8: the table cells' formula parser, on a formula as TableComponentParent hands it over
+// The table cells' formula parser, on a formula as TableComponentParent hands it over
 // (cell values substituted in the current culture's "F" form, negatives as "(0-x)").
 public class MathParserTests
 {
@@ -65,7 +65,7 @@ public class MathParserTests
     }
 }
 
-// Issue 8: XmlParser reads the localisation strings that StringInitializator loads from Resources.
+// XmlParser reads the localisation strings that StringInitializator loads from Resources.
 public class StringsXmlTests
 {
     [Fact]
@@ -94,7 +94,7 @@ public class StringsXmlTests
     }
 }
 
-// Issue 8: MonoSingleton keeps one instance and runs Init once; CallbackDelegates, a project
+// MonoSingleton keeps one instance and runs Init once; CallbackDelegates, a project
 // singleton, passes the loop's LateUpdate and level loads on as events.
 public class MonoSingletonTests
 {
@@ -123,7 +123,7 @@ public class MonoSingletonTests
     }
 }
 
-// Issue 8: the licence store refuses until the activation server has accepted a key.
+// The licence store refuses until the activation server has accepted a key.
 public class KeyActivatorUtilsTests
 {
     [Fact]
@@ -148,7 +148,7 @@ public class KeyActivatorUtilsTests
     }
 }
 
-// Issue 9: the circuit check, through the calls that now bind to CircuitLIbrary.Utils.
+// The circuit check, through CircuitLIbrary.Utils.
 public class CircuitCheckTests
 {
     [Fact]
