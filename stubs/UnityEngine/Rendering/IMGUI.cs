@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine), which can't be had here: the immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, GUIUtility, TextEditor), which draws nothing; the host presses a button by its text (EngineHost.U3.cs).
+// Stand-in for the Unity engine (UnityEngine), which can't be had here: the immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin, GUIUtility, TextEditor), which draws nothing; the host presses a button by its text (EngineHost.Devices.cs).
 using System.Collections.Generic;
 
 namespace UnityEngine

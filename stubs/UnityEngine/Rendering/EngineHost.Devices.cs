@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine), which can't be had here: the host's controls of the media devices.
+// Stand-in for the Unity engine (UnityEngine), which can't be had here: the host's controls of the media devices and of the immediate-mode GUI.
 
 namespace UnityEngine
 {
