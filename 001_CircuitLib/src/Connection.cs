@@ -75,20 +75,20 @@ public class Connection
         {
             return true;
         } else {
-            List<Connection> outputConnsAlreadyChecked = outputConns.FindAll(x => !alreadyChecked.Contains(x)).ToList();
+            List<Connection> uncheckedOutputConns = outputConns.FindAll(x => !alreadyChecked.Contains(x)).ToList();
             // Every outgoing link already visited means a loop back, so this one is kept.
-            if(outputConnsAlreadyChecked.Count == 0)
+            if(uncheckedOutputConns.Count == 0)
             {
                 return false;
             } else {
-                bool isTrueForAll = outputConnsAlreadyChecked.TrueForAll(x => x.IsConnectionRedundant(conns, alreadyChecked));
+                bool isTrueForAll = uncheckedOutputConns.TrueForAll(x => x.IsConnectionRedundant(conns, alreadyChecked));
                 if(isTrueForAll)
                 {
                     return true;
                 } else {
                     // The second TrueForAll runs on the same list with a larger alreadyChecked, so
                     // it can give a different answer than the first.
-                    return outputConnsAlreadyChecked.TrueForAll(x => x.IsConnectionRedundant(conns, alreadyChecked));
+                    return uncheckedOutputConns.TrueForAll(x => x.IsConnectionRedundant(conns, alreadyChecked));
                 }
             }
         }
