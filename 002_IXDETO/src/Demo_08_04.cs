@@ -6,7 +6,7 @@ public class Demo_08_04 : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // Disables every mover under p at startup. p must be assigned.
-        foo(false);
+        SetMoversEnabled(false);
 	}
 	
 	// Update is called once per frame
@@ -14,7 +14,7 @@ public class Demo_08_04 : MonoBehaviour {
 	    
 	}
 
-    void foo(bool state)
+    void SetMoversEnabled(bool state)
     {
         foreach (Demo_rndmDir_movement s in p.GetComponentsInChildren<Demo_rndmDir_movement>())
         {
