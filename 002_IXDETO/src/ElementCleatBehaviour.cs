@@ -61,10 +61,10 @@ public class ElementCleatBehaviour : MonoBehaviour
     /// </summary>
     private void SetColor(Color source)
     {
-        var renderer = GetComponent<Renderer>().material;
+        var material = GetComponent<Renderer>().material;
         string propName = "_ColorGlow";
         var dest = new Color(source.r, source.g, source.b);
         dest.a = 0.3f;
-        renderer.SetColor(propName,dest);
+        material.SetColor(propName,dest);
     }
 }
