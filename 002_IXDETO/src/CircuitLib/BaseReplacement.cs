@@ -9,7 +9,7 @@ namespace CircuitLib
     /// </summary>
     public class BaseReplacement : IReplacement
     {
-        protected int count;
+        protected int id;
         protected string template;
         protected string[] parts;
 
@@ -17,7 +17,7 @@ namespace CircuitLib
 
         public BaseReplacement(int id)
         {
-            count = id;
+            this.id = id;
         }
 
         public string Template

@@ -12,7 +12,7 @@ namespace CircuitLib
         /// <summary>
         /// This name is the key other templates use to refer to this replacement.
         /// </summary>
-        public override string Name => "P" + count;
+        public override string Name => "P" + id;
 
         public override string[] StartPart(bool firstCall=true)
         {

@@ -19,7 +19,7 @@ namespace CircuitLib
         {
             get
             {
-                return "S" + count;
+                return "S" + id;
             }
         }
 
