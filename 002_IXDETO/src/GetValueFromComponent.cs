@@ -93,8 +93,8 @@ public class GetValueFromComponent : FsmStateAction
                     {
                         // A name given alone finds public members only. The name must match a
                         // public property, or a public field for Field mode.
-                        PropertyInfo fieldInfo = type.GetProperty(CHOICED_PROPERTY_INFO.Value);
-                        value = fieldInfo.GetValue(component, null);
+                        PropertyInfo propertyInfo = type.GetProperty(CHOICED_PROPERTY_INFO.Value);
+                        value = propertyInfo.GetValue(component, null);
                     }
                     else
                     {
@@ -116,8 +116,8 @@ public class GetValueFromComponent : FsmStateAction
                     }
                     else
                     {
-                        FieldInfo property = type.GetField(CHOICED_PROPERTY_INFO.Value);
-                        property.SetValue(component, GetValueFromField(property.FieldType));
+                        FieldInfo fieldInfo = type.GetField(CHOICED_PROPERTY_INFO.Value);
+                        fieldInfo.SetValue(component, GetValueFromField(fieldInfo.FieldType));
                     }
                 }
             }
