@@ -9,7 +9,7 @@ namespace IXDETO.ThreeGenUI.Actions
 		/// Returns a new array of length size holding the leading elements of current; any extra
 		/// slots keep default values. Example: [a, b] with size 3 gives [a, b, default].
 		/// </summary>
-		public static T[] Swap<T>(T[] current, int size)
+		public static T[] Resize<T>(T[] current, int size)
 		{
 			T[] result = new T[size];
 
