@@ -446,13 +446,13 @@ public class FirstClassLever : Lever
 
 		var angle = this.MAX_ARM_ROTATE_ANGLE;
 		Debug.Log("ANGLE = " + angle);
-		var left = Math.Max(currentLeftNewtons, currentRightNewtons);
-		var right = Math.Min(currentLeftNewtons, currentRightNewtons);
+		var larger = Math.Max(currentLeftNewtons, currentRightNewtons);
+		var smaller = Math.Min(currentLeftNewtons, currentRightNewtons);
 		// If the smaller moment is 0 while the larger is positive, this test is false and the full
 		// angle is used; when both are 0, equality below sets the angle to 0.
-		if (left <= right * this.FACTOR_OF_DIFFERECE_MOMENTS_OF_FORCE)
+		if (larger <= smaller * this.FACTOR_OF_DIFFERECE_MOMENTS_OF_FORCE)
 		{
-			angle *= left / (right * this.FACTOR_OF_DIFFERECE_MOMENTS_OF_FORCE);
+			angle *= larger / (smaller * this.FACTOR_OF_DIFFERECE_MOMENTS_OF_FORCE);
 			Debug.Log("ANGLE = " + angle);
 		}
 
