@@ -193,7 +193,7 @@ public static class EnumLocalizator
     /// <summary>
     /// Unknown or null text gives Fiducial.
     /// </summary>
-    public static ARSettings.MarkersType ParseFromLocalizedString(this ARSettings.MarkersType quality, string localizedString)
+    public static ARSettings.MarkersType ParseFromLocalizedString(this ARSettings.MarkersType mType, string localizedString)
     {
         switch (localizedString)
         {
