@@ -18,7 +18,7 @@ namespace IXDETO.L0706
         private float max;  // бегунок вверху
         private float min;	// бегунок внизу
         private float current;
-        private float segmentationLenght;  //шаг
+        private float segmentCount;
 
         private GameObject cursor;
         private Vector3 locPos;
@@ -37,11 +37,11 @@ namespace IXDETO.L0706
         {
             max = 0.01899998f;
             min = 0.01079999f;
-            segmentationLenght = 10;
+            segmentCount = 10;
 
             // About 0.0082 local units, split into 10 segments of about 0.00082 each.
             intervalLenght = max - min;
-            segmentLenght = intervalLenght / segmentationLenght;
+            segmentLenght = intervalLenght / segmentCount;
 
             cursor = this.gameObject;
             localZ = this.transform.localPosition.z;
