@@ -170,11 +170,11 @@ public class Test : MonoBehaviour
 
         Debug.LogWarning("TOTAL RESISTANCE = " + totalResistance + " TOTAL AMPERAGE = " + totalAmperage);
 
-        var batteryVoltage = totalAmperage * battery.Consumer.Element.Resistance;
+        var loadVoltage = totalAmperage * battery.Consumer.Element.Resistance;
 
-        battery.Consumer.Element.Voltage = batteryVoltage;
+        battery.Consumer.Element.Voltage = loadVoltage;
 
-        Debug.LogWarning("Set Voltage = " + battery.Consumer.Element.Name + " " + batteryVoltage);
+        Debug.LogWarning("Set Voltage = " + battery.Consumer.Element.Name + " " + loadVoltage);
 
 
         Debug.LogWarning("|||||||||||||||||||||||||||||||||||||||||");
