@@ -12,10 +12,9 @@ public class VideoSettingsPanel : ParentSettingsPanel
 	{
 		// Panel names must be unique among children, otherwise ToDictionary throws.
 		System.Collections.Generic.Dictionary<string, UIPanel> targetPanels = this.gameObject.GetComponentsInChildren<UIPanel> (true).ToDictionary (x => x.gameObject.name, x => x);
-		// Each loader is handed the panel whose name carries the other control's label, so the
-		// method names and panel names are crossed here.
-		LoadVideoResolutionChoicer (targetPanels.Keys.Contains ("0_VideoResolutionPanel") ? targetPanels ["0_VideoResolutionPanel"] : null);
-		LoadCaptureDeviceChoicer (targetPanels.Keys.Contains ("1_CaptureDevicePanel") ? targetPanels ["1_CaptureDevicePanel"] : null);
+		// Each loader is handed the panel whose name carries the other control's label.
+		LoadCaptureDeviceChoicer (targetPanels.Keys.Contains ("0_VideoResolutionPanel") ? targetPanels ["0_VideoResolutionPanel"] : null);
+		LoadVideoResolutionChoicer (targetPanels.Keys.Contains ("1_CaptureDevicePanel") ? targetPanels ["1_CaptureDevicePanel"] : null);
 		LoadTwoCamsChecker (targetPanels.Keys.Contains ("2_TwoCamsPanel") ? targetPanels ["2_TwoCamsPanel"] : null);
 		this.UnChange ();
 	}
@@ -33,7 +32,7 @@ public class VideoSettingsPanel : ParentSettingsPanel
 		this.LoadSettings ();
 	}
 
-	private void LoadCaptureDeviceChoicer(UIPanel targetPanel=null)
+	private void LoadVideoResolutionChoicer(UIPanel targetPanel=null)
 	{
 		if (targetPanel == null)
 			return;
@@ -58,7 +57,7 @@ public class VideoSettingsPanel : ParentSettingsPanel
 		this.AddDropChoicer (targetPanel, 150, 170, itemNames, currentChoice, choiceAction,
 			ref videoResolutionChoicer,true);
 	}
-	private void LoadVideoResolutionChoicer (UIPanel targetPanel = null)
+	private void LoadCaptureDeviceChoicer (UIPanel targetPanel = null)
 	{
 		if (targetPanel == null)
 			return;
