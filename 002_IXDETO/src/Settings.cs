@@ -39,7 +39,7 @@ public class ARSettings : BaseSettings<ARSettings> {
         CamManager.ARActive = useAR;
     }
 
-    private ARSettings() { xmlName = "ARSettings"; }
+    private ARSettings() { fileName = "ARSettings"; }
 }
 [Serializable]
 public class AudioSettings : BaseSettings<AudioSettings>
@@ -49,7 +49,7 @@ public class AudioSettings : BaseSettings<AudioSettings>
     public MinMaxValue<float> EffectLevel = new MinMaxValue<float>(0, 1f, 1f, null);
     public MinMaxValue<float> VoiceLevel = new MinMaxValue<float>(0, 1f, 1f, null);
 
-    private AudioSettings() { xmlName = "AudioSettings"; }
+    private AudioSettings() { fileName = "AudioSettings"; }
 
     /// <summary>
     /// Only called when no restart is flagged.
@@ -67,7 +67,7 @@ public class AudioSettings : BaseSettings<AudioSettings>
     }
 }
 /// <summary>
-/// Settings singleton, stored as JSON at persistentDataPath/Settings/&lt;xmlName&gt;.json.
+/// Settings singleton, stored as JSON at persistentDataPath/Settings/&lt;fileName&gt;.json.
 /// </summary>
 public class BaseSettings<T> where T : BaseSettings<T>
 {
@@ -83,7 +83,7 @@ public class BaseSettings<T> where T : BaseSettings<T>
     [SerializeField]
     protected bool needRestartApp = false;
 
-    protected string xmlName = "def";
+    protected string fileName = "def";
     
     /// <summary>
     /// Saves first, then a restart flag takes priority over applying; app restart beats scene
@@ -128,7 +128,7 @@ public class BaseSettings<T> where T : BaseSettings<T>
 
     public void Load()
     {
-        string path = Application.persistentDataPath + "/Settings/" + xmlName + ".json";
+        string path = Application.persistentDataPath + "/Settings/" + fileName + ".json";
 
         if (File.Exists(path))
         {
@@ -195,7 +195,7 @@ public class BaseSettings<T> where T : BaseSettings<T>
             Directory.CreateDirectory(Application.persistentDataPath + "/Settings/");
         }
 
-        string path = Application.persistentDataPath + "/Settings/" + xmlName + ".json";
+        string path = Application.persistentDataPath + "/Settings/" + fileName + ".json";
         // Serializes this object, which may differ from Instance if it was replaced.
         string json = JsonConvert.SerializeObject(this);
         
@@ -368,7 +368,7 @@ public class GraphicSettings : BaseSettings<GraphicSettings>
     public MinMaxValue<float> GammaValue = new MinMaxValue<float>(0.1f, 5f, 1f);
     
 
-    private GraphicSettings() { xmlName = "GraphicSettings"; }
+    private GraphicSettings() { fileName = "GraphicSettings"; }
 
     public class ResolutionComparer : IEqualityComparer<Resolution>
     {
@@ -447,7 +447,7 @@ public class InterfaceSettings : BaseSettings<InterfaceSettings>
 
     private static List<string> supportLanguages = new List<string> { "RUS" };
     
-    private InterfaceSettings() { xmlName = "InterfaceSettings"; }
+    private InterfaceSettings() { fileName = "InterfaceSettings"; }
 
     protected override ApplyType apply()
     {

@@ -34,7 +34,7 @@ public class Stereo3DSettings : BaseSettings<Stereo3DSettings>
 
     private Stereo3DSettings()
     {
-        xmlName = "Stereo3DSettings";
+        fileName = "Stereo3DSettings";
     }
     
     /// <summary>

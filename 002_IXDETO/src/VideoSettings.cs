@@ -6,7 +6,7 @@ public class VideoSettings : BaseSettings<VideoSettings>
 {
     private VideoSettings()
     {
-        xmlName = "VideoSettings";
+        fileName = "VideoSettings";
     }
     
     /// <summary>
