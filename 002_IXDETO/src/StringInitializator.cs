@@ -22,7 +22,7 @@ public class StringInitializator : MonoSingleton<StringInitializator>
 	/// Загружает xml файл
 	/// </summary>
 	/// <param name="ASSET_NAME">XML файл</param>
-	private TextAsset Parse (string ASSET_NAME) {
+	private TextAsset LoadTextAsset (string ASSET_NAME) {
 		// Resources.Load takes the path without extension; a missing asset yields null here.
 		return (Resources.Load ("XML/" + LAB_FOLDER_NAME + "/" + LOCALE + "/" + ASSET_NAME) as TextAsset);
 	}
@@ -32,7 +32,7 @@ public class StringInitializator : MonoSingleton<StringInitializator>
 	/// </summary>
 	private void  ParseStrings () {
 		// A missing resource leaves asset null, and reading asset.text then throws.
-		TextAsset asset = Parse(STRINGS);
+		TextAsset asset = LoadTextAsset(STRINGS);
 		currentXML = asset;
 		List<LabInitializatorData.String> ListStrings = XmlParser.ReadFromText<LabInitializatorData.String> (asset.text, false, false);
 		
