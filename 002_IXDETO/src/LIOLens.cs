@@ -57,16 +57,16 @@ public class LIOLens : LightInteractObject {
                 // Snell's law as written here: entering with n1=1, N2=1.5 and 30° in gives sinB
                 // about 0.333, about 19.5°, so the ray turns by about 10.5°.
                 sinB = sinA * n1 / N2Coeff;
-                double radA = Math.Asin(sinA) * 180 / Math.PI;
-                double radB = Math.Asin(sinB) * 180 / Math.PI;
+                double degA = Math.Asin(sinA) * 180 / Math.PI;
+                double degB = Math.Asin(sinB) * 180 / Math.PI;
                 // The angle change is applied about the axis normal × direction. Swapping the
                 // cross order on exit reverses the turn.
-                q = Quaternion.AngleAxis((float)Math.Abs(radB - radA), Vector3.Cross(Normal, Direction));
+                q = Quaternion.AngleAxis((float)Math.Abs(degB - degA), Vector3.Cross(Normal, Direction));
             } else {
                 sinB = sinA * n1 / N2Coeff;
-                double radA = Math.Asin(sinA) * 180 / Math.PI;
-                double radB = Math.Asin(sinB) * 180 / Math.PI;
-                q = Quaternion.AngleAxis((float)Math.Abs(radB - radA), Vector3.Cross(Direction, Normal));
+                double degA = Math.Asin(sinA) * 180 / Math.PI;
+                double degB = Math.Asin(sinB) * 180 / Math.PI;
+                q = Quaternion.AngleAxis((float)Math.Abs(degB - degA), Vector3.Cross(Direction, Normal));
             }
 
             Direction = q * Direction;

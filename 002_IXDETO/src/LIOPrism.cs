@@ -97,14 +97,14 @@ public class LIOPrism : LightInteractObject {
             if (!IsInside(lightSource)) {
 
                 sinB = sinA / n1 * n2;
-                double radA = Math.Asin(sinA) * 180 / Math.PI;
-                double radB = Math.Asin(sinB) * 180 / Math.PI;
-                q = Quaternion.AngleAxis((float)Math.Abs(radB - radA), Vector3.Cross(Normal, Direction));
+                double degA = Math.Asin(sinA) * 180 / Math.PI;
+                double degB = Math.Asin(sinB) * 180 / Math.PI;
+                q = Quaternion.AngleAxis((float)Math.Abs(degB - degA), Vector3.Cross(Normal, Direction));
             } else {
                 sinB = sinA * n1 / n2;
-                double radA = Math.Asin(sinA) * 180 / Math.PI;
-                double radB = Math.Asin(sinB) * 180 / Math.PI;
-                q = Quaternion.AngleAxis((float)Math.Abs(radB - radA), Vector3.Cross(Direction, Normal));
+                double degA = Math.Asin(sinA) * 180 / Math.PI;
+                double degB = Math.Asin(sinB) * 180 / Math.PI;
+                q = Quaternion.AngleAxis((float)Math.Abs(degB - degA), Vector3.Cross(Direction, Normal));
             }
 
             Vector3 newDirection = q * Direction;
