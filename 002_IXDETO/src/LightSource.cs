@@ -28,23 +28,23 @@ public class LightSource : MonoBehaviour {
 	/// Piecewise-linear spectrum in 76-unit bands from 380 to 760. Example: 570 gives green 1 and
 	/// blue (570-608)/-76 = 0.5. Anything outside the range returns LightColor.
 	/// </summary>
-	public Color WaveLengthToColor (float lengthInMkm, float maxColor = 1f) {
+	public Color WaveLengthToColor (float lengthInNm, float maxColor = 1f) {
 		if (maxColor > 1)
 			maxColor = 1;
 		if (maxColor < 0)
 			maxColor = 0;
-		if (lengthInMkm > 760f) {
+		if (lengthInNm > 760f) {
 			return LightColor;
-		} else if (lengthInMkm > 684f) {
-			return new Color (maxColor, (lengthInMkm - 760) / (-76f) * maxColor, 0); //760  684
-		} else if (lengthInMkm > 608f) {
-			return new Color ((608 - lengthInMkm) / (-76) * maxColor, maxColor, 0);
-		} else if (lengthInMkm > 532f) {
-			return new Color (0, maxColor, (lengthInMkm - 608) / (-76) * maxColor);
-		} else if (lengthInMkm > 456) {
-			return new Color (0, (456f - lengthInMkm) / (-76) * maxColor, maxColor);
-		} else if (lengthInMkm > 380) {
-			return new Color ((lengthInMkm - 456) / (-76) * maxColor, 0, maxColor);
+		} else if (lengthInNm > 684f) {
+			return new Color (maxColor, (lengthInNm - 760) / (-76f) * maxColor, 0); //760  684
+		} else if (lengthInNm > 608f) {
+			return new Color ((608 - lengthInNm) / (-76) * maxColor, maxColor, 0);
+		} else if (lengthInNm > 532f) {
+			return new Color (0, maxColor, (lengthInNm - 608) / (-76) * maxColor);
+		} else if (lengthInNm > 456) {
+			return new Color (0, (456f - lengthInNm) / (-76) * maxColor, maxColor);
+		} else if (lengthInNm > 380) {
+			return new Color ((lengthInNm - 456) / (-76) * maxColor, 0, maxColor);
 		} else {
 			return LightColor;
 		}
