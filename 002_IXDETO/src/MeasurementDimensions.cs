@@ -161,10 +161,10 @@ public class MeasurementDimensions : MonoBehaviour
 	    {
 	        // Parallel mode offsets along up × forward, which is the local side axis, instead of
 	        // along up.
-	        var parentTransform = ParallelDimensionLines ? Vector3.Cross(objectToMove.transform.up, objectToMove.transform.forward) : objectToMove.transform.up;
+	        var lineDirection = ParallelDimensionLines ? Vector3.Cross(objectToMove.transform.up, objectToMove.transform.forward) : objectToMove.transform.up;
 
 	        // The extension lines reach additionalOffset past the dimension line so they cross it.
-	        var xOffset = parentTransform*(offsetOfDimLines + additionalOffset);
+	        var xOffset = lineDirection*(offsetOfDimLines + additionalOffset);
 	        var stickLeft = Instantiate(stick);
 	        var stickRight = Instantiate(stick);
 
@@ -182,7 +182,7 @@ public class MeasurementDimensions : MonoBehaviour
 	        iTween.MoveFrom(stickRight.EndPos.gameObject,
 	            iTween.Hash("position", stickRight.StartPos.localPosition, "time", time[currentStage], "islocal", true));
 
-	        var linesOffset = parentTransform*offsetOfDimLines;
+	        var linesOffset = lineDirection*offsetOfDimLines;
 	        var dist = Vector3.Distance(fp.position, sp[currentStage].position);
 	        // Below minDist the inverted arrow prefab is used, so the arrows sit outside short
 	        // spans.
@@ -191,14 +191,14 @@ public class MeasurementDimensions : MonoBehaviour
 	        generatedObjects.Add(arrow2sideObj.gameObject);
 			arrow2sideObj.SetNewPosition(fp.position + linesOffset, sp[currentStage].position + linesOffset);
 	        var textPos = (arrow2sideObj.EndPos.transform.localPosition + arrow2sideObj.StartPos.transform.localPosition)/2.0f;
-			var offsetOfTextMesh = Instantiate(textMesh);
-			generatedObjects.Add(offsetOfTextMesh.gameObject);
+			var sizeLabel = Instantiate(textMesh);
+			generatedObjects.Add(sizeLabel.gameObject);
 			// Parenting under the arrow first turns the arrow-local midpoint into the label
 			// position; it is then reparented so it stays put.
-			offsetOfTextMesh.gameObject.transform.parent = arrow2sideObj.transform;
-			offsetOfTextMesh.text = sizes[currentStage].ToString();
-			offsetOfTextMesh.gameObject.transform.localPosition = textPos;
-			offsetOfTextMesh.gameObject.transform.parent = transform;
+			sizeLabel.gameObject.transform.parent = arrow2sideObj.transform;
+			sizeLabel.text = sizes[currentStage].ToString();
+			sizeLabel.gameObject.transform.localPosition = textPos;
+			sizeLabel.gameObject.transform.parent = transform;
 
 			// Both arrowheads grow outward from the label midpoint.
 			iTween.MoveFrom(arrow2sideObj.StartPos.gameObject,
