@@ -39,8 +39,8 @@ public class L0821_SecondStageController : PlaygroundCircuitLabController {
         SetCurrentVoltMeterValue(resistors[0].Voltage);
         UpdateAmperageTextInfo();
 
-        var firstDifference = Math.Round(resistors[0].Voltage, 2);
-        float voltDifference = (float)Math.Abs(firstDifference - 5);
+        var roundedVoltage = Math.Round(resistors[0].Voltage, 2);
+        float voltDifference = (float)Math.Abs(roundedVoltage - 5);
         // Logs the resistor's resistance on every recalculation.
         Debug.LogWarning(resistors[0].Resistance);
         if (voltDifference < .005f) {
