@@ -169,16 +169,16 @@ public class L0708_Table : MonoBehaviour
                             // previous GUI colour is restored afterwards.
                             if (!IsCorrectInLine(i))
                             {
-                                Color currentLable = GUI.color;
+                                Color savedColor = GUI.color;
                                 GUI.color = Color.red;
                                  str = GUI.TextField(new Rect(j * t_width + left + 15, i * t_height + top, e_width, e_height), output[i][j]);
-                                GUI.color = currentLable;
+                                GUI.color = savedColor;
                             } else
                             {
-                                Color currentLable = GUI.color;
+                                Color savedColor = GUI.color;
                                 GUI.color = Color.green;
                                 str = GUI.TextField(new Rect(j * t_width + left + 15, i * t_height + top, e_width, e_height), output[i][j]);
-                                GUI.color = currentLable;
+                                GUI.color = savedColor;
                             }
 
                             // A typed answer is only written back when cleared, which turns the
