@@ -46,10 +46,10 @@ public class L0703_ObjController : MonoBehaviour
 	}
 	
 
-	public void Activate(bool attribute){
-		isActive = attribute;
+	public void Activate(bool active){
+		isActive = active;
 		
-		if(attribute){
+		if(active){
 			lastChangedTime = Time.time;
             // Plays from the start forward. Deactivation plays from the end backward to return to
             // the start pose.
@@ -81,7 +81,7 @@ public class L0703_ObjController : MonoBehaviour
             p.enableEmission = false;
 
         foreach(ParticleEmitter p in fire)
-			p.emit = attribute;
+			p.emit = active;
 	}
 	private void Update () {
 		if(isActive){
