@@ -226,7 +226,7 @@ public class AnimationActions : ParentActions {
     }
 
     float FrameToTime(int frame) {
-        return (float) (frame * FRAME_TO_TIME);
+        return frame * FRAME_TO_TIME;
     }
 
     public override string[] OPTIONS() {

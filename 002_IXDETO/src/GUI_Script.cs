@@ -101,7 +101,7 @@ public class GUI_Script : MonoBehaviour {
     void RemoveClone()                                                     //Удлаение клонированного объекта.
     {
         // Scans every active object in the scene, so any object named with "#" is also destroyed.
-        GameObject[] objObject = (GameObject[])FindObjectsOfType(typeof(GameObject)) as GameObject[];
+        GameObject[] objObject = (GameObject[])FindObjectsOfType(typeof(GameObject));
 
         for (int i = 0; i < objObject.Length; i++)
         {

@@ -109,7 +109,7 @@ public class InfoMessage : MonoBehaviour, GUIManager.IGUIComponent
 
     public void SetIcon(string iconName)
     {
-        icon.spriteName = (string)iconName;
+        icon.spriteName = iconName;
         ResetCurrentTime();
     }
 

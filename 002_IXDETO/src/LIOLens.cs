@@ -17,7 +17,7 @@ public class LIOLens : LightInteractObject {
         }
         // Each hit makes one child ray parented under the incoming one, one level shallower,
         // keeping its width, wavelengths and colour.
-        LightSource newLightSource = new GameObject().AddComponent<LightSource>() as LightSource;
+        LightSource newLightSource = new GameObject().AddComponent<LightSource>();
         newLightSource.RecursionDepth = lightSource.RecursionDepth - 1;
         newLightSource.transform.parent = lightSource.transform;
         newLightSource.RayWidth = lightSource.RayWidth;

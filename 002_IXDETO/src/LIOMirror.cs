@@ -11,7 +11,7 @@ public class LIOMirror : LightInteractObject {
         if (lightSource.RecursionDepth <= 0) {
             return results;
         }
-        LightSource newLightSource = new GameObject().AddComponent<LightSource>() as LightSource;
+        LightSource newLightSource = new GameObject().AddComponent<LightSource>();
         newLightSource.RecursionDepth = lightSource.RecursionDepth - 1;
         newLightSource.transform.parent = lightSource.transform;
         newLightSource.RayWidth = lightSource.RayWidth;

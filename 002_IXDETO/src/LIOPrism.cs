@@ -34,7 +34,7 @@ public class LIOPrism : LightInteractObject {
 
         // Light with one wavelength or none passes on as a single ray.
         if (lightSource.WaveLenghts == null || lightSource.WaveLenghts.Length <= 1) {
-            LightSource newLightSource = new GameObject().AddComponent<LightSource>() as LightSource;
+            LightSource newLightSource = new GameObject().AddComponent<LightSource>();
             newLightSource.transform.parent = lightSource.transform;
             newLightSource.RecursionDepth = lightSource.RecursionDepth - 1;
             newLightSource.RayWidth = lightSource.RayWidth;
@@ -45,7 +45,7 @@ public class LIOPrism : LightInteractObject {
         } else {
             float[] WaveLenghts = lightSource.WaveLenghts;
             foreach (float wave in WaveLenghts) {
-                LightSource newLightSource = new GameObject().AddComponent<LightSource>() as LightSource;
+                LightSource newLightSource = new GameObject().AddComponent<LightSource>();
                 newLightSource.RecursionDepth = lightSource.RecursionDepth - 1;
                 newLightSource.transform.parent = lightSource.transform;
                 // Split rays are half as wide and one level shallower, so repeated splitting ends.
@@ -57,7 +57,7 @@ public class LIOPrism : LightInteractObject {
         }
 
         if (DrawContinuation) {
-            LightSource newLightSource = new GameObject().AddComponent<LightSource>() as LightSource;
+            LightSource newLightSource = new GameObject().AddComponent<LightSource>();
             newLightSource.transform.parent = lightSource.transform;
             newLightSource.RayWidth = lightSource.RayWidth / 5;
             newLightSource.RecursionDepth = lightSource.RecursionDepth - 1;

@@ -71,7 +71,7 @@ public class MultiToggle : MonoBehaviour {
 		}
 
 		int count = buttonsList.Count;
-		int halfCount = (int)(count / 2);
+		int halfCount = count / 2;
 
 		for(int i = 0; i < count; i++) {
 			GameObject obj = buttonsList[i];

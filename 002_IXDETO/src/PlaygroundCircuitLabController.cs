@@ -194,10 +194,9 @@ public class PlaygroundCircuitLabController : MonoBehaviour
 
         public override bool Equals(object obj)
         {
-            Measure _obj = obj as Measure;
-            if (_obj != null)
+            Measure meas = obj as Measure;
+            if (meas != null)
             {
-                Measure meas = _obj as Measure;
                 return Math.Abs(meas.Amperage - Amperage) < 0.01f && Math.Abs(meas.Voltage - Voltage) < 0.01f &&
                        Math.Abs(meas.Resistance - Resistance) < 0.01f;
             }

@@ -153,7 +153,7 @@ public class PlaygroundConnectionManager : MonoBehaviour {
 		float allElementsSize = Playground.Instance.Configurator.AllElementsSize;
 		int itemCount = Playground.Instance.CountOfPlacedElements;
 
-		float k = (float)itemCount / ((float)allElementsSize * 1.5f);
+		float k = (float)itemCount / (allElementsSize * 1.5f);
 
 		if (isSuccessBuilded) {
 			k = 1.0f;

@@ -184,7 +184,7 @@ public class RenderVideoBackground : MonoBehaviour
             // keeps the sampled range ending at 1.
             updatedMatrix.m11 = cameraProjectionMatrix.m11 / multiplier;
             updatedMatrix.m00 = cameraProjectionMatrix.m00;
-            VideoBackgroundInScreenSpace.SetFloat("_MultiplyV", (float)(multiplier * y));
+            VideoBackgroundInScreenSpace.SetFloat("_MultiplyV", multiplier * y);
             VideoBackgroundInScreenSpace.SetFloat("_AddV", 0.0f);
             VideoBackgroundInScreenSpace.SetFloat("_MultiplyU", x);
             VideoBackgroundInScreenSpace.SetFloat("_AddU", 0.0f);
@@ -193,8 +193,8 @@ public class RenderVideoBackground : MonoBehaviour
         {
             updatedMatrix.m00 = cameraProjectionMatrix.m00 * multiplier;
             updatedMatrix.m11 = cameraProjectionMatrix.m11;
-            VideoBackgroundInScreenSpace.SetFloat("_MultiplyU", (float)((1.0f / (multiplier)) * x));
-            VideoBackgroundInScreenSpace.SetFloat("_AddU", (float)(1.0f - (1.0f / (multiplier))));
+            VideoBackgroundInScreenSpace.SetFloat("_MultiplyU", (1.0f / (multiplier)) * x);
+            VideoBackgroundInScreenSpace.SetFloat("_AddU", 1.0f - (1.0f / (multiplier)));
             VideoBackgroundInScreenSpace.SetFloat("_MultiplyV", y);
             VideoBackgroundInScreenSpace.SetFloat("_AddV", 0.0f);
         }
