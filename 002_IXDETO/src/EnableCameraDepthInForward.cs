@@ -7,7 +7,7 @@ public class EnableCameraDepthInForward : MonoBehaviour {
     }
     private void Set() {
         // A depth mode that was already requested is left as it is.
-        if(GetComponent<Camera>().depthTextureMode == 0) {
+        if(GetComponent<Camera>().depthTextureMode == DepthTextureMode.None) {
             GetComponent<Camera>().depthTextureMode = DepthTextureMode.Depth;
         }
     }

@@ -42,8 +42,8 @@ public class InductionDeviceMagneticField : MonoBehaviour
 	{
 		// Caps the speed at 0.5 and scales it onto 0..5. For example, 0.25 gives 2.5, and anything
 		// at or above 0.5 gives 5.
-		float a = magnet.Speed < 0.5f ? magnet.Speed : 0.5f;
-		float b = 5.0f * (a / 0.5f);
+		float a = magnet.Speed < InductionDeviceMagnet.MAX_SPEED ? magnet.Speed : InductionDeviceMagnet.MAX_SPEED;
+		float b = 5.0f * (a / InductionDeviceMagnet.MAX_SPEED);
 
 		foreach (InductionDeviceMagneticFieldPart part in parts)
 		{

@@ -10,7 +10,7 @@ namespace IXDETO.ThreeGenUI
         /// Info-icon message with no buttons; it disappears after lifetime seconds unless lifetime
         /// is zero or less.
         /// </summary>
-        public static InfoMessageBehaviour ShowSimpleInfoMessage(string message, float lifetime = 1f)
+        public static InfoMessageBehaviour ShowSimpleInfoMessage(string message, float lifetime = InfoMessage.DefaultLifeTime)
         {
             InfoMessageBehaviour imb = InfoMessage.Create();
             imb.LifeTime = lifetime;
@@ -26,7 +26,7 @@ namespace IXDETO.ThreeGenUI
         /// </summary>
         public static InfoMessageBehaviour ShowInfoMessageWithButtons(string message, string firstButtonText = null, string secondButtonText = null, string thirdButtonText = null, 
             System.Action firstButtonAction = null, System.Action secondButtonAction = null, System.Action thirdButtonAction = null,
-            float lifetime = 1, InfoMessageBehaviour.IconType iconType = InfoMessageBehaviour.IconType.Warning)
+            float lifetime = InfoMessage.DefaultLifeTime, InfoMessageBehaviour.IconType iconType = InfoMessageBehaviour.IconType.Warning)
         {
             InfoMessageBehaviour imb = InfoMessage.Create();
             imb.LifeTime = lifetime;

@@ -1,4 +1,3 @@
-using System;
 using IXDETO;
 using IXDETO.ZoomDispatcher;
 using UnityEngine;
@@ -7,8 +6,8 @@ namespace IXDETO.ZoomDispatcher {
     public class MainMenuZoomPriority : ZoomPriorityBehaviour {
         protected override void Start() {
             base.Start();
-            // Equals MainMenuPriority, so while the menu is visible it outranks every other view.
-            Priority = Int32.MaxValue;
+            // While the menu is visible it outranks every other view.
+            Priority = PrioritiesConstants.MainMenuPriority;
             GUIManager.Instance.MainMenu.OnVisibleChange += OnMainMenuVisibilityChange;
             // Sets the initial state, since the event only fires on later changes.
             OnMainMenuVisibilityChange();

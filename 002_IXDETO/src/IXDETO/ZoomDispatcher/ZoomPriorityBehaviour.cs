@@ -8,7 +8,7 @@ namespace IXDETO.ZoomDispatcher {
     /// reroute.
     /// </summary>
     public class ZoomPriorityBehaviour : MonoBehaviour {
-        public int Priority = 0;
+        public int Priority = PrioritiesConstants.DefaultPriority;
 
         public virtual bool IsCurrentlyActive {
             get { return isCurrentlyActive; }
