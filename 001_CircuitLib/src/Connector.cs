@@ -16,7 +16,6 @@ public class Connector
     /// </summary>
     public Connection Connect(Element a, Element b)
     {
-        var conn = Connect(a, a.B, b, b.A);
-        return conn;
+        return Connect(a, a.B, b, b.A);
     }
 }

@@ -23,7 +23,6 @@ public class Demo_09_07Gravity : MonoBehaviour {
     // Update is called once per frame
     void Update ()
     {
-        var ourGrav = transform.TransformVector(LocalGravity);
-        Physics.gravity = ourGrav;
+        Physics.gravity = transform.TransformVector(LocalGravity);
 	}
 }

@@ -657,11 +657,10 @@ public class FirstClassLever : Lever
 		/// </summary>
 		public static bool Compare(Measurement A, Measurement B)
 		{
-			bool result = A.leftShoulderLenght == B.leftShoulderLenght
+			return A.leftShoulderLenght == B.leftShoulderLenght
 				&& A.leftWeightCount == B.leftWeightCount
 				&& A.rightShoulderLenght == B.rightShoulderLenght
 				&& A.rightWeightCount == B.rightWeightCount;
-			return result;
 		}
 	}
 

@@ -140,8 +140,7 @@ public class FirstClassLeverAction : FsmStateAction
 			// Never calls Finish, so the state stays until an event moves it on; with both events
 			// unset it stays in the state.
 			case Options.CheckExistCurrentMeasurement:
-				bool resultCheckExist = this.lever.CheckExistCurrentMeasurement();
-				if (resultCheckExist)
+				if (this.lever.CheckExistCurrentMeasurement())
 				{
 					if (this.existMeasurement != null)
 					{

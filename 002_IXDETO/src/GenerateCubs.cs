@@ -193,8 +193,7 @@ public class GenerateCubs : MonoBehaviour
 
         foreach (var item in keys)
         {
-            Transform trsf = item.transform;
-            Vector3 vector3 = trsf.transform.localPosition;
+            Vector3 vector3 = item.transform.localPosition;
             Vector3 dest = items[item].Vector(_type);
 
             if (Math.Abs(Vector3.Distance(vector3, dest)) > 0.01f)

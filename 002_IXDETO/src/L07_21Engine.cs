@@ -102,8 +102,7 @@ public class L07_21Engine : MonoBehaviour
     //Вывод объектов из списка объектов по порядку
     public GameObject SeachForIndexObject(int index)
     {
-        GameObject temp = librariObject[index];
-        return temp;
+        return librariObject[index];
     }
     //Метод котоырй перелистывает объекты
     public GameObject NextObject(GameObject marker)

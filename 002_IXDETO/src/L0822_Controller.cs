@@ -134,7 +134,6 @@ public class L0822_Controller : PlaygroundCircuitLabController
         var segmentOne = voltmeterSegments[0];
         var segmentTwo = voltmeterSegments[1];
 
-        var result = CheckSegmentPairWithConditions(segmentOne, segmentTwo, VOLTMETER, RESISTOR, RESISTOR, VOLTMETER);
-        return result;
+        return CheckSegmentPairWithConditions(segmentOne, segmentTwo, VOLTMETER, RESISTOR, RESISTOR, VOLTMETER);
     }
 }

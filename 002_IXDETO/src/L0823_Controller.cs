@@ -184,20 +184,17 @@ public class L0823_Controller : PlaygroundCircuitLabController
 
         if (currentBuildState == BuildState.BuildFirst)
         {
-            var result = CheckSegmentPairWithConditions(segmentOne, segmentTwo, AMPERMETER, VOLTMETER, VOLTMETER, SWITCHER);
-            return result;
+            return CheckSegmentPairWithConditions(segmentOne, segmentTwo, AMPERMETER, VOLTMETER, VOLTMETER, SWITCHER);
         }
 
         if (currentBuildState == BuildState.BuildSecond)
         {
-            var result = CheckSegmentPairWithConditions(segmentOne, segmentTwo, RESISTOR, VOLTMETER, VOLTMETER, SWITCHER);
-            return result;
+            return CheckSegmentPairWithConditions(segmentOne, segmentTwo, RESISTOR, VOLTMETER, VOLTMETER, SWITCHER);
         }
 
         if (currentBuildState == BuildState.BuildThird)
         {
-            var result = CheckSegmentPairWithConditions(segmentOne, segmentTwo, RESISTOR, VOLTMETER, VOLTMETER, SWITCHER);
-            return result;
+            return CheckSegmentPairWithConditions(segmentOne, segmentTwo, RESISTOR, VOLTMETER, VOLTMETER, SWITCHER);
         }
 
         return false;

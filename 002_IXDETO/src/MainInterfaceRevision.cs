@@ -19,8 +19,7 @@ public class MainInterfaceRevision : MonoSingleton<MainInterfaceRevision>
 			StreamReader s = new StreamReader(
 				Application.dataPath + FILE_NAME);
 
-			string textR = (s.ReadToEnd());
-			int revisionNumber = int.Parse(textR);
+			int revisionNumber = int.Parse(s.ReadToEnd());
 
 			s.Close();
 

@@ -140,8 +140,7 @@ public class OerstedMachine2 : MonoBehaviour
             sawSheet.ForceReposition();
             sawSheet.FORCE = 9;
             sawSheet.ForceReposition();
-            int temp = (int)Mathf.Lerp(12f, 3f, rheostat.FACTOR);
-            sawSheet.FORCE = temp;
+            sawSheet.FORCE = (int)Mathf.Lerp(12f, 3f, rheostat.FACTOR);
             sawSheet.ForceReposition();
 
             // onRun fires only on the first closing of the switch.
@@ -238,10 +237,9 @@ public class OerstedMachine2 : MonoBehaviour
         else
             magneticFieldCircle2.SetMinus();
 
-        int temp = (int)Mathf.Lerp(12f, 3f, factor);
         // Only FORCE is set here. The sheet's Update repositions the filings, and only while
         // isWorking is set.
-        sawSheet.FORCE = temp;
+        sawSheet.FORCE = (int)Mathf.Lerp(12f, 3f, factor);
 
         // The cylinders widen in x and z with the factor, from 2.3 at 0 to 4.6 at 1. Height stays
         // 3.73.

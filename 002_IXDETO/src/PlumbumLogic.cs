@@ -21,7 +21,6 @@ public class PlumbumLogic : MonoBehaviour
     public float CalculatingPowerRays(float powerRay)
     {
         // No lower bound: a strength below stoppingPower gives a negative result.
-        float result = powerRay - stoppingPower;
-        return result;
+        return powerRay - stoppingPower;
     }
 }

@@ -370,8 +370,7 @@ public class SecondClassLever : Lever
 		// at clutch 6 read 2F×3/6 = F.
 		float clutchForce = (chain.GetWeightCount () * FORCE_OF_ONE_WEIGHT) * (chainPositionIndex + 1) * LENGH_OF_ONE_SEGMENT;
 		float dLen = (Array.IndexOf(clutchs, GetNearestClutchToDynamo()) + 1) * LENGH_OF_ONE_SEGMENT;
-		float result = clutchForce / dLen;
-		dynamometr.ForceValue = result;
+		dynamometr.ForceValue = clutchForce / dLen;
 	}
 
 	public float GetShoulderLenght()
@@ -439,10 +438,9 @@ public class SecondClassLever : Lever
 	public struct Measurement {
 		public int shoulderLenght, weightCount, dynamoPos;
 		public static bool Compare(Measurement A, Measurement B) {
-			bool eq = (A.shoulderLenght == B.shoulderLenght) &&
-			          (A.weightCount == B.weightCount) &&
-			          (A.dynamoPos == B.dynamoPos);
-			return eq;
+			return (A.shoulderLenght == B.shoulderLenght) &&
+			       (A.weightCount == B.weightCount) &&
+			       (A.dynamoPos == B.dynamoPos);
 		}
 	}
 

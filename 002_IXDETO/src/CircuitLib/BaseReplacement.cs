@@ -34,8 +34,7 @@ namespace CircuitLib
         {
             get
             {
-                var segments  = new List<Segment>();
-                return segments;
+                return new List<Segment>();
             }
         }
 

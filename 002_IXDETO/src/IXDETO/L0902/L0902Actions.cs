@@ -48,8 +48,7 @@ namespace IXDETO.L0902
             // The listener has to be declared before the lambda so the lambda can remove itself;
             // each call then fires the FSM event only once.
             UnityAction delayUnityAction = null;
-            var unityEvent = new System.Action(() => { Fsm.Event(OnSphereDelayed); engine.OnSphereDelayed.RemoveListener(delayUnityAction); });
-            delayUnityAction = new UnityAction(unityEvent);
+            delayUnityAction = () => { Fsm.Event(OnSphereDelayed); engine.OnSphereDelayed.RemoveListener(delayUnityAction); };
 
             engine.OnSphereDelayed.AddListener(delayUnityAction);
             // The engine picks up this flag on its next Update and starts the delay coroutine.
@@ -63,8 +62,7 @@ namespace IXDETO.L0902
                 return;
 
             UnityAction animationUnityAction = null;
-            var unityEvent = new System.Action(() => { Fsm.Event(OnAnimationFinish); engine.OnAnimationFinish.RemoveListener(animationUnityAction); });
-            animationUnityAction = new UnityAction(unityEvent);
+            animationUnityAction = () => { Fsm.Event(OnAnimationFinish); engine.OnAnimationFinish.RemoveListener(animationUnityAction); };
 
             engine.OnAnimationFinish.AddListener(animationUnityAction);
             // The engine's Update resets the swing counter and starts the timer when it reads this
