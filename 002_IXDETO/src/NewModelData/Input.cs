@@ -128,8 +128,7 @@ namespace NewModelData {
                         Value<float> standartValue = Value<float>.LoadFromXml<float>(inputNode.SelectSingleNode("StandartValue"), "StandartValue");
                         Value<float> deviationValue = Value<float>.LoadFromXml<float>(inputNode.SelectSingleNode("DeviationValue"), "DeviationValue");
                         Value<float> deltaValue = Value<float>.LoadFromXml<float>(inputNode.SelectSingleNode("DeltaChangeValue"), "DeltaChangeValue");
-                        Input<float> node = new Input<float>(i, j, inputType, backgroundColor, errorBackgroundColor, initValue, standartValue, autoCheck, autoCheckBackgroundChange, deviationValue, deltaValue);
-                        return node;
+                        return new Input<float>(i, j, inputType, backgroundColor, errorBackgroundColor, initValue, standartValue, autoCheck, autoCheckBackgroundChange, deviationValue, deltaValue);
                     }
                 case NewModelData.InputType.Integer: {
                         Value<int> initValue = Value<int>.LoadFromXml<int>(inputNode.SelectSingleNode("InitValue"), "InitValue");
@@ -138,16 +137,14 @@ namespace NewModelData {
                         Value<int> deviationValue = Value<int>.LoadFromXml<int>(inputNode.SelectSingleNode("DeviationValue"), "DeviationValue");
                         Value<int> deltaValue = Value<int>.LoadFromXml<int>(inputNode.SelectSingleNode("DeltaChangeValue"), "DeltaChangeValue");
 
-                        Input<int> node = new Input<int>(i, j, inputType, backgroundColor, errorBackgroundColor, initValue, standartValue, autoCheck, autoCheckBackgroundChange, deviationValue, deltaValue);
-                        return node;
+                        return new Input<int>(i, j, inputType, backgroundColor, errorBackgroundColor, initValue, standartValue, autoCheck, autoCheckBackgroundChange, deviationValue, deltaValue);
                     }
                 case NewModelData.InputType.String: {
                         Value<string> initValue = Value<string>.LoadFromXml<string>(inputNode.SelectSingleNode("InitValue"), "InitValue");
                         Value<string> standartValue = Value<string>.LoadFromXml<string>(inputNode.SelectSingleNode("StandartValue"), "StandartValue");
                         // Built without deviation and delta, matching what CreateXMLElement writes
                         // for strings.
-                        Input<string> node = new Input<string>(i, j, inputType, backgroundColor, errorBackgroundColor, initValue, standartValue, autoCheck, autoCheckBackgroundChange);
-                        return node;
+                        return new Input<string>(i, j, inputType, backgroundColor, errorBackgroundColor, initValue, standartValue, autoCheck, autoCheckBackgroundChange);
                     }
                 case NewModelData.InputType.None:
                 default:

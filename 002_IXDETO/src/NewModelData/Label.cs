@@ -55,8 +55,7 @@ namespace NewModelData {
             backgroundColor = attr.GetNamedItem("backgroundColor").Value;
             XmlNode defValueNode = labelNode.SelectSingleNode("DefaultValue");
             defaultValue = Value<string>.LoadFromXml<string>(defValueNode, "DefaultValue");
-            Label lb = new Label(i, j,  backgroundColor, defaultValue);
-            return lb;
+            return new Label(i, j,  backgroundColor, defaultValue);
         }
 
         public override ModelItemParent CreateClone() {

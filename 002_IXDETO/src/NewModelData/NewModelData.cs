@@ -166,8 +166,7 @@ namespace NewModelData {
 				wrongValues.Add(wrongValue);
 			}
 
-			List list = new List(i, j, backgroundColor, initValue, standartValue, wrongValues, errorBackgroundColor, autoCheck, autoCheckBackgroundChange);
-			return list;
+			return new List(i, j, backgroundColor, initValue, standartValue, wrongValues, errorBackgroundColor, autoCheck, autoCheckBackgroundChange);
 		}
 
 		public override ModelItemParent CreateClone() {
@@ -179,8 +178,7 @@ namespace NewModelData {
 		/// one through its setters affects both.
 		/// </summary>
 		public override ModelItemParent CreateClone(int i, int j) {
-			List list = new List(i, j, this.backgroundColor, this.InitValue, this.StandartValue, this.WrongValues, this.ErrorBackgroundColor, this.AutoCheck, this.AutoCheckBackgroundChange);
-			return list;
+			return new List(i, j, this.backgroundColor, this.InitValue, this.StandartValue, this.WrongValues, this.ErrorBackgroundColor, this.AutoCheck, this.AutoCheckBackgroundChange);
 		}
 	}
 
@@ -548,8 +546,7 @@ namespace NewModelData {
 			}
 
 			string id = valueNode.Attributes.GetNamedItem("id").Value;
-			Value<V> value = new Value<V>(id, valueName, mValue);
-			return value;
+			return new Value<V>(id, valueName, mValue);
 		}
 
 		/// <summary>
@@ -601,8 +598,7 @@ namespace NewModelData {
 			j = int.Parse(attributeCollection.GetNamedItem("j").Value);
 			backgroundColor = attributeCollection.GetNamedItem("backgroundColor").Value;
 
-			Void v = new Void(i, j, backgroundColor);
-			return v;
+			return new Void(i, j, backgroundColor);
 		}
 
 		public override ModelItemParent CreateClone() {
@@ -610,8 +606,7 @@ namespace NewModelData {
 		}
 
 		public override ModelItemParent CreateClone(int _i, int _j) {
-			Void v = new Void(_i, _j, this.BackgroundColor);
-			return v;
+			return new Void(_i, _j, this.BackgroundColor);
 		}
 	}
 }
