@@ -81,7 +81,7 @@ public class StartTests : IDisposable
     [Fact]
     public void TheUpdateCheckReadsTheServedVersion()
     {
-        var checker = new GameObject("Updates").AddComponent<IXDETO.UpdateChecker>();
+        new GameObject("Updates").AddComponent<IXDETO.UpdateChecker>();
         string checkLog = GuiPrefabTests.Logged(() => EngineHost.Run(3));
         Assert.DoesNotContain("Error", checkLog);
 

@@ -46,7 +46,6 @@ public class OerstedMachine2RheostatHandle : MonoBehaviour
     public float GetFactor()
     {
         float localX = transform.localPosition.x;
-        float factor = (MIN_X - localX) / (MIN_X - MAX_X);
-        return factor;
+        return (MIN_X - localX) / (MIN_X - MAX_X);
     }
 }

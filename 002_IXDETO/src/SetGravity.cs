@@ -11,8 +11,7 @@ public class SetGravity : MonoBehaviour {
 	void Update () {
         // Unlike MarkerGravity, up is not normalized here, so a scaled transform changes the
         // gravity strength.
-        Vector3 gr = this.gameObject.transform.up * -9.8f;
-        Physics.gravity = gr;
+        Physics.gravity = this.gameObject.transform.up * -9.8f;
 
     }
 }

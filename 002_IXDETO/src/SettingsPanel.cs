@@ -147,8 +147,7 @@ public class SettingsPanel : MonoBehaviour, GUIManager.IGUIComponent
         GameObject go = GameObject.Find(_name);
         // GameObject.Find only finds active objects. If the tab button is missing or inactive, go
         // is null and this throws.
-        UIImageButton button = go.GetComponent<UIImageButton>();
-        return button;
+        return go.GetComponent<UIImageButton>();
     }
 
     private void SetCurrentButton(UIImageButton button)

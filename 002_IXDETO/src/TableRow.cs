@@ -79,9 +79,7 @@ public class TableRow : MonoBehaviour
         }
         // The size is found by parsing the number as the enum name. This works only if each value
         // from 0 up to the maximum is defined.
-        TableComponentParent.SIZE maxSize = (TableComponentParent.SIZE)Enum.Parse(typeof(TableComponentParent.SIZE), max.ToString());
-
-        return maxSize;
+        return (TableComponentParent.SIZE)Enum.Parse(typeof(TableComponentParent.SIZE), max.ToString());
 
     }
 

@@ -54,8 +54,7 @@ public class TargetDummy : MonoBehaviour
 
     public Vector3 GeneratePointOnSphere()
     {
-        Vector3 point = sphereCenter + Random.onUnitSphere * SphereRadius;
-        return point;
+        return sphereCenter + Random.onUnitSphere * SphereRadius;
     }
 
     private void Spawn()

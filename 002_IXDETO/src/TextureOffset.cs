@@ -16,10 +16,8 @@ public class TextureOffset : MonoBehaviour {
 	void Update () 
 	{
 		
-		var offset = OffsetPercent;
-		
 		// OffsetPercent is used directly as the horizontal UV offset. 1 is one full texture width.
-		rend.material.SetTextureOffset ("_MainTex", new Vector2(offset,0));
+		rend.material.SetTextureOffset ("_MainTex", new Vector2(OffsetPercent,0));
 		
 	}
 }

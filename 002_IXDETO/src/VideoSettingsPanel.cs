@@ -73,8 +73,7 @@ public class VideoSettingsPanel : ParentSettingsPanel
 		// is built.
 		System.Func<string[]> asyncValueSource = () => { 
 			Debug.Log ( "Value source is working");
-			var x=BaseSettings<VideoSettings>.Instance.MainCam.PossibleValues.ToArray() ;
-			return x;
+			return BaseSettings<VideoSettings>.Instance.MainCam.PossibleValues.ToArray() ;
 		};
 
 		this.AddDropChoicer (targetPanel, 150, 225, source.ToArray(), currentChoice, choiceAction,

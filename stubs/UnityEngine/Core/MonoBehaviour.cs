@@ -195,8 +195,7 @@ namespace UnityEngine
             }
             try
             {
-                object r = m.Invoke(mb, args);
-                IEnumerator e = r as IEnumerator;
+                IEnumerator e = m.Invoke(mb, args) as IEnumerator;
                 if (e != null)
                 {
                     EngineHost.StartCoroutine(mb, e, name);
