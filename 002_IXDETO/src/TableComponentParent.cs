@@ -94,12 +94,9 @@ public class TableComponentParent : MonoBehaviour {
 				if (string.IsNullOrEmpty (val)) {
 					val = "0";
 				}
+				// Text that isn't a number reads as 0.
 				float tmpVal;
-				if (!float.TryParse (val, out tmpVal)) {
-					val = "0";
-				}
-				// This parse uses the current culture, the same as the TryParse above.
-				tmpVal = float.Parse (val, NumberStyles.Float | NumberStyles.AllowThousands);
+				float.TryParse (val, out tmpVal);
 				val = tmpVal.ToString ("F");
 				if (tmpVal < 0) {
 					val = "(0" + tmpVal + ")";
