@@ -10,10 +10,6 @@ public class Demo_07_xy_logic : Demo {
 	}
 	void Start()
 	{
-		start();
-	}
-	void start()
-	{
 		// Rewinds the "work2" clip to its start before stopping, so the next Play begins from
 		// frame zero.
 		GetComponent<Animation> ().GetComponent<Animation> () ["work2"].time = 0;
