@@ -65,18 +65,17 @@ public class MarkerDetectionZoneTimer : MonoBehaviour
                     sureWaitTime = 0;
                 }
             }
-            else if (!passDelay)
-            {
-                timeChecking += Time.deltaTime;
-                if (timeChecking > delay)
-                {
-                    onCheckingMoreThenDelay();
-                    passDelay = true;
-                }
-                sureWaitTime = 0;
-            }
             else
             {
+                if (!passDelay)
+                {
+                    timeChecking += Time.deltaTime;
+                    if (timeChecking > delay)
+                    {
+                        onCheckingMoreThenDelay();
+                        passDelay = true;
+                    }
+                }
                 sureWaitTime = 0;
             }
         }
