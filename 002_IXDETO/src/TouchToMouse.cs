@@ -11,8 +11,6 @@ public class TouchToMouse : MonoBehaviour
 
         //ѕолучаем луч, выпущенный из терминала MAIN, проход€щий через точку пространственного видимого экрана, где было совершено нажатие
 
-        var RAY = Camera.main.ScreenPointToRay(Input.mousePosition);
-
 
 
         foreach (Touch t in Input.touches)
