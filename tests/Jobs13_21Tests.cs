@@ -361,6 +361,22 @@ namespace Jobs13_21
             Assert.True(right.Value);
             Assert.Equal("19.6", table.GetValueFromCellByCoord(1, 1));
             Assert.False(badge.activeSelf);
+
+            // A check with a later option (ShowAll) still waits for the answers to come right.
+            FsmGameObject tableGo = fsm.Variables.GetFsmGameObject("table");
+            fsm.AddState("Recheck", new TableActions
+            {
+                SEQUENCE = "15;18", tableForFullCheck = tableGo, fullCheckOnlyOpened = true, fullCkeckStoreResult = right,
+                fullCheckSuccessEvent = new FsmEvent("RIGHT"), showAllTable = tableGo
+            });
+            fsm.AddTransition("Done", "AGAIN", "Recheck");
+            fsm.AddTransition("Recheck", "RIGHT", "Done");
+            Assert.True(table.SetValueToCellByCoord("3", 1, 0));
+            fsm.Event("AGAIN");
+            Assert.Equal("Recheck", fsm.ActiveStateName);
+            Assert.True(table.SetValueToCellByCoord("2", 1, 0));
+            EngineHost.Step();
+            Assert.Equal("Done", fsm.ActiveStateName);
         }
 
         // Job 13: with the table open, the notificator fills in the right answers on Ctrl+Shift+Alt+F (KeyHandler); a click

@@ -458,6 +458,21 @@ namespace Jobs22_24
             fsm.Event("MEASURE");
             Assert.Equal("Ready", fsm.ActiveStateName);
             Assert.Equal(new[] { 1.5, 6, 4 }, new[] { amperage.Value, voltage.Value, resistance.Value }.Select(v => System.Math.Round(v, 3)));
+
+            fsm.AddState("WaitFirst", new L0807_Actions { Controller = controller, CurrentOption = L0807_Actions.Option.WaitFirstMeasure,
+                OnFirstMeasureEvent = new FsmEvent("FIRST") });
+            fsm.AddTransition("Ready", "WAIT", "WaitFirst");
+            fsm.AddTransition("WaitFirst", "FIRST", "Repeated");
+            fsm.Event("WAIT");
+            controller.OnFirstMeasure();
+            Assert.Equal("Repeated", fsm.ActiveStateName);
+
+            // Taking the voltmeter off the board leaves the loop closed, and its wires run again.
+            CircuitScene.DragOnto(voltmeter, 2f, 2f);
+            Assert.True(playground.IsRunnning);
+            var ropes = Object.FindObjectsOfType<UltimateRope>();
+            Assert.All(playground.PlaygroundConnectionManager.AllConnections, c => Assert.True(ropes.First(r => r.RopeStart == c.ACleat.gameObject)
+                .GetComponent<PlaygroundConnectionAnimator>().Play));
         }
     }
 

@@ -458,6 +458,18 @@ namespace Jobs25_33
             Assert.Equal("300 M", action.lenghHight.Value);
             Assert.Equal(1f, action._n1.Value);
             Assert.Equal("1", action.n.Value);
+
+            dots.dotFinish.transform.position = dots.dotStartGorithontal.transform.position + new Vector3(1f, 0f, 1f);
+            dots.goDotStartGorithontalGrader = dots.goDotStartGorithontalSnowmobile = dots.goDotStartGorithontalSledge = true;
+            dots.saveScale = true;
+            EngineHost.Step();
+            foreach (GameObject vehicle in new[] { dots.lookAtPOsGrader, dots.lookAtPOsSnowmobile, dots.lookAtSledge })
+                Assert.Equal(45f, vehicle.transform.localEulerAngles.y, 2);
+            dots.saveScale = false;
+            mount.transform.localScale = new Vector3(1f, 0.3f, 1f);
+            dots.setScale = true;
+            EngineHost.Run(2);
+            Assert.Equal(0.46f, mount.transform.localScale.y, 3);
         }
     }
 

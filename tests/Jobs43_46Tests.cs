@@ -905,6 +905,14 @@ namespace Jobs43_46
             Assert.True(sparks.particleCount >= 3000);
             EngineHost.Run(3, 0.02f);
             Assert.Empty(world.GetComponentsInChildren<Demo_09_18_neutron>());
+            GameObject early = Instantiate(neutronTemplate, world.transform);
+            early.transform.localPosition = new Vector3(10f, 0f, 0f);
+            GameObject lastAtom = Make("LastAtom", world.transform);
+            lastAtom.transform.localPosition = new Vector3(11f, 0f, 0f);
+            lastAtom.AddComponent<SphereCollider>().radius = 0.2f;
+            Demo_09_18_athom lastInRange = lastAtom.AddComponent<Demo_09_18_athom>();
+            EngineHost.Step(0.02f);
+            Assert.True(lastInRange.Targeted);
 
             GameObject fragments = Make("Fragments");
             GameObject core = GameObject.CreatePrimitive(PrimitiveType.Sphere);
@@ -1036,6 +1044,9 @@ namespace Jobs43_46
             supplySlider.SetValue(1f);
             Assert.Equal(90f + 105f / 2f, needle2.localEulerAngles.y, 2);
             Assert.Equal(195f, needle1.localEulerAngles.y, 2);
+            amp.s2 = null;
+            supplySlider.SetValue(0.5f);
+            Assert.Equal(90f + 105f / 2f, needle1.localEulerAngles.y, 2);
 
             EngineHost.Click(core);
             Assert.False(core.GetComponent<D1107SwitchMf>().go.gameObject.activeSelf);
@@ -1381,6 +1392,18 @@ namespace Jobs43_46
             EngineHost.Click(skip);
             Assert.Same(skip, clicked.Value);
             Assert.Equal("Skipped", owner.ActiveStateName);
+
+            // A reading with a decimal comma, and an empty one, which moves the FSM on as 0.
+            fsm.AddState("Convert", new ConvertStringToFloat { stringValue = text, floatValue = v1 });
+            fsm.AddTransition("Skipped", "CONVERT", "Convert");
+            fsm.AddTransition("Convert", "FINISHED", "Skipped");
+            text.Value = "12,5";
+            fsm.Event("CONVERT");
+            Assert.Equal(12.5f, v1.Value);
+            text.Value = "";
+            fsm.Event("CONVERT");
+            Assert.Equal("Skipped", owner.ActiveStateName);
+            Assert.Equal(0f, v1.Value);
         }
     }
 

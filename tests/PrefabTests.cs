@@ -252,7 +252,7 @@ public class TablePrefabTests
       <InitValue id=""i"">0</InitValue><StandartValue id=""s"">9.8</StandartValue><DeviationValue id=""d"">0.1</DeviationValue><DeltaChangeValue id=""c"">0.1</DeltaChangeValue>
     </Input>
     <Label i=""1"" j=""1"" backgroundColor=""RGBA(0.3, 0.3, 0.3, 0.8)""><DefaultValue id=""f""></DefaultValue></Label>
-    <List i=""1"" j=""2"" backgroundColor=""RGBA(1, 1, 1, 1)"" errorBackgroundColor=""RGBA(1, 0, 0, 1)"" autoCheck=""True"" autoCheckBackgroundChange=""True"">
+    <List i=""1"" j=""2"" backgroundColor=""RGBA(1, 1, 1, 1)"" errorBackgroundColor=""RGBA(1, 0, 0, 1)"" autoCheck=""True"" autoCheckBackgroundChange=""False"">
       <InitValue id=""li"">свинец</InitValue><StandartValue id=""ls"">медь</StandartValue><WrongValue id=""lw"">свинец</WrongValue>
     </List>
   </Row>
@@ -287,6 +287,8 @@ public class TablePrefabTests
         Assert.Equal("19.6", table.GetValueFromCellByCoord(1, 1));
         Assert.True(table.CheckCell(1, 0));
         Assert.Equal("свинец", table.GetValueFromCellByCoord(1, 2));
+        // The list's model turns off the background change, so the wrong first value leaves it as it was.
+        Assert.Equal(Color.white, tableObject.GetComponentInChildren<TableList>().back.color);
         Assert.Equal(1, table.GetWrongValues());
         table.FillAllRightValues();
         Assert.Equal("медь", table.GetValueFromCellByCoord(1, 2));

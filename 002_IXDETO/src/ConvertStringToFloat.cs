@@ -1,5 +1,6 @@
 using UnityEngine;
 using HutongGames.PlayMaker;
+using System.Globalization;
 
 [ActionCategory("Custom")]
 public class ConvertStringToFloat : FsmStateAction
@@ -10,9 +11,10 @@ public class ConvertStringToFloat : FsmStateAction
 
     public override void OnEnter()
     {
-        // float.Parse uses the current culture and throws on empty or non-numeric text, so Finish
-        // is not reached.
-        floatValue.Value = float.Parse(stringValue.Value);
+        // A decimal comma reads as a point; text that is not a number gives 0.
+        float value;
+        float.TryParse(stringValue.Value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+        floatValue.Value = value;
         Finish();
     }
 }

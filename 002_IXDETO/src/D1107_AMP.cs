@@ -41,6 +41,9 @@ public class D1107_AMP : MonoBehaviour
         // A second transform, when given, gets the supply needle angle.
         if (obj.Length > 1)
             obj[1].localRotation = Quaternion.Euler(currentRot.eulerAngles.x, Mathf.Clamp(v1.Remap(0, 1, rotMin, rotMax), rotMin, rotMax), currentRot.eulerAngles.z);
+        // Without both selectors only the supply needle follows.
+        if (s1 == null || s2 == null)
+            return;
         max = s2.count;
         // Selector indices are zero-based, so +1 turns them into counts. Indices 1 and 3 give 4/2
         // = 2.

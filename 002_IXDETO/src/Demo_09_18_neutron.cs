@@ -34,6 +34,7 @@ public class Demo_09_18_neutron : MonoBehaviour {
 				}
 				if(nearedCollider==null)
 				{
+					nearedCollider = colliders[i+1];
 					continue;
 				}
 

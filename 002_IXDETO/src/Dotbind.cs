@@ -180,6 +180,7 @@ public class Dotbind : MonoBehaviour
         if (setScale == true)
         {
             SetScale();
+            setScale = false;
         }
 
     }
@@ -197,8 +198,7 @@ public class Dotbind : MonoBehaviour
 
     void SetScale()
     {
-        // Adds the saved scale again every frame while setScale stays true.
-        half.transform.parent.gameObject.transform.localScale = half.transform.parent.gameObject.transform.localScale + new Vector3(0, scale, 0);
+        half.transform.parent.gameObject.transform.localScale = new Vector3(half.transform.parent.gameObject.transform.localScale.x, scale, half.transform.parent.gameObject.transform.localScale.z);
     }
 
     void GoGrader()
@@ -246,8 +246,7 @@ public class Dotbind : MonoBehaviour
         cursorHight.transform.localPosition = new Vector3(-0.210f, 0.046f, 0.089f);
         lookAtPOsGrader.transform.position = dotStartGorithontal.transform.position;
         lookAtPOsGrader.transform.LookAt(dotFinish.transform.position);
-        // Euler takes the y component of the quaternion, not an angle in degrees.
-        lookAtPOsGrader.transform.localRotation = Quaternion.Euler(317.7f, lookAtPOsGrader.transform.localRotation.y, 0);
+        lookAtPOsGrader.transform.localRotation = Quaternion.Euler(317.7f, lookAtPOsGrader.transform.localRotation.eulerAngles.y, 0);
         
     }
     void GoDotStartGorizontalSnowmobile()
@@ -267,7 +266,7 @@ public class Dotbind : MonoBehaviour
         cursorHight.transform.localPosition = new Vector3(-0.210f, 0.046f, 0.089f);
         lookAtPOsSnowmobile.transform.position = dotStartGorithontal.transform.position;
         lookAtPOsSnowmobile.transform.LookAt(dotFinish.transform);
-        lookAtPOsSnowmobile.transform.localRotation = Quaternion.Euler(lookAtPOsSnowmobile.transform.localRotation.x, lookAtPOsSnowmobile.transform.localRotation.y, 0);
+        lookAtPOsSnowmobile.transform.localRotation = Quaternion.Euler(lookAtPOsSnowmobile.transform.localRotation.eulerAngles.x, lookAtPOsSnowmobile.transform.localRotation.eulerAngles.y, 0);
 
     }
 
@@ -288,7 +287,7 @@ public class Dotbind : MonoBehaviour
         cursorHight.transform.localPosition = new Vector3(-0.210f, 0.046f, 0.089f);
         lookAtSledge.transform.position = dotStartGorithontal.transform.position;
         lookAtSledge.transform.LookAt(dotFinish.transform.position);
-        lookAtSledge.transform.localRotation= Quaternion.Euler(317.7f, lookAtSledge.transform.localRotation.y, 0);
+        lookAtSledge.transform.localRotation= Quaternion.Euler(317.7f, lookAtSledge.transform.localRotation.eulerAngles.y, 0);
     }
 
     /// <summary>

@@ -51,12 +51,10 @@ public class L0807_Actions : BasePlaygroundLabsActions
                 Controller.OnMakeBuild += onMakeDelegate;
                 break;
 
-            // The first-measure wait raises OnSecondMeasureEvent, not OnFirstMeasureEvent, so the
-            // FSM transition must be wired to that event.
             case Option.WaitFirstMeasure:
                 onFirstMeasureDelegate = () =>
                 {
-                    SendEvent(OnSecondMeasureEvent);
+                    SendEvent(OnFirstMeasureEvent);
                 };
                 Controller.OnFirstMeasure += onFirstMeasureDelegate;
                 break;

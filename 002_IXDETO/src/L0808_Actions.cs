@@ -48,12 +48,10 @@ public class L0808_Actions : BasePlaygroundLabsActions
                 Controller.OnMakeBuild += onMakeDelegate;
                 break;
 
-            // The first-measure wait raises OnSecondMeasureEvent, like L0807, so FSM wiring must
-            // match.
             case Option.WaitFirstMeasure:
                 onFirstMeasureDelegate = () =>
                 {
-                    SendEvent(OnSecondMeasureEvent);
+                    SendEvent(OnFirstMeasureEvent);
                 };
                 Controller.OnFirstMeasure += onFirstMeasureDelegate;
                 break;

@@ -48,12 +48,10 @@ public class L0809_Actions : BasePlaygroundLabsActions
                 Controller.OnMakeBuild += onMakeDelegate;
                 break;
 
-            // First-measure wait raises OnSecondMeasureEvent, so the FSM must transition on that
-            // event.
             case Option.WaitFirstMeasure:
                 onFirstMeasureDelegate = () =>
                 {
-                    SendEvent(OnSecondMeasureEvent);
+                    SendEvent(OnFirstMeasureEvent);
                 };
                 Controller.OnFirstMeasure += onFirstMeasureDelegate;
                 break;

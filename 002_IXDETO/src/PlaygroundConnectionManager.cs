@@ -84,6 +84,8 @@ public class PlaygroundConnectionManager : MonoBehaviour {
 
 
 		allConnections.Clear();
+		isSuccessBuilded = false;
+		isAnimating = false;
 
 		ResetCalculableElementsValues ();
 
@@ -143,6 +145,8 @@ public class PlaygroundConnectionManager : MonoBehaviour {
 
 		ResetCalculableElementsValues ();
 		TryToCalculateValues ();
+
+		AnimateAnimableConnections();
 	}
 
 	/// <summary>

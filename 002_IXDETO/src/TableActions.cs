@@ -307,10 +307,9 @@ public class TableActions : ParentActions {
                 ShowAllTable();
             }
         }
-        // Only the option handled last in the loop decides whether the action finishes here. If
-        // that option is CheckCells, CheckCollumns or FullCheck, the action stays active and
-        // OnUpdate repeats the checks every frame until a fired event moves the state machine on.
-        if (choice != "CheckCells" && choice != "CheckCollumns" && choice !="FullCheck")
+        // If CheckCells, CheckCollumns or FullCheck is among the options, the action stays active
+        // and OnUpdate repeats the checks every frame until a fired event moves the state machine on.
+        if (!System.Array.Exists(GetChoicedIndexes(), item => options[item] == "CheckCells" || options[item] == "CheckCollumns" || options[item] == "FullCheck"))
         {
             Finish();
         }

@@ -39,10 +39,10 @@ public class TableList : TableComponentParent, TableComponentParent.Checkable, T
     {
         listModel = _list;
 
-        CreateValuesList();
-
         autoCheck = listModel.AutoCheck;
         autoChangeColor = listModel.AutoCheckBackgroundChange;
+
+        CreateValuesList();
 
     }
 

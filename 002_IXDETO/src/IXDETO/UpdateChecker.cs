@@ -7,9 +7,9 @@ namespace IXDETO
 {
     public class UpdateChecker : MonoBehaviour
     {
-        private const string UpdateInfoURL = "http://updates.example/version.html";
-        private const string ChangeLogURL = "http://updates.example/changelog.html";
-        private const string DownloadUpdateURL = "http://updates.example/downloads/install/setup.exe";
+        private const string UpdateInfoURL = "https://updates.example/version.html";
+        private const string ChangeLogURL = "https://updates.example/changelog.html";
+        private const string DownloadUpdateURL = "https://updates.example/downloads/install/setup.exe";
         private const string UpdateDialogTag = "UpdateDialogTag";
         private const string DialogMessageTemplate = "Доступна новая версия приложения - {0}.В настоящее время вы используете версию {1}. Желаете скачать обновление?";
 
