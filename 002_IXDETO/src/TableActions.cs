@@ -307,9 +307,10 @@ public class TableActions : ParentActions {
                 ShowAllTable();
             }
         }
-        // If CheckCells, CheckCollumns or FullCheck is among the options, the action stays active
-        // and OnUpdate repeats the checks every frame until a fired event moves the state machine on.
-        if (!System.Array.Exists(GetChoicedIndexes(), item => options[item] == "CheckCells" || options[item] == "CheckCollumns" || options[item] == "FullCheck"))
+        // If an everyFrame option (CheckCells, CheckCollumns or FullCheck) is among the options, the
+        // action stays active and OnUpdate repeats the checks every frame until a fired event moves
+        // the state machine on.
+        if (!System.Array.Exists(GetChoicedIndexes(), item => optionsInfo[options[item]].everyFrame))
         {
             Finish();
         }
